@@ -1,0 +1,14 @@
+using Renlaza.ASMS.Data.Access;
+using Renlaza.ASMS.Data.Context;
+using Renlaza.QUAMELIO.Data.Context;
+using Renlaza.QUAMELIO.Entities;
+
+namespace Renlaza.QUAMELIO.Data.Access
+{
+    public class ServiceSelfOpenedDAO : RelationDAO<ServiceSelfOpenedInfo, QUAMELIOContext>
+    {
+        public ServiceSelfOpenedDAO(QUAMELIOContext context) : base(context)
+        {
+        }
+    }
+}

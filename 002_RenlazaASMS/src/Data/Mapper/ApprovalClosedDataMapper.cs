@@ -1,0 +1,26 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using Renlaza.ASMS.Entities;
+
+namespace Renlaza.ASMS.Data.Mapper
+{
+    internal class ApprovalClosedDataMapper : System.Data.Entity.ModelConfiguration.EntityTypeConfiguration<Renlaza.ASMS.Entities.ApprovalClosedDataInfo>
+    {
+        public ApprovalClosedDataMapper(string schema)
+        {
+            this.ToTable("ASMS_APPROVALS_DATA_CLOSED", schema);
+            this.HasKey(x => new { x.Id });
+
+            this.Property(x => x.Id).HasColumnName("ID").HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
+            this.Property(x => x.ApprovalId).HasColumnName("PROCESS_ID");
+            this.Property(x => x.ItemId).HasColumnName("ITEM_ID");
+            this.Property(x => x.ItemType).HasColumnName("ITEM_TYPE_ID");
+            this.Property(x => x.StatusId).HasColumnName("STATUS_ID");
+            this.Property(x => x.Result).HasColumnName("RESULT");
+            this.Property(x => x.StatusName).HasColumnName("STATUS_NAME");
+            this.Property(x => x.StatusColorRgb).HasColumnName("STATUS_COLOR");
+            this.Property(x => x.ApprovalDate).HasColumnName("CREATED_DATE");
+
+            this.Ignore(x => x.StatusColor);
+        }
+    }
+}

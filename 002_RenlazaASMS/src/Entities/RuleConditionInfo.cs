@@ -1,0 +1,17 @@
+using Renlaza.Common;
+using Renlaza.ASMS.Utilities;
+namespace Renlaza.ASMS.Entities
+{
+    public class RuleConditionInfo : SearchCondition
+    {
+        public RuleConditionInfo()
+        {
+
+        }
+        public RuleConditionInfo(SearchCondition condition)
+        {
+            Generic.CopyValues(condition, this);
+        }
+
+    }
+}

@@ -1,0 +1,49 @@
+using Renlaza.ASMS.Data.Context;
+using Renlaza.ASMS.Entities;
+using System;
+
+namespace Renlaza.ASMS.Data.Access
+{
+    /// <summary>
+    /// Class EventCIDWDAO
+    /// </summary>
+    /// <seealso cref="Renlaza.ASMS.Data.Access.BaseDAO{Renlaza.ASMS.Entities.EventCIDWInfo, BaseContext}" />
+    public class EventCIDWDAO : BaseDAO<EventCIDWInfo, BaseContext>
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="EventCIDWDAO"/> class.
+        /// </summary>
+        /// <param name="context">The context.</param>
+        public EventCIDWDAO(BaseContext context) : base(context)
+        {
+        }
+
+        /// <summary>
+        /// Adds the specified parent identifier.
+        /// </summary>
+        /// <param name="parentId">The parent identifier.</param>
+        /// <param name="childId">The child identifier.</param>
+        /// <param name="relationId">The relation identifier.</param>
+        /// <param name="userId">The user identifier.</param>
+        /// <param name="userName">Name of the user.</param>
+        /// <param name="sourceName">Name of the source.</param>
+        /// <param name="targetName">Name of the target.</param>
+        /// <param name="created">The created.</param>
+        public void Add(int parentId, int childId, int relationId, int userId, string userName, string sourceName, string targetName, DateTime created)
+        {
+            EventCIDWInfo model = new EventCIDWInfo
+            {
+                ParentId = parentId,
+                ChildId = childId,
+                TypeId = relationId,
+                UserId = userId,
+                UserName = userName,
+                SourceName = sourceName,
+                TargetName = targetName,
+                Created = created
+            };
+
+            Add(model);
+        }
+    }
+}
