@@ -5,7 +5,7 @@ using Renlaza.ASMS.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Text;
 using System.Threading.Tasks;
@@ -185,7 +185,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                 text = text.Replace(".GetValueOrDefault()", "");
 
                 // Conver the string os the specified lambda expression
-                ClauseParsed = ClauseParsed.And(System.Linq.Dynamic.DynamicExpression.ParseLambda<TEntityType, bool>(text, parameters.ToArray()));
+                ClauseParsed = ClauseParsed.And(DynamicExpressionParser.ParseLambda<TEntityType, bool>(ParsingConfig.Default, false, text, parameters.ToArray()));
 
                 // Validate is additional fields were called using a type and an, optional, id
                 ClauseParsed = (Expression<Func<TEntityType, bool>>)new DinamicExpressionVisitor<TEntityType>(ClauseParsed.Parameters[0], AditionalClause, TimeClause, UserClause, CompanyClause, CiClause).Visit(ClauseParsed);

@@ -631,7 +631,7 @@ namespace Renlaza.QUAMELIO.Modules
             string[] fileEntries = Directory.GetFiles(pathFile, "*.*");
             foreach (string fileName in fileEntries)
             {
-                FileInfo info = new FileInfo(fileName);
+                System.IO.FileInfo info = new System.IO.FileInfo(fileName);
                 info.Delete();
             }
         }

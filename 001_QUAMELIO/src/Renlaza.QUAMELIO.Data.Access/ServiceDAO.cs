@@ -57,7 +57,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                 text = ParseStage(text, values);//Extrae los valores correspondientes a Stage
 
                 //Se le concatena la cláusula
-                clause = clause.And(System.Linq.Dynamic.DynamicExpression.ParseLambda<TEntityType, bool>(text, values.ToArray()));//Parsea el texto único
+                clause = clause.And(System.Linq.Dynamic.Core.DynamicExpressionParser.ParseLambda<TEntityType, bool>(System.Linq.Dynamic.Core.ParsingConfig.Default, false, text, values.ToArray()));//Parsea el texto único
 
                 //Se realiza la asignación de datos para el campo Stage
                 clause = new StageVisitor<TEntityType>(clause.Parameters[0], this.StageClause).Visit(clause) as Expression<Func<TEntityType, bool>>;

@@ -11,6 +11,7 @@ using Renlaza.ASMS.Entities;
 
 using Renlaza.QUAMELIO.Factories;
 using Renlaza.QUAMELIO.Interfaces;
+using IMail = Renlaza.ASMS.Interfaces.IMail;
 
 using Microsoft.Practices.Unity;
 

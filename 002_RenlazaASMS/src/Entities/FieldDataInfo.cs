@@ -1,5 +1,4 @@
 using Renlaza.Common;
-using Renlaza.ASMS.Utilities;
 using System;
 using System.IO;
 using System.Xml.Serialization;

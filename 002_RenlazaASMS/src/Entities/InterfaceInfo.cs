@@ -1,5 +1,4 @@
 using System;
-using Renlaza.ASMS.Utilities;
 namespace Renlaza.ASMS.Entities
 {
     [Serializable]

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Renlaza.ASMS.Utilities;
 namespace Renlaza.ASMS.Entities
 {
     [Serializable]

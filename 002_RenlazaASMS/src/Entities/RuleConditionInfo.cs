@@ -1,5 +1,4 @@
 using Renlaza.Common;
-using Renlaza.ASMS.Utilities;
 namespace Renlaza.ASMS.Entities
 {
     public class RuleConditionInfo : SearchCondition

@@ -1,4 +1,3 @@
-using Renlaza.ASMS.Utilities;
 using System;
 using Renlaza.Common.Entities;
 namespace Renlaza.ASMS.Entities

@@ -1,7 +1,6 @@
 using System;
 
 using Renlaza.Common.Exceptions;
-using Renlaza.Common.Logger;
 using Renlaza.ASMS.Exceptions;
 
 namespace Renlaza.ASMS.Business.Rules

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Security.Permissions;
 
-using Renlaza.Common.Configuration;
 using Renlaza.Common.Exceptions;
-using Renlaza.Common.Logger;
 using Renlaza.ASMS.Exceptions;
 
 namespace Renlaza.ASMS.Business.Rules

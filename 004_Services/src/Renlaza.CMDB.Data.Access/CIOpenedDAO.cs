@@ -5,7 +5,6 @@ namespace Renlaza.CMDB.Data.Access
     using Renlaza.ASMS.Data.Context;
     using Renlaza.ASMS.Entities;
     using Renlaza.CMDB.Data.Context;
-    using Renlaza.CMDB.DTO;
     using Renlaza.CMDB.Entities;
     using System.Collections.Generic;
     using System.Linq;
@@ -15,7 +14,7 @@ namespace Renlaza.CMDB.Data.Access
     /// <summary>
     /// Data access for CI Opened 
     /// </summary>
-    public class CIOpenedDAO : CIDAO<CIOpenedInfo>
+    public partial class CIOpenedDAO : CIDAO<CIOpenedInfo>
     {
         /// <summary>
         /// List of CIs of the selected node (where it CI is parent)

@@ -4,7 +4,6 @@ using System.Linq;
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Data.Access;
-using Renlaza.ASS.Queries.ModelPattern.Sla;
 using Renlaza.CMDB.Data.Context;
 using Renlaza.CMDB.Entities;
 

@@ -3,7 +3,6 @@ using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Data.Access;
 using System.Linq.Expressions;
-using Renlaza.ASS.Queries.ModelPattern.Sla;
 
 namespace Renlaza.QUAMELIO.Data.Access
 {

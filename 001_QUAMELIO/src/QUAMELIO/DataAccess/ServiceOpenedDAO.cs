@@ -1,19 +1,17 @@
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Exceptions;
-using Microsoft.Practices.Unity.InterceptionExtension;
 using System;
 using System.Linq;
 using System.Linq.Dynamic;
 using Renlaza.ASMS.Data.Context;
 using System.Linq.Expressions;
-using Renlaza.QUAMELIO.Entities.Custom;
 
 namespace Renlaza.QUAMELIO.Data.Access
 {
     /// <summary>
     /// Clase de acceso a datos de la tabla de Service escritura del data model. 
     /// </summary>
-    public class ServiceOpenedDAO : ServiceDAO<ServiceOpenedInfo>
+    public partial class ServiceOpenedDAO : ServiceDAO<ServiceOpenedInfo>
     {
         /// <summary>
         /// Obtiene un objecto completo partiendo del id

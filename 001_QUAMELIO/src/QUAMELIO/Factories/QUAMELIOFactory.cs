@@ -375,7 +375,7 @@ namespace Renlaza.QUAMELIO.Factories
                 new InterceptionBehavior<PolicyInjectionBehavior>(),
                 new Interceptor<InterfaceInterceptor>());
 
-            this.Container.RegisterType<IMail, Mail>(
+            this.Container.RegisterType<Renlaza.QUAMELIO.Interfaces.IMail, Mail>(
                 new HierarchicalLifetimeManager(),
                 new InterceptionBehavior<PolicyInjectionBehavior>(),
                 new Interceptor<InterfaceInterceptor>());

@@ -2,7 +2,6 @@ using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Exceptions;
-using Renlaza.ASMS.Loggin;
 using Renlaza.Common.Exceptions;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,7 @@ namespace Renlaza.QUAMELIO.Data.Access
     using System.Collections.Generic;
     using System.Linq;
 
-    public class ItemOpenedDAO : ItemDAO<ItemOpened>
+    public partial class ItemOpenedDAO : ItemDAO<ItemOpened>
     {
         public override List<ItemOpened> List(IQueryable<ItemOpened> query)
         {

@@ -5,7 +5,7 @@ namespace Renlaza.QUAMELIO.Data.Access
     using Renlaza.QUAMELIO.Entities;
     using Renlaza.ASMS.Entities;
     using Renlaza.ASMS.Data.Context;
-    public class ItemOpenedDAO : ItemDAO<ItemOpened>
+    public partial class ItemOpenedDAO : ItemDAO<ItemOpened>
     {
         public override List<ItemOpened> ListBig(IQueryable<ItemOpened> query)
         {

@@ -9,7 +9,7 @@ using Renlaza.ASMS.Exceptions;
 
 namespace Renlaza.QUAMELIO.Data.Access
 {
-    public class ItemOpenedDAO : ItemDAO<ItemOpened>
+    public partial class ItemOpenedDAO : ItemDAO<ItemOpened>
     {
         public ItemOpenedDAO(QUAMELIOContext context) : base(context)
         {

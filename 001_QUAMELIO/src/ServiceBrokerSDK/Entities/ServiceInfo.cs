@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Drawing;
 using Renlaza.QUAMELIO.Entities;
-using Renlaza.QUAMELIO.Properties;
 using Renlaza.ASMS.Entities;
 
 namespace Renlaza.QUAMELIO.Entities

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Entities;
-using Renlaza.QUAMELIO.Properties;
 
 namespace Renlaza.QUAMELIO.Entities
 {

@@ -1,5 +1,4 @@
 using Renlaza.ASMS.Entities;
-using Renlaza.ASMS.Entities.Resources;
 using Renlaza.Common;
 using Renlaza.Common.Entities;
 using System;

@@ -1,4 +1,5 @@
 using Renlaza.ASMS.Entities;
+using SettingInfo = Renlaza.ASMS.Entities.SettingInfo;
 using Renlaza.Common.Entities;
 using System.Collections.Generic;
 

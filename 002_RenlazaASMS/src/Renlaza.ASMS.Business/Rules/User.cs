@@ -862,7 +862,7 @@ namespace Renlaza.ASMS.Business.Rules
                     auditSearch.UserId = userId;
                     auditSearch.PageSize = 0;
                     auditSearch.ColumnOrder = "StartDate";
-                    auditSearch.SortDirection = Common.Entities.SortDirectionCode.Ascending;
+                    auditSearch.SortDirection = SortDirectionCode.Ascending;
 
                     List<Common.Entities.AuditInfo> lstAudit = this.moduleAudit.Search(auditSearch).Data;
 

@@ -1,4 +1,3 @@
-using Renlaza.ASMS.Data.Helpers;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
 using System;

@@ -1,13 +1,11 @@
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
-using MySql.Data.MySqlClient;
 using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Dynamic;
 using System.Linq.Expressions;
-using Trace = Renlaza.Common.ExceptionsHandler.TraceManager;
 
 namespace Renlaza.ASMS.Data.Access
 {

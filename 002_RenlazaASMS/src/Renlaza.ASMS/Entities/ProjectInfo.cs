@@ -1,4 +1,3 @@
-using Renlaza.ASMS.Utilities;
 using System.Collections.Generic;
 namespace Renlaza.ASMS.Entities
 {

@@ -6,22 +6,12 @@ using System.Threading;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Factories;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Services;
-using Renlaza.ASMS.Static;
 using Renlaza.Common;
-using Renlaza.Common.Cldr;
-using Renlaza.Common.CustomerProvider;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Exceptions;
 using Renlaza.Common.Extensions;
-using Renlaza.Common.Globalization;
 using Renlaza.Common.Infraestructure;
-using Renlaza.Common.PushNotification;
-using Renlaza.Common.Queries;
-using Renlaza.Common.Setting;
 using Microsoft.Practices.Unity;
-using MySql.Data.MySqlClient;
-using SaasDataContext = Renlaza.ASMS.Data.SqlDataContext;
 
 
 namespace Renlaza.ASMS.Modules

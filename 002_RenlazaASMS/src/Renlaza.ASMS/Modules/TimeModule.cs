@@ -6,19 +6,10 @@ using System.Threading;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Factories;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Static;
 using Renlaza.Common;
-using Renlaza.Common.Action;
-using Renlaza.Common.CustomerProvider;
 using Renlaza.Common.Exceptions;
 using Renlaza.Common.Extensions;
 using Renlaza.Common.Infraestructure;
-using Renlaza.Common.Language;
-using Renlaza.Common.Queries;
-using Renlaza.Common.Serialization;
-using Renlaza.Common.Setting;
-using SaasDataContext = Renlaza.ASMS.Data.SqlDataContext;
-using Renlaza.Common.Specification;
 using Microsoft.Practices.Unity;
 
 namespace Renlaza.ASMS.Modules

@@ -1,14 +1,14 @@
-namespace Renlaza.OBVERO.Business.Rules
+namespace Renlaza.ASMS.Business.Rules
 {
     using System;
     using System.Collections.Generic;
     using System.Security.Permissions;
 
-    using Renlaza.OBVERO.Data.Access;
-    using Renlaza.OBVERO.Data.Context;
-    using Renlaza.OBVERO.Entities;
-    using Renlaza.OBVERO.Exceptions;
-    using Renlaza.OBVERO.Interfaces;
+    using Renlaza.ASMS.Data.Access;
+    using Renlaza.ASMS.Data.Context;
+    using Renlaza.ASMS.Entities;
+    using Renlaza.ASMS.Exceptions;
+    using Renlaza.ASMS.Interfaces;
 
     /// <summary>
     /// Clase de reglas de negocio encargada de administrar los tipos de relacion que se pueden tener

@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Renlaza.OBVERO.Interfaces;
-using Renlaza.OBVERO.Data.Models;
-using Renlaza.OBVERO.Entities;
+using Renlaza.ASMS.Interfaces;
 using Renlaza.Common;
 using Renlaza.Common.Entities;
-using Renlaza.Common.Filters;
 using Renlaza.Common.Interfaces;
-using Renlaza.OBVERO.Exceptions;
+using Renlaza.ASMS.Exceptions;
+using SortDirectionCode = Renlaza.ASMS.Entities.SortDirectionCode;
 
-namespace Renlaza.OBVERO.Business.Rules
+namespace Renlaza.ASMS.Business.Rules
 {
     public class Reports : IReports
     {

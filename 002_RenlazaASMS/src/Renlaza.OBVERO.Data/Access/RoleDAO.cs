@@ -1,13 +1,13 @@
-using Renlaza.OBVERO.Entities;
+using Renlaza.ASMS.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Renlaza.OBVERO.Data.Context;
+using Renlaza.ASMS.Data.Context;
 using Renlaza.Common.Exceptions;
 using System.Data;
 using System.Linq.Expressions;
 
-namespace Renlaza.OBVERO.Data.Access
+namespace Renlaza.ASMS.Data.Access
 {
     public class RoleDAO : BaseDAO<RoleInfo, Context.BaseContext>
     {

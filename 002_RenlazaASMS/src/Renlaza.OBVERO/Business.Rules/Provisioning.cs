@@ -1,16 +1,16 @@
-using Renlaza.OBVERO.Data.Context;
-using Renlaza.OBVERO.Interfaces;
+using Renlaza.ASMS.Data.Context;
+using Renlaza.ASMS.Interfaces;
 
-namespace Renlaza.OBVERO.Business.Rules
+namespace Renlaza.ASMS.Business.Rules
 {
     public class Provisioning : IProvisioning
     {
-        private readonly OBVEROContext context;
+        private readonly ASMSContext context;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Provisioning"/> class.
         /// </summary>
-        public Provisioning(OBVEROContext _context)
+        public Provisioning(ASMSContext _context)
         {
             this.context = _context;
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
+using SettingInfo = Renlaza.ASMS.Entities.SettingInfo;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Exceptions;
 

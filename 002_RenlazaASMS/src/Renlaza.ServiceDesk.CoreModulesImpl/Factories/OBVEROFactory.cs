@@ -1,9 +1,9 @@
 namespace Renlaza.OBVERO.Factories
 {
-    using Renlaza.OBVERO.Business.Rules;
-    using Renlaza.OBVERO.Data.Access;
-    using Renlaza.OBVERO.Data.Context;
-    using Renlaza.OBVERO.Interfaces;
+    using Renlaza.ASMS.Business.Rules;
+    using Renlaza.ASMS.Data.Access;
+    using Renlaza.ASMS.Data.Context;
+    using Renlaza.ASMS.Interfaces;
     using Microsoft.Practices.Unity;
     using Microsoft.Practices.Unity.InterceptionExtension;
 
@@ -19,8 +19,8 @@ namespace Renlaza.OBVERO.Factories
         protected override void Initialize()
         {
             // Register Global Types
-            Container.RegisterType<OBVEROContext>(new HierarchicalLifetimeManager());
-            Container.AddNewExtension<BaseFactory<OBVEROContext>>();
+            Container.RegisterType<ASMSContext>(new HierarchicalLifetimeManager());
+            Container.AddNewExtension<BaseFactory<ASMSContext>>();
             Container.RegisterInstance<IUnityContainer>(Container, new HierarchicalLifetimeManager());
 
             // Set up mapping between DataAccess layer instances and actual classes, resulting in a tree of 

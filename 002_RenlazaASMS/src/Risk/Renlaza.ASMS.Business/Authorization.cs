@@ -8,10 +8,10 @@ namespace Renlaza.ASMS.Business.Rules
 	using Interfaces;
 
 	using Common.Infraestructure;
-	using Common.Resources;
 	using Data.Context;
 	using Common.Security;
 	using Exceptions;
+	using SortDirectionCode = Renlaza.ASMS.Entities.SortDirectionCode;
 
 	/// <summary>
 	/// Implements the IAuthorization interface

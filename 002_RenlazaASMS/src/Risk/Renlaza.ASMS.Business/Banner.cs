@@ -8,7 +8,6 @@ namespace Renlaza.ASMS.Business.Rules
 
 	using Interfaces;
 
-	using Common.Resources;
 
 	using Data.Context;
 	using Exceptions;

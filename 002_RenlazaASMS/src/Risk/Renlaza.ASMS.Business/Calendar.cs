@@ -13,7 +13,6 @@ namespace Renlaza.ASMS.Business.Rules
     using Data.Access;
     using Data.Context;
     using Exceptions;
-    using Renlaza.Common.Resources;
     using System.Security.Permissions;
 
     /// <summary>

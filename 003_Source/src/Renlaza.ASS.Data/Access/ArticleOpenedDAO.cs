@@ -1,14 +1,12 @@
 using Renlaza.ASMS.Exceptions;
 using Renlaza.ASS.Data.Access;
 using Renlaza.ASS.Entities;
-using Renlaza.ASS.Data.Utils;
 using Renlaza.Common.Exceptions;
 using Renlaza.ASS.Data.Context;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using Renlaza.ASS.Entities.Articles;
 using System.Data;
 using System.Data.Entity;
 using Renlaza.ASMS.Entities;
@@ -18,7 +16,7 @@ namespace Renlaza.ASS.Data.Access
     /// <summary>
     /// Clase DAO de acceso a datos de la información de ArticleOpened
     /// </summary>
-    public class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
+    public partial class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
     {
         /// <summary>
         /// Método que actualizar el valor total de los hits

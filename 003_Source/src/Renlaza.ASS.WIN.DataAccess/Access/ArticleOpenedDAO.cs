@@ -8,7 +8,6 @@ using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
 using Renlaza.ASS.Entities;
 using Renlaza.Common.Exceptions;
-using Renlaza.Common.Services;
 namespace Renlaza.ASS.Data.Access
 {
     /// <summary>

@@ -8,7 +8,7 @@ namespace Renlaza.ASS.Data.Access
     /// <summary>
     /// Data Access Object
     /// </summary>
-    public class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
+    public partial class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
     {
         /// <summary>
         /// Lists the opened articles joined with the given relations.

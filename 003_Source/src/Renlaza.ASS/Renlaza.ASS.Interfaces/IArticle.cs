@@ -3,7 +3,6 @@ using System.IO;
 using System.ServiceModel.Channels;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASS.Entities;
-using Renlaza.ASMS.Core;
 
 namespace Renlaza.ASS.Interfaces
 {

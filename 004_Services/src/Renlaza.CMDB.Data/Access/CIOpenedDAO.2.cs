@@ -10,7 +10,7 @@ namespace Renlaza.CMDB.Data.Access
     /// <summary>
     /// Clase CIOpenedDAO
     /// </summary>
-    public class CIOpenedDAO : CIDAO<CIOpenedInfo>
+    public partial class CIOpenedDAO : CIDAO<CIOpenedInfo>
     {
         /// <summary>
         /// Metodo de busqueda de CI definidos en reglas de auditorias

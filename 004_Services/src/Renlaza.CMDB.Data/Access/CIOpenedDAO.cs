@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Renlaza.ASMS.Entities;
-using Renlaza.CMDB.Context;
 using Renlaza.CMDB.Entities;
 
 namespace Renlaza.CMDB.Data.Access

@@ -9,7 +9,7 @@ namespace Renlaza.CMDB.Data.Access
     /// <summary>
     /// Data access for CI objects.
     /// </summary>
-    public class CIOpenedDAO : CIDAO<CIOpenedInfo>
+    public partial class CIOpenedDAO : CIDAO<CIOpenedInfo>
     {
         /// <summary>
         /// Gets a list of CIs with all properties full.

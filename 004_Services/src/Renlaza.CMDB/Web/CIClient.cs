@@ -1,4 +1,3 @@
-using Renlaza.ASMS.Connection;
 using Renlaza.CMDB.Entities;
 using System;
 

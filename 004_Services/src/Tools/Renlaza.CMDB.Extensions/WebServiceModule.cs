@@ -9,7 +9,6 @@ using Renlaza.ASMS.Interfaces;
 
 using Renlaza.CMDB.Entities;
 
-using Microsoft.Practices.Unity;
 
 namespace Renlaza.CMDB.Modules
 {

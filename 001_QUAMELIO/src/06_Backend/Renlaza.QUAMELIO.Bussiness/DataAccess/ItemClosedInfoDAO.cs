@@ -1,6 +1,5 @@
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
-using Renlaza.ASMS.DataFilter;
 using Renlaza.ASMS.Exceptions;
 using System;
 using System.Linq;

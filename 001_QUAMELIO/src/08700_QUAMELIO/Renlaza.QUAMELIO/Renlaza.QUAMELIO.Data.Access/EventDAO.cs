@@ -10,7 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Text.RegularExpressions;
 
@@ -146,7 +146,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                 text = Generic.ParseAditional(text, values);
 
                 //Construye el filtro
-                expression = expression.And(DynamicExpression.ParseLambda<TEntityType, bool>(text, values.ToArray()));
+                expression = expression.And(DynamicExpressionParser.ParseLambda<TEntityType, bool>(ParsingConfig.Default, false, text, values.ToArray()));
 
                 //Visita el filtro para modificar los campos a petición
                 expression = (Expression<Func<TEntityType, bool>>)new AditionalVisitor<TEntityType>(expression.Parameters[0], AditionalClause).Visit(expression);

@@ -8,7 +8,7 @@ using Renlaza.ASMS.Entities;
 
 namespace Renlaza.QUAMELIO.Data.Access
 {
-    public class ItemDWLastDAO : ItemDAO<ItemDWLastInfo>
+    public partial class ItemDWLastDAO : ItemDAO<ItemDWLastInfo>
     {
         /// <summary>
         /// Lista Tareas filtradas por child

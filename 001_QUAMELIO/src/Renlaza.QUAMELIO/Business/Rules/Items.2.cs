@@ -13,9 +13,6 @@ using Renlaza.ASMS.Exceptions;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Common;
 using Renlaza.Common.Entities;
-using Renlaza.Common.Localization;
-using Renlaza.Common.Mail;
-using Renlaza.Common.Mail.Entities;
 using Tuple = System.Tuple;
 
 namespace Renlaza.QUAMELIO.Business.Rules

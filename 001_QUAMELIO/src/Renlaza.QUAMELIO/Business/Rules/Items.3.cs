@@ -1,5 +1,4 @@
 using Renlaza.Common.Exceptions;
-using Renlaza.QUAMELIO.BusinessObjectRules;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.QUAMELIO.Interfaces;
 using Renlaza.ASMS.Business.Rules;

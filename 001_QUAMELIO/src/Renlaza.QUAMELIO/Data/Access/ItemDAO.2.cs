@@ -1,7 +1,5 @@
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Data.Context;
-using Renlaza.ASMS.Data.Provider.EF;
-using Renlaza.ASMS.Data.Provider.EF.Dynamics;
 using Renlaza.ASMS.Entities;
 using Renlaza.CMDB.Entities;
 using System;

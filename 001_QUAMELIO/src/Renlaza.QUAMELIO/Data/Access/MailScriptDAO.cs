@@ -8,7 +8,6 @@ using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
 using Renlaza.Common.Exceptions;
 using Renlaza.Common.Extensions;
-using Microsoft.Practices.Unity;
 
 namespace Renlaza.QUAMELIO.Data.Access
 {

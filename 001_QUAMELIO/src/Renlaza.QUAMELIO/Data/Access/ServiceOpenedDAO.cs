@@ -6,7 +6,6 @@ using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Entities;
-using Renlaza.Common.Queries;
 
 
 namespace Renlaza.QUAMELIO.Data.Access
@@ -14,7 +13,7 @@ namespace Renlaza.QUAMELIO.Data.Access
     /// <summary>
     /// Class Service Opened
     /// </summary>
-    public class ServiceOpenedDAO : ServiceDAO<ServiceOpenedInfo>
+    public partial class ServiceOpenedDAO : ServiceDAO<ServiceOpenedInfo>
     {
 
         /// <summary>

@@ -1,8 +1,6 @@
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
-using Renlaza.ASMS.Entities.Filter;
 using Renlaza.Common.Exceptions;
-using Renlaza.Common.Logger;
 using System.Linq;
 
 namespace Renlaza.ASMS.Data.Access

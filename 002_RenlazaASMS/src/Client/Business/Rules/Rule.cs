@@ -19,7 +19,7 @@ namespace Renlaza.ASMS.Business.Rules
     /// Gestiona las operaciones relacionadas con reglas.
     /// </summary>
     /// <seealso cref="Renlaza.ASMS.Interfaces.IRule" />
-    public class Rule : IRule
+    public class Rule : Interfaces.IRule
     {
         private readonly BaseContext context;
         private readonly Lazy<RuleDAO> lazyModuleRule;

@@ -7,7 +7,6 @@ using Renlaza.Common.Data.Access;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Interfaces;
 using Renlaza.Component.Survey.Entities;
-using Renlaza.Component.Survey.Business;
 using Renlaza.Component.Survey.Interfaces;
 using Renlaza.Component.Util;
 using Microsoft.Practices.Unity;

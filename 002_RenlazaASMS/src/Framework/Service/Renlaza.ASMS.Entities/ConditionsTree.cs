@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Text.RegularExpressions;
 
 namespace Renlaza.ASMS.Entities
@@ -481,7 +481,7 @@ namespace Renlaza.ASMS.Entities
             {
                 if (!string.IsNullOrWhiteSpace(text))
                 {
-                    Expression exp = DynamicExpression.Parse(typeof(bool), ParseString(text));
+                    Expression exp = DynamicExpressionParser.ParseLambda(ParsingConfig.Default, false, new ParameterExpression[0], typeof(bool), ParseString(text)).Body;
                     return new CleanConditionVisitor().Visit(exp);
                 }
                 else

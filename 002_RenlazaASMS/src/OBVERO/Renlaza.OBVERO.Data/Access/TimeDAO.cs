@@ -1,11 +1,11 @@
-using Renlaza.OBVERO.Data.Context;
-using Renlaza.OBVERO.Entities;
-using Renlaza.OBVERO.Exceptions;
+using Renlaza.ASMS.Data.Context;
+using Renlaza.ASMS.Entities;
+using Renlaza.ASMS.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Renlaza.OBVERO.Data.Access
+namespace Renlaza.ASMS.Data.Access
 {
     /// <summary>
     /// Data Access for Time

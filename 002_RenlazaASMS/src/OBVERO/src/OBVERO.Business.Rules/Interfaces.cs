@@ -2,18 +2,18 @@ namespace Renlaza.OBVERO.Business.Rules
 {
     using System.Collections.Generic;
     using Renlaza.Common.Exceptions;
-    using Renlaza.OBVERO.Data.Context;
+    using Renlaza.ASMS.Data.Context;
     using System;
-    using Renlaza.OBVERO.Exceptions;
-    using Renlaza.OBVERO.Entities;
+    using Renlaza.ASMS.Exceptions;
+    using Renlaza.ASMS.Entities;
     using System.Xml.Serialization;
     using System.Xml.Xsl;
-    using Renlaza.OBVERO.Data.Access;
+    using Renlaza.ASMS.Data.Access;
     using System.Security.Permissions;
     using System.Linq.Expressions;
     using Microsoft.Practices.Unity;
 
-    public class Interfaces : Renlaza.OBVERO.Interfaces.IInterfaces
+    public class Interfaces : Renlaza.ASMS.Interfaces.IInterfaces
 	{
         private readonly BaseContext context;
 
@@ -23,7 +23,7 @@ namespace Renlaza.OBVERO.Business.Rules
 
         private readonly Lazy<InterfaceStatusDAO> lazyModuleStatus;
 
-        private readonly Microsoft.Practices.Unity.IUnityContainer Container;
+        private readonly IUnityContainer Container;
 
         private InterfaceDAO moduleInterface
         {
@@ -49,7 +49,7 @@ namespace Renlaza.OBVERO.Business.Rules
             }
         }
 
-        public Interfaces(BaseContext _context, Lazy<InterfaceDAO> _lazyModuleInterface, Lazy<InterfaceBuiltinDAO> _lazyModuleBuiltin, Lazy<InterfaceStatusDAO> _lazyModuleStatus, Microsoft.Practices.Unity.IUnityContainer _Container)
+        public Interfaces(BaseContext _context, Lazy<InterfaceDAO> _lazyModuleInterface, Lazy<InterfaceBuiltinDAO> _lazyModuleBuiltin, Lazy<InterfaceStatusDAO> _lazyModuleStatus, IUnityContainer _Container)
         {
             this.context = _context;
             this.lazyModuleInterface = _lazyModuleInterface;
@@ -434,7 +434,7 @@ namespace Renlaza.OBVERO.Business.Rules
             var builtin = this.moduleBuiltin.GetObject(id);
             if (builtin != null)
             {
-                Renlaza.OBVERO.Interfaces.ISearchable instance = Container.Resolve<Renlaza.OBVERO.Interfaces.ISearchable>(builtin.ClassName);
+                Renlaza.ASMS.Interfaces.ISearchable instance = Container.Resolve<Renlaza.ASMS.Interfaces.ISearchable>(builtin.ClassName);
                 listResult = instance.ListSearchValues(filter, projectId, modelId, itemType, builtin.Member);
             }
             return listResult;

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Renlaza.OBVERO.Entities;
-using Renlaza.OBVERO.Data.Access;
-using Renlaza.OBVERO.Exceptions;
+using Renlaza.ASMS.Entities;
+using Renlaza.ASMS.Data.Access;
+using Renlaza.ASMS.Exceptions;
 using System.Security.Permissions;
-using Renlaza.OBVERO.Interfaces;
-using Renlaza.OBVERO.Data.Context;
+using Renlaza.ASMS.Interfaces;
+using Renlaza.ASMS.Data.Context;
 using System.Data.Entity;
 
-namespace Renlaza.OBVERO.Business.Rules
+namespace Renlaza.ASMS.Business.Rules
 {
     public class Routing : IRouting
     {

@@ -2,7 +2,6 @@ using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
 using Renlaza.Common.Exceptions;
-using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,7 +106,7 @@ namespace Renlaza.ASMS.Data.Access
 		/// <returns>Lista de usuarios.</returns>
 		public List<UserInfo> Search(string filter, bool onlyActive, RenlazaType? type = null)
 		{
-			return this.List(this.GeneralClause(onlyActive, type).And(this.WhereClause(filter)));
+			return this.List(this.GeneralClause(onlyActive, type, (int?)null).And(this.WhereClause(filter)));
 		}
 
 		/// <summary>
@@ -146,7 +145,7 @@ namespace Renlaza.ASMS.Data.Access
 		/// <returns>Devuelve la lista de usuarios</returns>
 		public List<UserInfo> ListSearch(string filter, bool onlyActive)
 		{
-			return this.List(this.GeneralClause(onlyActive).And(this.WhereClause(filter)));
+			return this.List(this.GeneralClause(onlyActive, null, (int?)null).And(this.WhereClause(filter)));
 		}
 
 		/// <summary>
@@ -157,7 +156,7 @@ namespace Renlaza.ASMS.Data.Access
 		/// <returns>Lista de usuarios.</returns>
 		public List<UserInfo> List(bool onlyActive, RenlazaType type)
 		{
-			return this.List(this.GeneralClause(onlyActive, type));
+			return this.List(this.GeneralClause(onlyActive, type, (int?)null));
 		}
 
 		/// <summary>

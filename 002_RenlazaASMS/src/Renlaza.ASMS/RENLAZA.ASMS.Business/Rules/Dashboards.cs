@@ -6,6 +6,7 @@ using Renlaza.Common.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SortDirectionCode = Renlaza.ASMS.Entities.SortDirectionCode;
 
 namespace Renlaza.ASMS.Business.Rules
 {

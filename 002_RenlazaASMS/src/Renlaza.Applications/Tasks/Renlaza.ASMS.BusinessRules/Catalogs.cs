@@ -9,7 +9,6 @@ namespace Renlaza.ASMS.Business.Rules
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Renlaza.ASMS.Utilities;
 
     /// <summary>
     /// Representa las reglas de negocio de operaciones sobre base de datos

@@ -1,7 +1,6 @@
-namespace Renlaza.OBVERO.Business.Rules
+namespace Renlaza.ASMS.Business.Rules
 {
     using Renlaza.Common.Exceptions;
-    using Common.Attributes;
     using Data.Access;
     using Data.Context;
     using Entities;

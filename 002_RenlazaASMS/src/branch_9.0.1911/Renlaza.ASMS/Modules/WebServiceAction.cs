@@ -4,21 +4,11 @@ using System.Diagnostics.CodeAnalysis;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.ASMS.Factories;
-using Renlaza.ASMS.Static;
 using Renlaza.Common;
-using Renlaza.Common.Action;
-using Renlaza.Common.CustomerProvider;
 using Renlaza.Common.Extensions;
 using Renlaza.Common.Infraestructure;
-using Renlaza.Common.Language;
-using Renlaza.Common.Queries;
-using Renlaza.Common.Serialization;
-using Renlaza.Common.Setting;
 using Renlaza.Common.Exceptions;
 using Microsoft.Practices.Unity;
-using SaasDataContext = Renlaza.ASMS.Data.SqlDataContext;
-using Renlaza.Common.Specification;
-using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using System.Web.Script.Serialization;
 
 namespace Renlaza.ASMS.Modules

@@ -1,11 +1,11 @@
-namespace Renlaza.OBVERO.Modules
+namespace Renlaza.ASMS.Modules
 {
     using System;
     using System.Collections.Generic;
     using System.Globalization;
 
-    using Renlaza.OBVERO.Entities;
-    using Renlaza.OBVERO.Interfaces;
+    using Renlaza.ASMS.Entities;
+    using Renlaza.ASMS.Interfaces;
     using Renlaza.Common.Entities;
     using Renlaza.Common.Exceptions;
     using Renlaza.Common.Infraestructure;

@@ -9,7 +9,7 @@ namespace Renlaza.ASS.Data.Access
     /// <summary>
     /// Clase Dao (DataSource) para gestionar el acceso a la tabla de ArticleOpened
     /// </summary>
-    public class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
+    public partial class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
     {
         public override List<ArticleOpenedInfo> List(IQueryable<ArticleOpenedInfo> query, int userId)
         {

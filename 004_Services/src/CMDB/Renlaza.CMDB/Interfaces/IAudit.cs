@@ -1,4 +1,3 @@
-using Renlaza.Common.Entities;
 using Renlaza.CMDB.Entities;
 
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Renlaza.CMDB.Data.Access
 {
-	public class CIOpenedDAO : CIDAO<Renlaza.CMDB.Entities.CIOpenedInfo>
+	public partial class CIOpenedDAO : CIDAO<Renlaza.CMDB.Entities.CIOpenedInfo>
 	{
 		public override List<Renlaza.CMDB.Entities.CIOpenedInfo> List(IQueryable<Renlaza.CMDB.Entities.CIOpenedInfo> query)
 		{

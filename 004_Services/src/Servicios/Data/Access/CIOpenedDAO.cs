@@ -2,7 +2,6 @@ using Renlaza.ASMS.Entities;
 using Renlaza.CMDB.Entities;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Exceptions;
-using Renlaza.Infrastructure.DataAccess.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,7 +14,7 @@ namespace Renlaza.CMDB.Data.Access
     /// <summary>
     /// Clase CIDAO  que abastece de funciones los llamados del BPL de CIs
     /// </summary>
-    public class CIOpenedDAO : CIDAO<CIOpenedInfo>
+    public partial class CIOpenedDAO : CIDAO<CIOpenedInfo>
     {
         #region methods
 

@@ -8,7 +8,7 @@ namespace Renlaza.QUAMELIO.Data.Access
     using Renlaza.CMDB.Entities;
     using System;
     using System.Linq;
-    using System.Linq.Dynamic;
+    using System.Linq.Dynamic.Core;
     using System.Linq.Expressions;
 
     /// <summary>
@@ -33,17 +33,17 @@ namespace Renlaza.QUAMELIO.Data.Access
 
         private Expression<Func<TEntityType, bool>> UserClause(string text, params object[] values)
         {
-            return UserClause(System.Linq.Dynamic.DynamicExpression.ParseLambda<UserInfo, bool>(text, values));
+            return UserClause(DynamicExpressionParser.ParseLambda<UserInfo, bool>(ParsingConfig.Default, false, text, values));
         }
 
         private Expression<Func<TEntityType, bool>> CompanyClause(string text, params object[] values)
         {
-            return CompanyClause(System.Linq.Dynamic.DynamicExpression.ParseLambda<CompanyInfo, bool>(text, values));
+            return CompanyClause(DynamicExpressionParser.ParseLambda<CompanyInfo, bool>(ParsingConfig.Default, false, text, values));
         }
 
         private Expression<Func<TEntityType, bool>> CiClause(string text, params object[] values)
         {
-            return CiClause(System.Linq.Dynamic.DynamicExpression.ParseLambda<CIInfo, bool>(text, values));
+            return CiClause(DynamicExpressionParser.ParseLambda<CIInfo, bool>(ParsingConfig.Default, false, text, values));
         }
 
         private Expression<Func<TEntityType, bool>> TimeClause(string type, int timeId, ExpressionType operatorType, object objectValue)

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Renlaza.QUAMELIO.Data.Access
 {
-    public class ItemDWLastDAO : ItemDAO<ItemDWLastInfo>
+    public partial class ItemDWLastDAO : ItemDAO<ItemDWLastInfo>
     {
         public ItemDWLastDAO(QUAMELIOContext context) : base(context) {}
 

@@ -5,8 +5,6 @@ using System;
 using System.Data.Entity;
 using System.Linq.Expressions;
 using System.Data.SqlClient;
-using Renlaza.QUAMELIO.Core.Properties;
-using Renlaza.Common.Logger;
 using Renlaza.Common.Exceptions;
 using System.Data.Entity.Core.Objects;
 

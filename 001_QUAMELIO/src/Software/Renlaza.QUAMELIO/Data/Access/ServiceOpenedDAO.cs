@@ -7,7 +7,7 @@ using System.Linq.Expressions;
 
 namespace Renlaza.QUAMELIO.Data.Access
 {
-    public class ServiceOpenedDAO : ServiceDAO<ServiceOpenedInfo>
+    public partial class ServiceOpenedDAO : ServiceDAO<ServiceOpenedInfo>
     {
         public override Expression<Func<ServiceOpenedInfo, bool>> GeneralClause(
             RenlazaType[] types = null,

@@ -1,4 +1,3 @@
-using Renlaza.QUAMELIO.Data.Access.Common;
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Entities;

@@ -1,11 +1,8 @@
 using Renlaza.QUAMELIO.Data.Context;
-using Renlaza.QUAMELIO.Resources;
 using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Exceptions;
 using Renlaza.Common.Data;
 using Renlaza.Common.Exceptions;
-using Renlaza.Common.Logger;
-using Renlaza.Common.Queries;
 using Renlaza.QUAMELIO.Entities;
 using System;
 using System.Collections.Generic;

@@ -8,24 +8,10 @@ using System.Web;
 using Renlaza.ASMS.Interfaces;
 using System.Linq;
 using System.Web.Script.Serialization;
-using Renlaza.ASMS.Interfaces.Pipelines;
-using Renlaza.QUAMELIO.Presentation.Models;
-using Renlaza.ASMS.Entities.Pipelines;
-using Renlaza.ASMS.Entities.Custom;
 using System.Linq.Expressions;
-using Renlaza.ASMS.Entities.Mailing;
 using Renlaza.ASMS.Data;
 using Constants = Renlaza.ASMS.Entities.Constants;
-using Renlaza.ASMS.Exceptions.Handler;
 using Renlaza.QUAMELIO.Data.Access;
-using Renlaza.QUAMELIO.Platform.PropertyFile;
-using Renlaza.QUAMELIO.Platform.ResourceFile;
-using Renlaza.QUAMELIO.SDKModules.ModuleContext;
-using Renlaza.QUAMELIO.SDKModules.Security;
-using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
-using Telerik.Windows.Documents.Spreadsheet.Model;
-using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
-using Renlaza.QUAMELIO.Security;
 using Renlaza.Common.Exceptions;
 
 namespace Renlaza.QUAMELIO.Business.Rules

@@ -1,9 +1,6 @@
 using Renlaza.ASMS.Data.Context;
-using Renlaza.ASMS.Data.Context.Interface;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
-using Renlaza.ASMS.Infraestructure;
-using Renlaza.Common.Constants;
 using Renlaza.Component.Util;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -10,7 +10,6 @@ namespace Renlaza.ASMS.Data.Access
     using Renlaza.ASMS.Exceptions;
     using Renlaza.Common.Exceptions;
 
-    using Microsoft.Practices.Unity;
 
     /// <summary>
     /// Data access object RiskQuestion.

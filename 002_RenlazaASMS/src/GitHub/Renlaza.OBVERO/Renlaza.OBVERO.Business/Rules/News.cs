@@ -1,24 +1,22 @@
-using Renlaza.OBVERO.Business.Properties;
-using Renlaza.OBVERO.Data.Access;
-using Renlaza.OBVERO.Data.Context;
-using Renlaza.OBVERO.Entities;
-using Renlaza.OBVERO.Exceptions;
-using Renlaza.OBVERO.Interfaces;
+using Renlaza.ASMS.Data.Access;
+using Renlaza.ASMS.Data.Context;
+using Renlaza.ASMS.Entities;
+using Renlaza.ASMS.Exceptions;
+using Renlaza.ASMS.Interfaces;
 using Renlaza.Common.Data.Access;
-using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;
 using System.Security.Permissions;
 
-namespace Renlaza.OBVERO.Business.Rules
+namespace Renlaza.ASMS.Business.Rules
 {
     public class News : INews
     {
-        private readonly OBVEROContext context;
+        private readonly ASMSContext context;
         private readonly Lazy<NewsDAO> lazyModuleNews;
         private NewsDAO moduleNews => lazyModuleNews.Value;
 
-        public News(OBVEROContext _context, Lazy<NewsDAO> _LazyModuleNews)
+        public News(ASMSContext _context, Lazy<NewsDAO> _LazyModuleNews)
         {
             context = _context;
             lazyModuleNews = _LazyModuleNews;

@@ -1,10 +1,8 @@
-using Renlaza.OBVERO.Business.Properties;
-using Renlaza.OBVERO.Data.Access;
-using Renlaza.OBVERO.Data.Context;
-using Renlaza.OBVERO.Entities;
-using Renlaza.OBVERO.Exceptions;
-using Renlaza.OBVERO.Interfaces;
-using Microsoft.Practices.Unity;
+using Renlaza.ASMS.Data.Access;
+using Renlaza.ASMS.Data.Context;
+using Renlaza.ASMS.Entities;
+using Renlaza.ASMS.Exceptions;
+using Renlaza.ASMS.Interfaces;
 using Org.Reddragonit.BpmEngine;
 using Org.Reddragonit.BpmEngine.Interfaces;
 using System;
@@ -14,7 +12,7 @@ using System.Security.Permissions;
 using System.Xml;
 using Renlaza.Common.Data.Access;
 
-namespace Renlaza.OBVERO.Business.Rules
+namespace Renlaza.ASMS.Business.Rules
 {
 	public class Process : IProcess
 	{

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
-using Microsoft.Practices.Unity.InterceptionExtension;
 using Renlaza.ASMS.Exceptions;
 using Renlaza.Common.Exceptions;
 

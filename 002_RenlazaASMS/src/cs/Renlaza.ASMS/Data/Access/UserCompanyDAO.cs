@@ -1,6 +1,5 @@
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
-using Microsoft.Practices.Unity.InterceptionExtension;
 using Renlaza.ASMS.Exceptions;
 
 namespace Renlaza.ASMS.Data.Access

@@ -4,7 +4,6 @@ namespace Renlaza.CMDB.Data.Access
 	using System.Collections.Generic;
 	using System.Linq;
 
-	using Renlaza.ASMS.Data.Exceptions;
 	using Renlaza.ASMS.Entities;
 	using Renlaza.CMDB.Entities;
 

@@ -10,7 +10,7 @@ namespace Renlaza.CMDB.Data.Access
     /// <summary>
     /// Clase de acceso a datos de CIOpened
     /// </summary>
-    public class CIOpenedDAO : CIDAO<CIOpenedInfo>
+    public partial class CIOpenedDAO : CIDAO<CIOpenedInfo>
     {
         #region Public Methods
 

@@ -9,7 +9,7 @@ namespace Renlaza.QUAMELIO.Data.Access
     /// <summary>
     /// Clase para el manejo de datos de Base Dw
     /// </summary>
-    public class ItemDWLastDAO : ItemDAO<ItemDWLastInfo>
+    public partial class ItemDWLastDAO : ItemDAO<ItemDWLastInfo>
     {
 
         /// <summary>

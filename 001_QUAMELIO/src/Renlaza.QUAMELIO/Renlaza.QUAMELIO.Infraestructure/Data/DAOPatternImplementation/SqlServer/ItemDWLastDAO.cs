@@ -10,7 +10,7 @@ namespace Renlaza.QUAMELIO.Data.Access
     /// <summary>
     /// Data access object of Item, for Sql Server database.
     /// </summary>
-    public class ItemDWLastDAO : ItemDAO<ItemDWLastInfo>
+    public partial class ItemDWLastDAO : ItemDAO<ItemDWLastInfo>
     {
         /// <summary>
         /// Returns a list of ItemDWLastInfo object, using the filter criteria.

@@ -9,7 +9,7 @@ using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Infrastructure;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 
 namespace Renlaza.ASMS.Data.Access
@@ -942,7 +942,7 @@ namespace Renlaza.ASMS.Data.Access
 		/// <returns>Retorna expresión</returns>
 		public virtual Expression<Func<TEntityType, bool>> ParsedClause(string text)
 		{
-			return (text != null) ? DynamicExpression.ParseLambda<TEntityType, bool>(text) : (x) => true;
+			return (text != null) ? DynamicExpressionParser.ParseLambda<TEntityType, bool>(ParsingConfig.Default, false, text) : (x) => true;
 		}
 
 		/// <summary>
@@ -953,7 +953,7 @@ namespace Renlaza.ASMS.Data.Access
 		/// <returns>Retorna expresión</returns>
 		public virtual Expression<Func<TEntityType, TKey>> OrderClause<TKey>(string text)
 		{
-			return DynamicExpression.ParseLambda<TEntityType, TKey>(text);
+			return DynamicExpressionParser.ParseLambda<TEntityType, TKey>(ParsingConfig.Default, false, text);
 		}
 
 		/// <summary>
@@ -964,7 +964,7 @@ namespace Renlaza.ASMS.Data.Access
 		/// <returns>Retorna expresión</returns>
 		public Expression<Func<TEntityType, TResult>> SelectClause<TResult>(string text)
 		{
-			return DynamicExpression.ParseLambda<TEntityType, TResult>(text);
+			return DynamicExpressionParser.ParseLambda<TEntityType, TResult>(ParsingConfig.Default, false, text);
 		}
 
         /// <summary>

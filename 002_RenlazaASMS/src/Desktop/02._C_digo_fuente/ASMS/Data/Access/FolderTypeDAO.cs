@@ -1,7 +1,6 @@
 using System.Data.Entity;
 using System.Linq.Expressions;
 using Renlaza.ASMS.Data.Context;
-using Renlaza.ASMS.Data.Interfaces;
 using Renlaza.ASMS.Entities;
 using Renlaza.Common;
 

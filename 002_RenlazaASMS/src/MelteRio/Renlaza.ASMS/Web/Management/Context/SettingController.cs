@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Web.SessionState;
 using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Entities;
-using Renlaza.Common.Configuration;
+using SettingInfo = Renlaza.ASMS.Entities.SettingInfo;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Infraestructure;
 

@@ -10,7 +10,7 @@ namespace Renlaza.ASS.Data.Access
     /// <summary>
     /// Define todas las operaciones CRUD disponibles por la clase <see cref="ArticleOpenedInfo"/>
     /// </summary>
-    public class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
+    public partial class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
     {
         #region Listar
         /// <summary>
@@ -27,7 +27,7 @@ namespace Renlaza.ASS.Data.Access
         [ExceptionCallHandler()]
         public List<ArticleOpenedInfo> ListLastVisited(int top, int userId, bool onlyPublic, int? projectId = null, int? folderId = null, int? typeId = null)
         {
-            var innerJoin = context.ArticlesOpened.Where(GeneralClause(onlyPublic, projectId, folderId, typeId, Common))
+            var innerJoin = context.ArticlesOpened.Where(GeneralClause(onlyPublic, projectId, folderId, typeId, ASMS.Entities.RepositoryType.Common))
                 .GroupJoin(
                     context.Favorites.Where(f => f.UserId == userId),
                     art => art.Id,
@@ -87,7 +87,7 @@ namespace Renlaza.ASS.Data.Access
         public List<ArticleOpenedInfo> ListTopMostVisited(int top, bool onlyPublic, int? projectId = null, int? folderId = null, int? typeId = null)
         {
             return ListTop(
-                GeneralClause(onlyPublic, projectId, folderId, typeId, Common),
+                GeneralClause(onlyPublic, projectId, folderId, typeId, ASMS.Entities.RepositoryType.Common),
                 x => x.HitTotal, Descending, top);
         }
         #endregion

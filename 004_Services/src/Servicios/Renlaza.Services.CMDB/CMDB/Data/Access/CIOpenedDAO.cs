@@ -1,6 +1,5 @@
 using Renlaza.ASMS.Entities;
 using Renlaza.CMDB.Entities;
-using Renlaza.CMDB.Entities.Base;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
@@ -8,7 +7,7 @@ using System.Linq.Expressions;
 namespace Renlaza.CMDB.Data.Access
 {
     /// <inheritdoc />
-    public class CIOpenedDAO : CIDAO<CIOpenedInfo>
+    public partial class CIOpenedDAO : CIDAO<CIOpenedInfo>
     {
         /// <inheritdoc/>
         public override Expression<Func<CIOpenedInfo, bool>> GeneralClause(int[] projectIds = null, int[] folderIds = null, int[] categoryIds = null, RenlazaType[] types = null, RepositoryType repository = RepositoryType.Standard)

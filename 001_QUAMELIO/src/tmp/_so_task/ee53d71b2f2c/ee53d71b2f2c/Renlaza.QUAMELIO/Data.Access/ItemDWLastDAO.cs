@@ -7,10 +7,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.ASMS.Exceptions;
-using Renlaza.ASMS.Utils;
-using Renlaza.Common.Configuration;
 using Renlaza.Common.Exceptions;
-using Renlaza.ASMS.Configuration;
 using Renlaza.ASMS.Entities;
 
 #endregion

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Renlaza.ASS.Data.Access
 {
-    public class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
+    public partial class ArticleOpenedDAO : ArticleDAO<ArticleOpenedInfo>
     {
         [ExceptionCallHandler(PolicyType.Default)]
         public List<ArticleOpenedInfo> ListTopMostVisitedbyUser(int top, int userId, bool onlyPublic, int? projectId = null, int? folderId = null, int? typeId = null)

@@ -11,7 +11,7 @@ namespace Renlaza.CMDB.Data.Access
     /// <summary>
     /// <see cref="CIOpenedInfo"/>
     /// </summary>
-    public class CIOpenedDAO : CIDAO<CIOpenedInfo>
+    public partial class CIOpenedDAO : CIDAO<CIOpenedInfo>
     {
         #region Public methods 
 

@@ -10,7 +10,7 @@ namespace Renlaza.CMDB.Data.Access
     /// <summary>
     /// entidad para acceder, actualizar, insertar y eliminar CIOpenedDAO
     /// </summary>
-    public class CIOpenedDAO : CIDAO<CIOpenedInfo>
+    public partial class CIOpenedDAO : CIDAO<CIOpenedInfo>
     {
         /// <summary>
         /// metodo para buscar ci por filtros, sin tener en cuenta cis relacionadas con un item 

@@ -1,0 +1,13 @@
+namespace Renlaza.Common.Entities
+{
+    /// <summary>
+    /// Tipo de proveedor de autenticacion
+    /// </summary>
+    public enum AuthenticationType
+    {
+        /// <summary>
+        /// Directorio LDAP
+        /// </summary>
+        LDAP
+    }
+}

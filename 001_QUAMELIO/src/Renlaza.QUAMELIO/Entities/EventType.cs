@@ -1,0 +1,9 @@
+namespace Renlaza.QUAMELIO.Entities
+{
+    /// <summary>
+    /// Tipos de eventos.
+    /// </summary>
+    public enum EventType
+    {
+    }
+}

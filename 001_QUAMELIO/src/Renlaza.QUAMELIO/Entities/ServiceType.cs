@@ -1,0 +1,9 @@
+namespace Renlaza.QUAMELIO.Entities
+{
+    /// <summary>
+    /// Tipos de servicios.
+    /// </summary>
+    public enum ServiceType
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace Renlaza.ASMS.Entities
+{
+    /// <summary>
+    /// Tipos de costos.
+    /// </summary>
+    public enum CostType
+    {
+        /// <summary>
+        /// Ingreso.
+        /// </summary>
+        Income = 1
+    }
+}
