@@ -52,6 +52,7 @@ namespace Renlaza.Backend.Tests.CMDB
             container.RegisterType<IRelationType, RelationTypes>();
             Named(container.Resolve<IRelationType>());
             Named<IHistory>(container.Resolve<History>());
+            // Fields, Folders, Rule y User no están aún en el build: stand-ins que registran las llamadas
             Named(Fake<IFields>(i => i.Method.Name == "AddbyItem" && i.Arguments[2] is int p && p == -1 ? throw new InvalidOperationException() : null));
             Named(Fake<IFolders>());
             Named(Fake<IRule>());
@@ -89,10 +90,32 @@ namespace Renlaza.Backend.Tests.CMDB
             module.AddCI(parent.Id, child.Id, relation);
             Assert.Equal(new[] { child.Id }, module.ListbyParent(parent.Id, relation).Select(x => x.Id));
             Assert.Equal(new[] { parent.Id }, module.ListbyChild(child.Id, relation).Select(x => x.Id));
+            Assert.Equal(new[] { child.Id }, module.ListbyParentRules(parent.Id, relation).Select(x => x.Id));
+            Assert.Equal(new[] { parent.Id }, module.ListbyChildRules(child.Id, relation).Select(x => x.Id));
             Assert.Equal("Depende de", context.CISelfDWs.Single(x => x.ParentId == parent.Id).SourceName);
 
             module.DeleteCI(parent.Id, child.Id, relation);
             Assert.Empty(module.ListbyParent(parent.Id, relation));
+        }
+
+        [Fact]
+        public void RelatesToItemsEventsAndArticles_WithTheirHistoricRows_AndUnrelates()
+        {
+            int item = Unique.Id(), evt = Unique.Id(), article = Unique.Id();
+            var ci = module.Add(New("srv-item"), project);
+            module.AddItem(item, ci.Id, relation);
+            module.AddEvent(evt, ci.Id, relation);
+            module.AddArticle(article, ci.Id, relation);
+
+            Assert.Equal(new[] { ci.Id }, module.ListbyItem(item, relation).Concat(module.ListbyItemRules(item, relation)).Select(x => x.Id).Distinct());
+            Assert.Equal(new[] { ci.Id }, module.ListbyEvent(evt, relation).Select(x => x.Id));
+            Assert.Equal(new[] { ci.Id }, module.ListbyArticle(article, relation).Concat(module.ListbyArticleRules(article, relation)).Select(x => x.Id).Distinct());
+            Assert.Equal(3, context.CIItemDWs.Count(x => x.ParentId == item) + context.EventCIDWs.Count(x => x.ParentId == evt) + context.ArticleCIDWs.Count(x => x.ChildId == article));
+
+            module.DeleteItem(item, ci.Id, relation);
+            module.DeleteEvent(evt, ci.Id, relation);
+            module.DeleteArticle(article, ci.Id, relation);
+            Assert.Empty(module.ListbyItem(item, relation).Concat(module.ListbyEvent(evt, relation)).Concat(module.ListbyArticle(article, relation)));
         }
 
         [Fact]
