@@ -3,6 +3,7 @@ namespace Renlaza.OBVERO.Factories
     using Renlaza.ASMS.Business.Rules;
     using Renlaza.ASMS.Data.Access;
     using Renlaza.ASMS.Data.Context;
+    using Renlaza.ASMS.Factories;
     using Renlaza.ASMS.Interfaces;
     using Microsoft.Practices.Unity;
     using Microsoft.Practices.Unity.InterceptionExtension;

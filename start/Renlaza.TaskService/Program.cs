@@ -1,0 +1,54 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using Renlaza.ASMS.Factories;
+using Renlaza.Common.Entities;
+using Renlaza.Common.Infraestructure;
+using Unity;
+
+namespace Renlaza.TaskService
+{
+    /// <summary>
+    /// Servicio de tareas de la suite: prepara la aplicacion (contenedor con las fabricas de los productos, tenant y
+    /// codigo de aplicacion del archivo de configuracion) y ejecuta los modulos segun su programacion.
+    /// Con "--once" ejecuta una vez cada modulo programado y termina (codigo de salida 1 si alguna ejecucion fallo).
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// Inicia el servicio.
+        /// </summary>
+        /// <param name="args">Argumentos ("--once")</param>
+        /// <returns>Codigo de salida</returns>
+        public static int Main(string[] args)
+        {
+            Trace.Listeners.Add(new RunTraceListener());
+            Trace.AutoFlush = true;
+
+            IUnityContainer container = new UnityContainer();
+            container.AddExtension(new ASMSFactory());
+            ApplicationContext.Instance = new ApplicationInstance
+            {
+                ApplicationContainer = container,
+                AppCode = (ApplicationCode)Enum.Parse(typeof(ApplicationCode), ConfigurationManager.AppSettings["AppCode"]),
+                TenantId = ConfigurationManager.AppSettings["TenantId"],
+                SessionTimeOut = int.Parse(ConfigurationManager.AppSettings["SessionTimeOut"])
+            };
+
+            var schedules = Schedule.Load();
+            if (args.Contains("--once"))
+            {
+                int failed = schedules.Count(schedule => !schedule.Run());
+                return failed == 0 ? 0 : 1;
+            }
+            foreach (var schedule in schedules)
+            {
+                schedule.Start();
+            }
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+    }
+}
