@@ -125,7 +125,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         private Expression<Func<SlaCiInfo, bool>> SpecificClause(int? serviceId, int? slaId, int? ciId, RenlazaType? type)
         {
 
-            var result = ExpressionExtension.True<SlaCiInfo>();
+            Expression<Func<SlaCiInfo, bool>> result = x => true;
 
             if (serviceId.HasValue)
                 result = result.And(x => x.ServiceId == serviceId.Value);

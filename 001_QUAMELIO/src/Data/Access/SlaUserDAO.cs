@@ -196,7 +196,7 @@ namespace Renlaza.QUAMELIO.Data.Access
             var daoUser = new UserDAO(this.context);
 
             //Filtro para usar en Users
-            var userFilter = daoUser.WhereClause(filter);
+            Expression<Func<UserInfo, Boolean>> userFilter = x => x.Name.ToUpper().Contains(filter) || x.UserName.ToUpper().Contains(filter) || x.Email.ToUpper().Contains(filter);
             var userGeneralFilter = daoUser.GeneralClause(onlyActive, type, projectId);
 
             return ListSearch(SpecificClause(serviceId, slaId, null, type), userFilter.And(userGeneralFilter)).OrderBy(x => x.ItemName).ToList();
@@ -245,7 +245,8 @@ namespace Renlaza.QUAMELIO.Data.Access
         {
             // Instancia UserDAO
             var dao = new UserDAO(this.context);
-            var filterUser = dao.WhereClause(filter);
+            var text = filter.Trim().ToUpper();
+            Expression<Func<UserInfo, Boolean>> filterUser = x => x.Name.ToUpper().Contains(text) || x.UserName.ToUpper().Contains(text) || x.Email.ToUpper().Contains(text);
 
             Expression<Func<UserInfo, Boolean>> filterProject =
                        x => context.ProjectUsers.Where(s => s.ProjectId == projectId && s.Type == type).Select(s => s.UserId).Contains(x.Id)

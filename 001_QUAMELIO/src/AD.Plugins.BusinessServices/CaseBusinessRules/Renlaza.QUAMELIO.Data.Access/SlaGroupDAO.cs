@@ -223,7 +223,7 @@ namespace Renlaza.QUAMELIO.Data.Access
             ServiceStage? stage = null;
             if (onlyActive)
                 stage = ServiceStage.Operation;
-            return ListSearch(SpecificClause(null, slaId, groupId, type), serviceOpenedDAO.WhereClause(filter).And(serviceOpenedDAO.GeneralClause(caseType, projectId, null, stage))).OrderBy(x => x.ServiceName).ToList();
+            return ListSearch(SpecificClause(null, slaId, groupId, type), null, serviceOpenedDAO.WhereClause(filter).And(serviceOpenedDAO.GeneralClause(caseType, projectId, null, stage))).OrderBy(x => x.ServiceName).ToList();
         }
 
         /// <summary>

@@ -136,7 +136,7 @@ namespace Renlaza.QUAMELIO.Data.Access
 
             if (projectId.HasValue && type.HasValue)
             {
-                expr = expr.And(x => x.ProjectId == projectId.Value && x.CaseType == (int?)type);
+                expr = expr.And(x => x.ProjectId == projectId.Value && x.CaseType == type);
             }
 
             return expr;
