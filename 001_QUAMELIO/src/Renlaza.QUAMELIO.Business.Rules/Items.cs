@@ -29,13 +29,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstResult = moduleOpenedInfo.List(project: projectId, type: type, client: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleOpenedInfo.List(text: null, filter: null, projectId: projectId, type: type, customerId: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstResult = moduleAllInfo.List(project: projectId, type: type, client: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleAllInfo.List(text: null, filter: null, projectId: projectId, type: type, customerId: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstResult = moduleClosedInfo.List(project: projectId, type: type, client: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleClosedInfo.List(text: null, filter: null, projectId: projectId, type: type, customerId: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
             return lstResult;
@@ -57,13 +57,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstResult = moduleOpenedInfo.List(project: projectIds, types: types, client: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleOpenedInfo.List(text: null, filter: null, projectIds: projectIds, types: types, customerId: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstResult = moduleAllInfo.List(project: projectIds, types: types, client: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleAllInfo.List(text: null, filter: null, projectIds: projectIds, types: types, customerId: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstResult = moduleClosedInfo.List(project: projectIds, types: types, client: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleClosedInfo.List(text: null, filter: null, projectIds: projectIds, types: types, customerId: user, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
             return lstResult;
@@ -85,13 +85,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstResult = moduleOpenedInfo.List(project: projectIds, types: types, client: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleOpenedInfo.List(text: null, filter: null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstResult = moduleAllInfo.List(project: projectIds, types: types, client: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleAllInfo.List(text: null, filter: null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstResult = moduleClosedInfo.List(project: projectIds, types: types, client: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleClosedInfo.List(text: null, filter: null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
             return lstResult;
@@ -104,13 +104,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstResult = moduleOpened.List(project: projectId, type: type, client: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleOpened.List(text: null, filter: null, projectId: projectId, type: type, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstResult = moduleDWLast.List(project: projectId, type: type, client: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleDWLast.List(text: null, filter: null, projectId: projectId, type: type, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstResult = moduleDWLast.List(project: projectId, type: type, client: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleDWLast.List(text: null, filter: null, projectId: projectId, type: type, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
             return lstResult;
@@ -128,7 +128,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
         [ExceptionCallHandler(PolicyType.ServiceExceptionPolicy)]
         public void ListbyClientExport(Stream output, int? clientId, int? projectId, RenlazaType? type = null, PageInfo pageinfo = null, RepositoryType repository = RepositoryType.Opened)
         {
-            ExportBase(output, project: projectId, type: type, client: clientId, repository: repository, pageinfo: pageinfo);
+            ExportBase(output, text: null, filter: null, projectId: projectId, type: type, customerId: clientId, repository: repository, pageinfo: pageinfo);
         }
         #endregion
 
@@ -149,13 +149,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstResult = moduleOpenedInfo.List(company: companyId, project: projectIds, types: types, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleOpenedInfo.List(text: null, filter: null, companyId: companyId, projectIds: projectIds, types: types, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstResult = moduleAllInfo.List(company: companyId, project: projectIds, types: types, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleAllInfo.List(text: null, filter: null, companyId: companyId, projectIds: projectIds, types: types, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstResult = moduleClosedInfo.List(company: companyId, project: projectIds, types: types, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleClosedInfo.List(text: null, filter: null, companyId: companyId, projectIds: projectIds, types: types, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
             return lstResult;
@@ -168,13 +168,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstResult = moduleOpened.List(project: projectId, type: type, company: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleOpened.List(text: null, filter: null, projectId: projectId, type: type, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstResult = moduleDWLast.List(project: projectId, type: type, company: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleDWLast.List(text: null, filter: null, projectId: projectId, type: type, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstResult = moduleDWLast.List(project: projectId, type: type, company: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleDWLast.List(text: null, filter: null, projectId: projectId, type: type, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
             return lstResult;
@@ -192,7 +192,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
         [ExceptionCallHandler(PolicyType.ServiceExceptionPolicy)]
         public void ListbyCompanyExport(Stream output, int? companyId, int? projectId, RenlazaType? type = null, PageInfo pageinfo = null, RepositoryType repository = RepositoryType.Opened)
         {
-            ExportBase(output, project: projectId, type: type, company: companyId, repository: repository, pageinfo: pageinfo);
+            ExportBase(output, text: null, filter: null, projectId: projectId, type: type, companyId: companyId, repository: repository, pageinfo: pageinfo);
         }
         #endregion
 
@@ -213,13 +213,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstResult = moduleOpenedInfo.List(project: projectIds, types: types, ci: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleOpenedInfo.List(text: null, filter: null, projectIds: projectIds, types: types, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstResult = moduleAllInfo.List(project: projectIds, types: types, ci: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleAllInfo.List(text: null, filter: null, projectIds: projectIds, types: types, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstResult = moduleClosedInfo.List(project: projectIds, types: types, ci: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleClosedInfo.List(text: null, filter: null, projectIds: projectIds, types: types, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
             return lstResult;
@@ -232,13 +232,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstResult = moduleOpened.List(project: projectId, type: type, ci: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleOpened.List(text: null, filter: null, projectId: projectId, type: type, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstResult = moduleDWLast.List(project: projectId, type: type, ci: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleDWLast.List(text: null, filter: null, projectId: projectId, type: type, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstResult = moduleDWLast.List(project: projectId, type: type, ci: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstResult = moduleDWLast.List(text: null, filter: null, projectId: projectId, type: type, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
             return lstResult;
@@ -256,7 +256,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
         [ExceptionCallHandler(PolicyType.ServiceExceptionPolicy)]
         public void ListbyCIExport(Stream output, int? ciId, int? projectId, RenlazaType? type = null, PageInfo pageinfo = null, RepositoryType repository = RepositoryType.Opened)
         {
-            ExportBase(output, project: projectId, type: type, ci: ciId, repository: repository, pageinfo: pageinfo);
+            ExportBase(output, text: null, filter: null, projectId: projectId, type: type, ciId: ciId, repository: repository, pageinfo: pageinfo);
         }
         #endregion
     }

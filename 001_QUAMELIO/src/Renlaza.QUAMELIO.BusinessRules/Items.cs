@@ -99,13 +99,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstModules = moduleOpenedInfo.List(text, projectId: projectId, type: type, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleOpenedInfo.List(text, null, projectId: projectId, type: type, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstModules = moduleAllInfo.List(text, projectId: projectId, type: type, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleAllInfo.List(text, null, projectId: projectId, type: type, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstModules = moduleClosedInfo.List(text, projectId: projectId, type: type, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleClosedInfo.List(text, null, projectId: projectId, type: type, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
 
@@ -129,13 +129,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstModules = moduleOpenedInfo.List(text, projectIds: projectIds, types: types, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleOpenedInfo.List(text, null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstModules = moduleAllInfo.List(text, projectIds: projectIds, types: types, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleAllInfo.List(text, null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstModules = moduleClosedInfo.List(text, projectIds: projectIds, types: types, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleClosedInfo.List(text, null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
 
@@ -159,13 +159,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstModules = moduleOpenedInfo.List(text, projectIds: projectIds, types: types, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleOpenedInfo.List(text, null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstModules = moduleAllInfo.List(text, projectIds: projectIds, types: types, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleAllInfo.List(text, null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstModules = moduleClosedInfo.List(text, projectIds: projectIds, types: types, clientId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleClosedInfo.List(text, null, projectIds: projectIds, types: types, customerId: clientId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
 
@@ -189,13 +189,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstModules = moduleOpenedInfo.List(text, projectIds: projectIds, types: types, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleOpenedInfo.List(text, null, projectIds: projectIds, types: types, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstModules = moduleAllInfo.List(text, projectIds: projectIds, types: types, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleAllInfo.List(text, null, projectIds: projectIds, types: types, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstModules = moduleClosedInfo.List(text, projectIds: projectIds, types: types, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleClosedInfo.List(text, null, projectIds: projectIds, types: types, companyId: companyId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
 
@@ -219,13 +219,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    lstModules = moduleOpenedInfo.List(text, projectIds: projectIds, types: types, configurationItemId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleOpenedInfo.List(text, null, projectIds: projectIds, types: types, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.All:
-                    lstModules = moduleAllInfo.List(text, projectIds: projectIds, types: types, configurationItemId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleAllInfo.List(text, null, projectIds: projectIds, types: types, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
                 case RepositoryType.Closed:
-                    lstModules = moduleClosedInfo.List(text, projectIds: projectIds, types: types, configurationItemId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
+                    lstModules = moduleClosedInfo.List(text, null, projectIds: projectIds, types: types, ciId: ciId, repository: repository, pageinfo: pageinfo).Select(x => (ItemInfo)x).ToList();
                     break;
             }
 
@@ -247,13 +247,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    count = moduleOpenedInfo.Count(null, null, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleOpenedInfo.Count(null, null, projectId, type, clientId, level: AccessLevel.View);
                     break;
                 case RepositoryType.All:
-                    count = moduleAllInfo.Count(null, null, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleAllInfo.Count(null, null, projectId, type, clientId, level: AccessLevel.View);
                     break;
                 case RepositoryType.Closed:
-                    count = moduleClosedInfo.Count(null, null, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleClosedInfo.Count(null, null, projectId, type, clientId, level: AccessLevel.View);
                     break;
             }
 
@@ -277,13 +277,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    count = moduleOpenedInfo.Count(null, filterQuery, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleOpenedInfo.Count(null, filterQuery, projectId, type, clientId, level: AccessLevel.View);
                     break;
                 case RepositoryType.All:
-                    count = moduleAllInfo.Count(null, filterQuery, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleAllInfo.Count(null, filterQuery, projectId, type, clientId, level: AccessLevel.View);
                     break;
                 case RepositoryType.Closed:
-                    count = moduleClosedInfo.Count(null, filterQuery, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleClosedInfo.Count(null, filterQuery, projectId, type, clientId, level: AccessLevel.View);
                     break;
             }
 
@@ -306,13 +306,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    count = moduleOpenedInfo.Count(text, null, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleOpenedInfo.Count(text, null, projectId, type, clientId, level: AccessLevel.View);
                     break;
                 case RepositoryType.All:
-                    count = moduleAllInfo.Count(text, null, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleAllInfo.Count(text, null, projectId, type, clientId, level: AccessLevel.View);
                     break;
                 case RepositoryType.Closed:
-                    count = moduleClosedInfo.Count(text, null, projectId, type, clientId, accessLevel: AccessLevel.View);
+                    count = moduleClosedInfo.Count(text, null, projectId, type, clientId, level: AccessLevel.View);
                     break;
             }
 

@@ -73,7 +73,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         /// <param name="parentId">Identificador del ítem padre</param>
         public List<TEntityType> ListbyParentAllTypes(int parentId, RenlazaType[] type = null)
         {
-            return ListbyParent(GeneralClause(null, type, repositoryType: RepositoryType.CiOpened), f => f.ParentId == parentId);
+            return ListbyParent(GeneralClause(null, type, repository: RepositoryType.CiOpened), f => f.ParentId == parentId);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         /// <param name="parentId">Identificador del ítem padre</param>
         public List<TEntityType> ListbyClosedParentAllTypes(int parentId, RenlazaType[] type = null)
         {
-            return ListbyClosedParent(GeneralClause(null, type, repositoryType: RepositoryType.CiClosed), f => f.ParentId == parentId);
+            return ListbyClosedParent(GeneralClause(null, type, repository: RepositoryType.CiClosed), f => f.ParentId == parentId);
         }
 
         /// <summary>

@@ -286,12 +286,12 @@ namespace Renlaza.QUAMELIO.Data.Access
         }
         public List<TEntityType> ListbyChildAllTypes(int childId, RenlazaType[] type)
         {
-            return ListbyChild(GeneralClause(SubgroupsIds: null, TypeIds: type, RepositoryType: RepositoryType.Open),
+            return ListbyChild(GeneralClause(projectIds: null, types: type, repository: RepositoryType.Open),
                                f => f.ChildId == childId);
         }
         public List<TEntityType> ListbyClosedChildAllTypes(int childId, RenlazaType[] type = null)
         {
-            return ListbyClosedChild(GeneralClause(SubgroupsIds: null, TypeIds: type, RepositoryType: RepositoryType.Closed),
+            return ListbyClosedChild(GeneralClause(projectIds: null, types: type, repository: RepositoryType.Closed),
                                f => f.ChildId == childId);
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Renlaza.QUAMELIO.Entities;
-using Renlaza.QUAMELIO.Factories;
 using Renlaza.QUAMELIO.Interfaces;
 using Renlaza.ASMS.Entities;
 using Renlaza.Common.Entities;

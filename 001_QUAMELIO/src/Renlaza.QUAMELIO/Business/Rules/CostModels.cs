@@ -220,7 +220,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
                     {
                         case CostModelDetailUnit.BaseTikect:
                             // add the base amount
-                            value += fee.Value.Value;
+                            value += (double)fee.Value.Value;
                             break;
                         default:
                             break;
@@ -238,21 +238,21 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             if (item.Effort.HasValue)
                             {
                                 // multiply by the amount of hours consumed
-                                value += fee.Value.Value * item.Effort.Value / 60;
+                                value += (double)fee.Value.Value * item.Effort.Value / 60;
                             }
                             break;
                         case CostModelDetailUnit.VariableOperativeCost:
                             if (accounting.Cost.HasValue)
                             {
                                 // Multiply the cost amount per percentage
-                                value += fee.Value.Value * accounting.Cost.Value / 100;
+                                value += (double)fee.Value.Value * accounting.Cost.Value / 100;
                             }
                             break;
                         case CostModelDetailUnit.VariableCost:
                             if (item.Cost.HasValue)
                             {
                                 // Multiply the cost amount per percentage
-                                value += fee.Value.Value * item.Cost.Value / 100;
+                                value += (double)fee.Value.Value * item.Cost.Value / 100;
                             }
                             break;
                         default:
@@ -274,11 +274,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -291,11 +291,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -308,11 +308,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -321,11 +321,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -334,11 +334,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -347,11 +347,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -360,11 +360,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -373,11 +373,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -386,11 +386,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;
@@ -399,11 +399,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             {
                                 if (fee.Type == CostModelDetailType.Surcharge)
                                 {
-                                    value += fee.Value.Value;
+                                    value += (double)fee.Value.Value;
                                 }
                                 else if (fee.Type == CostModelDetailType.PercentageSurcharge)
                                 {
-                                    value += fee.Value.Value * baseValue / 100;
+                                    value += (double)fee.Value.Value * baseValue / 100;
                                 }
                             }
                             break;

@@ -12,7 +12,6 @@ using Renlaza.Common;
 using Renlaza.Common.Exceptions;
 using Renlaza.Common.Extensions;
 using System.ServiceModel;
-using Alias = Renlaza.QUAMELIO.Entities.Alias;
 using Renlaza.ASMS.Data.Access;
 using Renlaza.Common.Util;
 using Renlaza.CMDB.Interfaces;

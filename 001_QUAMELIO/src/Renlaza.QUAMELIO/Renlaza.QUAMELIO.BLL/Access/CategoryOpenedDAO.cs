@@ -69,7 +69,7 @@ namespace Renlaza.QUAMELIO.Data.Access
              return base.List(filter).OrderBy(x => x.Name).ThenBy(x => x.Name).ToList();
          }
 
-         public List<CategoryOpenedInfo> ListbyProject(int projectId, bool onlyActive, RenlazaType? type)
+         public List<CategoryOpenedInfo> ListbyProject(int projectId, bool onlyActive, RenlazaType? type = null)
          {
              return List(GeneralClause(onlyActive, type, null, projectId));
          }
@@ -79,13 +79,13 @@ namespace Renlaza.QUAMELIO.Data.Access
              return List(GeneralClause(onlyActive, type, null, projectId,modelId));
          }
 
-         public List<CategoryOpenedInfo> ListChildrenbyProject(int id, int projectId, bool onlyActive, RenlazaType? type)
+         public List<CategoryOpenedInfo> ListChildrenbyProject(int id, int projectId, bool onlyActive, RenlazaType? type = null)
          {
              Expression<Func<CategoryOpenedInfo, bool>> queryChildren = x => x.ParentId == id;
              return List(GeneralClause(onlyActive, type, null, projectId).And(queryChildren));
          }
 
-         public List<CategoryOpenedInfo> ListRootbyProject( int projectId, bool onlyActive, RenlazaType? type)
+         public List<CategoryOpenedInfo> ListRootbyProject( int projectId, bool onlyActive, RenlazaType? type = null)
          {
              Expression<Func<CategoryOpenedInfo, bool>> queryRoot = x => !x.ParentId.HasValue;
              return List(GeneralClause(onlyActive, type, null, projectId).And(queryRoot));
@@ -96,7 +96,7 @@ namespace Renlaza.QUAMELIO.Data.Access
              return List(GeneralClause(onlyActive,types,serviceId));
          }
 
-         public List<CategoryOpenedInfo> ListbyService(int serviceId,bool onlyActive, RenlazaType? type)
+         public List<CategoryOpenedInfo> ListbyService(int serviceId,bool onlyActive, RenlazaType? type = null)
          {
              return List(GeneralClause(onlyActive, type, serviceId));
          }
@@ -124,7 +124,7 @@ namespace Renlaza.QUAMELIO.Data.Access
              return List(GeneralClause(onlyActive, type));
          }
 
-         public List<CategoryOpenedInfo> ListChildren(int id, bool onlyActive, RenlazaType? type)
+         public List<CategoryOpenedInfo> ListChildren(int id, bool onlyActive, RenlazaType? type = null)
          {
              Expression<Func<CategoryOpenedInfo, bool>> queryChildren = x => x.ParentId == id;
              return List(GeneralClause(onlyActive, type).And(queryChildren));

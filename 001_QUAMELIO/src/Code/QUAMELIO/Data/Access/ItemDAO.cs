@@ -26,7 +26,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         public virtual Expression<Func<TEntityType, bool>> DefaultTimeClause(
             Expression<Func<TimeDataInfo, bool>> filter)
         {
-            return x => (from timeData in this.context.TimeAllDatas.Where(filter)
+            return x => (from timeData in this.context.TimeAllDatas.Where<TimeDataInfo>(filter)
                          join model in this.context.Models.Where(y => y.Id == x.ModelId) on timeData.TimeId equals model.TimeId
                          select timeData.ItemId).Contains(x.Id);
         }

@@ -36,13 +36,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    total = this.moduleOpenedInfo.Count(filter: null, whereAapliedFilter: filterQuery, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleOpenedInfo.Count(filter: null, text: filterQuery, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
                 case RepositoryType.All:
-                    total = this.moduleAllInfo.Count(filter: null, whereAapliedFilter: filterQuery, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleAllInfo.Count(filter: null, text: filterQuery, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
                 case RepositoryType.Closed:
-                    total = this.moduleClosedInfo.Count(filter: null, whereAapliedFilter: filterQuery, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleClosedInfo.Count(filter: null, text: filterQuery, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
             }
             return total;
@@ -66,13 +66,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    total = this.moduleOpenedInfo.Count(text, filter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleOpenedInfo.Count(text, null, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
                 case RepositoryType.All:
-                    total = this.moduleAllInfo.Count(text, filter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleAllInfo.Count(text, null, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
                 case RepositoryType.Closed:
-                    total = this.moduleClosedInfo.Count(text, filter:null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleClosedInfo.Count(text, null, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
             }
             return total;
@@ -97,13 +97,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    total = this.moduleOpenedInfo.Count(filter: null, whereAapliedFilter: whereAapliedFilter, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, modelId: modelId, level: level);
+                    total = this.moduleOpenedInfo.Count(filter: null, text: whereAapliedFilter, projectId: projectId, type: type, userId: currentUser, modelId: modelId, level: level);
                     break;
                 case RepositoryType.All:
-                    total = this.moduleAllInfo.Count(filter: null, whereAapliedFilter: whereAapliedFilter, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, modelId: modelId, level: level);
+                    total = this.moduleAllInfo.Count(filter: null, text: whereAapliedFilter, projectId: projectId, type: type, userId: currentUser, modelId: modelId, level: level);
                     break;
                 case RepositoryType.Closed:
-                    total = this.moduleClosedInfo.Count(filter: null, whereAapliedFilter: whereAapliedFilter, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, modelId: modelId, level: level);
+                    total = this.moduleClosedInfo.Count(filter: null, text: whereAapliedFilter, projectId: projectId, type: type, userId: currentUser, modelId: modelId, level: level);
                     break;
             }
             return total;
@@ -131,7 +131,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
             if (!string.IsNullOrWhiteSpace(filterQuery))
                 whereAapliedFilter = string.IsNullOrWhiteSpace(whereAapliedFilter) ? filterQuery : $"{whereAapliedFilter} && {filterQuery}";
 
-            return this.moduleDWLast.CountGroup(keyCast, filter: null, whereAapliedFilter: whereAapliedFilter, projectIds: projectIds, types: types, applicationId: null, modeId: null, criticality: null, xRol: currentUser, modelId: modelId, level: level, repository: repository);
+            return this.moduleDWLast.CountGroup(keyCast, text: null, filter: whereAapliedFilter, projectIds: projectIds, types: types, userId: currentUser, modelId: modelId, level: level, repository: repository);
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
             AccessLevel level = AccessLevel.SLAList;
             var currentUser = Generic.GetCurrentUser();
 
-            return this.moduleDWLast.CountGroup(keyCast, filterCast, projectIds: projectIds, types: types, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: repository);
+            return this.moduleDWLast.CountGroup(keyCast, filterCast, projectIds: projectIds, types: types, userId: currentUser, level: level, repository: repository);
         }
 
         /// <summary>
@@ -182,10 +182,10 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (board)
             {
                 case Board.Specialist:
-                    list = this.moduleDWLast.CountGroupBySpecialist(keyCast, filter: null, whereAapliedFilter: whereAapliedFilter, grouping: grouping, projectIds: projectIds, types: types, applicationId: null, modeId: null, criticality: null, xRol: currentUser, modelId: modelId, level: level, repository: repository);
+                    list = this.moduleDWLast.CountGroupBySpecialist(keyCast, text: null, filter: whereAapliedFilter, grouping: grouping, projectIds: projectIds, types: types, userId: currentUser, modelId: modelId, level: level, repository: repository);
                     break;
                 case Board.State:
-                    list = this.moduleDWLast.CountGroupByState(keyCast, filter: null, whereAapliedFilter: whereAapliedFilter, grouping: grouping, projectIds: projectIds, types: types, applicationId: null, modeId: null, criticality: null, xRol: currentUser, modelId: modelId, level: level, repository: repository);
+                    list = this.moduleDWLast.CountGroupByState(keyCast, text: null, filter: whereAapliedFilter, grouping: grouping, projectIds: projectIds, types: types, userId: currentUser, modelId: modelId, level: level, repository: repository);
                     break;
             }
 
@@ -265,13 +265,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    total = this.moduleOpenedInfo.Count(filter: null, whereAapliedFilter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleOpenedInfo.Count(filter: null, text: null, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
                 case RepositoryType.All:
-                    total = this.moduleAllInfo.Count(filter: null, whereAapliedFilter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleAllInfo.Count(filter: null, text: null, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
                 case RepositoryType.Closed:
-                    total = this.moduleClosedInfo.Count(filter: null, whereAapliedFilter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level);
+                    total = this.moduleClosedInfo.Count(filter: null, text: null, projectId: projectId, type: type, userId: currentUser, level: level);
                     break;
             }
             return total;
@@ -295,13 +295,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    listCast = this.moduleOpenedInfo.List(filter: null, whereAapliedFilter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.Opened, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    listCast = this.moduleOpenedInfo.List(text: null, filter: null, projectId: projectId, type: type, userId: currentUser, level: level, repository: RepositoryType.Opened, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
                 case RepositoryType.All:
-                    listCast = this.moduleAllInfo.List(filter: null, whereAapliedFilter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.All, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    listCast = this.moduleAllInfo.List(text: null, filter: null, projectId: projectId, type: type, userId: currentUser, level: level, repository: RepositoryType.All, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
                 case RepositoryType.Closed:
-                    listCast = this.moduleClosedInfo.List(filter: null, whereAapliedFilter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.Closed, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    listCast = this.moduleClosedInfo.List(text: null, filter: null, projectId: projectId, type: type, userId: currentUser, level: level, repository: RepositoryType.Closed, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
             }
             return listCast;
@@ -325,11 +325,11 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    listCast = this.moduleOpened.List(filter: null, whereAapliedFilter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.Opened, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    listCast = this.moduleOpened.List(text: null, filter: null, projectId: projectId, type: type, userId: currentUser, level: level, repository: RepositoryType.Opened, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
                 case RepositoryType.All:
                 case RepositoryType.Closed:
-                    listCast = this.moduleDWLast.List(filter: null, whereAapliedFilter: null, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: repository, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    listCast = this.moduleDWLast.List(text: null, filter: null, projectId: projectId, type: type, userId: currentUser, level: level, repository: repository, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
             }
             return listCast;
@@ -351,13 +351,13 @@ namespace Renlaza.QUAMELIO.Business.Rules
             switch (repository)
             {
                 case RepositoryType.Opened:
-                    list = this.moduleOpenedInfo.List(filter: null, whereAapliedFilter: null, projectIds: projectIds, types: types, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.Opened, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    list = this.moduleOpenedInfo.List(text: null, filter: null, projectIds: projectIds, types: types, userId: currentUser, level: level, repository: RepositoryType.Opened, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
                 case RepositoryType.All:
-                    list = this.moduleAllInfo.List(filter: null, whereAapliedFilter: null, projectIds: projectIds, types: types, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.All, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    list = this.moduleAllInfo.List(text: null, filter: null, projectIds: projectIds, types: types, userId: currentUser, level: level, repository: RepositoryType.All, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
                 case RepositoryType.Closed:
-                    list = this.moduleClosedInfo.List(filter: null, whereAapliedFilter: null, projectIds: projectIds, types: types, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.Closed, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    list = this.moduleClosedInfo.List(text: null, filter: null, projectIds: projectIds, types: types, userId: currentUser, level: level, repository: RepositoryType.Closed, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
             }
             return list;
@@ -384,15 +384,15 @@ namespace Renlaza.QUAMELIO.Business.Rules
             {
                 case RepositoryType.Opened:
                     var filterOpenCast = filter.Cast<ItemInfo, bool, ItemOpenedInfo>(new ItemOpenedInfo());
-                    list = this.moduleOpenedInfo.List(filter: filterOpenCast, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.Opened, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    list = this.moduleOpenedInfo.List(filter: filterOpenCast, projectId: projectId, type: type, userId: currentUser, level: level, repository: RepositoryType.Opened, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
                 case RepositoryType.All:
                     var filterAllCast = filter.Cast<ItemInfo, bool, ItemAllInfo>(new ItemAllInfo());
-                    list = this.moduleAllInfo.List(filter: filterAllCast, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.All, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    list = this.moduleAllInfo.List(filter: filterAllCast, projectId: projectId, type: type, userId: currentUser, level: level, repository: RepositoryType.All, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
                 case RepositoryType.Closed:
                     var filterClosedCast = filter.Cast<ItemInfo, bool, ItemClosedInfo>(new ItemClosedInfo());
-                    list = this.moduleClosedInfo.List(filter: filterClosedCast, projectId: projectId, type: type, applicationId: null, modeId: null, criticality: null, xRol: currentUser, level: level, repository: RepositoryType.Closed, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
+                    list = this.moduleClosedInfo.List(filter: filterClosedCast, projectId: projectId, type: type, userId: currentUser, level: level, repository: RepositoryType.Closed, pageinfo: pageinfo).Select(x => x as ItemInfo).ToList();
                     break;
             }
             return list;

@@ -98,7 +98,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         /// <param name="onlyActive">Only active</param>
         /// <param name="type">Type of Service</param>
         /// <returns></returns>
-        public List<CategoryClosedInfo> ListbyService(int serviceId, bool onlyActive, RenlazaType? type)
+        public List<CategoryClosedInfo> ListbyService(int serviceId, bool onlyActive, RenlazaType? type = null)
         {
             Expression<Func<CategoryClosedInfo, bool>> clause = GeneralClause(onlyActive, type, serviceId);
             return List(clause);

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Web.Script.Serialization;
 using System.Linq.Expressions;
 using Renlaza.ASMS.Data;
-using Constants = Renlaza.ASMS.Entities.Constants;
 using Renlaza.QUAMELIO.Data.Access;
 using Renlaza.Common.Exceptions;
 
