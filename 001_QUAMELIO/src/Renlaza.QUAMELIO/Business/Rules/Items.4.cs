@@ -466,7 +466,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
 
                         if (final != null && task.StateId != final.Id)
                         {
-                            this.Update(new ItemOpened(task) { StateId = final.Id, ModifierId = item.ModifierId });
+                            this.Update(new ItemOpened(task) { StateId = final.Id, ModifierId = item.ModifierId, ModifiedDate = item.ModifiedDate });
                         }
                     }
                 }

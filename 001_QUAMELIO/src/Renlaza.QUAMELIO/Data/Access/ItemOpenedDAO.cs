@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using Renlaza.QUAMELIO.Entities;
+using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
 
 namespace Renlaza.QUAMELIO.Data.Access
@@ -109,6 +113,53 @@ namespace Renlaza.QUAMELIO.Data.Access
                     CiName = z.CiName
                 })
                 .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Lista los casos abiertos hijos en las relaciones dadas, con el nombre de la relacion y de su estado.
+        /// </summary>
+        /// <param name="query">Casos a consultar</param>
+        /// <param name="relationFilter">Relaciones</param>
+        /// <returns>Lista de casos</returns>
+        public override List<ItemOpened> ListbyParent(IQueryable<ItemOpened> query, IQueryable<RelationInfo> relationFilter)
+        {
+            return this.ListbyRelation(query, relationFilter, y => y.ChildId, true);
+        }
+
+        /// <summary>
+        /// Lista los casos abiertos padres en las relaciones dadas, con el nombre de la relacion y de su estado.
+        /// </summary>
+        /// <param name="query">Casos a consultar</param>
+        /// <param name="relationFilter">Relaciones</param>
+        /// <returns>Lista de casos</returns>
+        public override List<ItemOpened> ListbyChild(IQueryable<ItemOpened> query, IQueryable<RelationInfo> relationFilter)
+        {
+            return this.ListbyRelation(query, relationFilter, y => y.ParentId, false);
+        }
+
+        /// <summary>
+        /// Lista los casos que estan en el lado dado de las relaciones.
+        /// </summary>
+        /// <param name="query">Casos a consultar</param>
+        /// <param name="relationFilter">Relaciones</param>
+        /// <param name="itemKey">Lado de la relacion que es el caso</param>
+        /// <param name="isTarget">Indica si el caso es el destino de la relacion</param>
+        /// <returns>Lista de casos</returns>
+        private List<ItemOpened> ListbyRelation(IQueryable<ItemOpened> query, IQueryable<RelationInfo> relationFilter, Expression<Func<RelationInfo, int>> itemKey, bool isTarget)
+        {
+            return query.Join(relationFilter, x => x.Id, itemKey, (x, y) => new { x, y.TypeId })
+                .Join(this.context.RelationTypes, z => z.TypeId, t => (int?)t.Id, (z, t) => new { z.x, z.TypeId, t.SourceName, t.TargetName })
+                .GroupJoin(this.context.Status, z => z.x.StateId, s => (int?)s.Id, (z, s) => new { z, s = s.DefaultIfEmpty() })
+                .SelectMany(z => z.s.Select(s => new { z.z.x, z.z.TypeId, z.z.SourceName, z.z.TargetName, StateName = s.Name, s.BackgroundColorRgb }))
+                .ToList()
+                .Select(z => new ItemOpened(z.x)
+                {
+                    RegistryTypeId = z.TypeId,
+                    RegistryTypeName = isTarget ? z.TargetName : z.SourceName,
+                    StateName = z.StateName,
+                    BackgroundColorRgb = z.BackgroundColorRgb
+                })
+                .ToList();
         }
     }
 }

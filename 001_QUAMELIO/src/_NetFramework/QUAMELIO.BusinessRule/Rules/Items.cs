@@ -651,7 +651,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             this.AddRelationNote(
                                 itemId,
                                 ciId,
-                                RenlazaType.ConfigurationItem,
+                                RenlazaType.CI,
                                 relationId,
                                 NoteType.ItemCIAdd,
                                 user.Value,
@@ -713,7 +713,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             this.AddRelationNote(
                                 itemId,
                                 eventId,
-                                RenlazaType.EventItem,
+                                RenlazaType.Event,
                                 relationId,
                                 NoteType.ItemCIAdd,
                                 user.Value,

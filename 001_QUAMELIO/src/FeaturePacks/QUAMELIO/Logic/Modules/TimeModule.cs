@@ -55,7 +55,7 @@ namespace Renlaza.QUAMELIO.Modules
         protected override void Initialize()
         {
             base.Initialize();
-            lazyModuleItems = Container.Resolve<Lazy<ASMS.Interfaces.IEvaluable>>(RenlazaType.ItemOpened.ToString());
+            lazyModuleItems = Container.Resolve<Lazy<ASMS.Interfaces.IEvaluable>>(RenlazaType.Incident.ToString());
         }
 
         /// <summary>
