@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Text.RegularExpressions;
 
@@ -69,11 +68,11 @@ namespace Renlaza.QUAMELIO.Data.Access
 
             if (repository == RepositoryType.Actives)
             {
-                expression = expression.And(x => x.FinalStatus == false);
+                expression = expression.And(x => x.FinalStatus == 0);
             }
             else if (repository == RepositoryType.Closeds)
             {
-                expression = expression.And(x => x.FinalStatus == true);
+                expression = expression.And(x => x.FinalStatus == 1);
             }
 
             return expression;
@@ -146,7 +145,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                 text = Generic.ParseAditional(text, values);
 
                 //Construye el filtro
-                expression = expression.And(DynamicExpressionParser.ParseLambda<TEntityType, bool>(ParsingConfig.Default, false, text, values.ToArray()));
+                expression = expression.And(System.Linq.Dynamic.Core.DynamicExpressionParser.ParseLambda<TEntityType, bool>(System.Linq.Dynamic.Core.ParsingConfig.Default, false, text, values.ToArray()));
 
                 //Visita el filtro para modificar los campos a petición
                 expression = (Expression<Func<TEntityType, bool>>)new AditionalVisitor<TEntityType>(expression.Parameters[0], AditionalClause).Visit(expression);

@@ -19,7 +19,7 @@ namespace Renlaza.QUAMELIO.Data.Access
             Expression<Func<ServiceOpenedInfo, bool>> expresion = x => true;
 
             if (stage.HasValue)
-                expresion = expresion.And(x => (from y in this.context.Status where y.Behavior == ((int)stage.Value) && y.Type == (int)RenlazaType.Service select y.Id).Contains(x.StateId.Value));
+                expresion = expresion.And(x => (from y in this.context.Status where y.Behavior == ((int)stage.Value) && y.Type == RenlazaType.Service select y.Id).Contains(x.StateId.Value));
 
             if (projectId != null)
                 expresion = expresion.And(x => x.ProjectId == projectId.Value);
