@@ -1,5 +1,4 @@
 using Renlaza.QUAMELIO.Entities;
-using Renlaza.QUAMELIO.Factories;
 using Renlaza.QUAMELIO.Interfaces;
 using Renlaza.ASMS.Entities;
 using Renlaza.Common.Entities;
