@@ -32,6 +32,7 @@ namespace Renlaza.Backend.Tests.ASMS
             }
             Rule<IMatrix, Matrix>(container);
             Rule<ICalendar, Calendar>(container);
+            Rule<IStatus, Status>(container);
             return container;
         }
 
