@@ -33,6 +33,7 @@ namespace Renlaza.Backend.Tests.ASMS
             Rule<IMatrix, Matrix>(container);
             Rule<ICalendar, Calendar>(container);
             Rule<IStatus, Status>(container);
+            Rule<ITimes, Times>(container);
             return container;
         }
 
