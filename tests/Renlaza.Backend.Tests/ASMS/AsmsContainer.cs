@@ -34,6 +34,11 @@ namespace Renlaza.Backend.Tests.ASMS
             Rule<ICalendar, Calendar>(container);
             Rule<IStatus, Status>(container);
             Rule<ITimes, Times>(container);
+            Rule<IModel, Model>(container);
+            Rule<IFields, Fields>(container);
+            Rule<IInterfaces, Renlaza.OBVERO.Business.Rules.Interfaces>(container);
+            Rule<ITask, Task>(container);
+            Rule<IModelProfiles, ModelProfiles>(container);
             return container;
         }
 
