@@ -35,6 +35,7 @@ namespace Renlaza.Backend.Tests.ASMS
             Rule<IStatus, Status>(container);
             Rule<ITimes, Times>(container);
             Rule<IModel, Model>(container);
+            Rule<ICostCenters, CostCenters>(container);
             Rule<IFields, Fields>(container);
             Rule<IInterfaces, Renlaza.OBVERO.Business.Rules.Interfaces>(container);
             Rule<ITask, Task>(container);
