@@ -36,6 +36,7 @@ namespace Renlaza.Backend.Tests.ASMS
             Rule<ITimes, Times>(container);
             Rule<IModel, Model>(container);
             Rule<ICostCenters, CostCenters>(container);
+            Rule<IFiles, Files>(container);
             Rule<IFields, Fields>(container);
             Rule<IInterfaces, Renlaza.OBVERO.Business.Rules.Interfaces>(container);
             Rule<ITask, Task>(container);
