@@ -44,6 +44,12 @@ namespace Renlaza.ASMS.Factories
                 new InterceptionBehavior<PolicyInjectionBehavior>(),
                 new Interceptor<InterfaceInterceptor>());
 
+            this.Container.RegisterType<ISearchable, Status>(
+                typeof(Status).FullName,
+                new HierarchicalLifetimeManager(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<InterfaceInterceptor>());
+
             #endregion
 
             #region Exceptions section

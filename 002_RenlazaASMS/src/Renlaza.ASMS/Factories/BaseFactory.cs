@@ -105,6 +105,32 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<UserAuthenticationDAO>(name);
             this.RegisterDAO<UserCIOpenedDAO>(name);
             this.RegisterDAO<UserGroupDAO>(name);
+            this.RegisterDAO<ApprovalDAO>(name);
+            this.RegisterDAO<CalendarDAO>(name);
+            this.RegisterDAO<CostDAO>(name);
+            this.RegisterDAO<CostCenterDAO>(name);
+            this.RegisterDAO<CostCenterItemDAO>(name);
+            this.RegisterDAO<CostCenterProjectDAO>(name);
+            this.RegisterDAO<FieldStatusDAO>(name);
+            this.RegisterDAO<FileDAO>(name);
+            this.RegisterDAO<MatrixDAO>(name);
+            this.RegisterDAO<ModelDAO>(name);
+            this.RegisterDAO<StatusDAO>(name);
+            this.RegisterDAO<StatusReasonDAO>(name);
+            this.RegisterDAO<StatusTransitionDAO>(name);
+            this.RegisterDAO<TimeDAO>(name);
+            this.RegisterDAO<TimeStatusDAO>(name);
+            this.RegisterDAO<TimeOpenedDataDAO>(name);
+            this.RegisterDAO<TimeClosedDataDAO>(name);
+            this.RegisterDAO<TimeSlaOpenedDAO>(name);
+            this.RegisterDAO<TimeSlaClosedDAO>(name);
+            this.RegisterDAO<ArticleCIOpenedDAO>(name);
+            this.RegisterDAO<ArticleCIDWDAO>(name);
+            this.RegisterDAO<ServiceGroupOpenedDAO>(name);
+            this.RegisterDAO<ServiceGroupClosedDAO>(name);
+            this.RegisterDAO<EventCIOpenedDAO>(name);
+            this.RegisterDAO<EventCIClosedDAO>(name);
+            this.RegisterDAO<EventCIDWDAO>(name);
 
             #endregion
 
@@ -126,6 +152,14 @@ namespace Renlaza.ASMS.Factories
             this.RegisterRule<IRoles, Roles>(name);
             this.RegisterRule<IShifts, Shifts>(name);
             this.RegisterRule<ITask, Task>(name);
+            this.RegisterRule<ICalendar, Calendar>(name);
+            this.RegisterRule<ICostCenters, CostCenters>(name);
+            this.RegisterRule<IFields, Fields>(name);
+            this.RegisterRule<IFiles, Files>(name);
+            this.RegisterRule<IMatrix, Matrix>(name);
+            this.RegisterRule<IModel, Model>(name);
+            this.RegisterRule<IStatus, Status>(name);
+            this.RegisterRule<ITimes, Times>(name);
 
             #endregion
         }
