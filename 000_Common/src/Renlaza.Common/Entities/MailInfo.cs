@@ -36,5 +36,10 @@ namespace Renlaza.Common.Entities
         /// Encabezados adicionales
         /// </summary>
         public Dictionary<string, string> Headers { get; set; } = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Cuenta (servidor) con la que se envia el correo
+        /// </summary>
+        public MailAccountInfo Server { get; set; }
     }
 }
