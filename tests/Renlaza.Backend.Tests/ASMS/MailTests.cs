@@ -44,12 +44,14 @@ namespace Renlaza.Backend.Tests.ASMS
 
             var mail = module.GetMail(module.GetTemplate(template.Id), module.GetDefaultServer(ApplicationCode.Helpdesk, project));
             mail.Receiver = "ana@renlaza.test";
+            mail.Headers.Add("Message-ID", "<" + project + "@mail.helpdesk.example>");
             module.SendMail(mail);
 
             var message = Received(template.Name);
             Assert.Equal("mesa@renlaza.test", message.From.Mailboxes.Single().Address);
             Assert.Equal("ana@renlaza.test", message.To.Mailboxes.Single().Address);
             Assert.Equal("<p>Vence el acuerdo</p>", message.HtmlBody.Trim());
+            Assert.Equal(project + "@mail.helpdesk.example", message.MessageId);
         }
 
         [Fact]
