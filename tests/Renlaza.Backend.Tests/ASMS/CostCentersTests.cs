@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS

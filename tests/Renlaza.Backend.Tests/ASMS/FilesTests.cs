@@ -5,6 +5,7 @@ using System.Text;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Common.Entities;
+using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS

@@ -100,7 +100,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 Assert.Equal("Caso", db.ItemsOpened.Single(x => x.Id == added.Id).Subject);
                 Assert.Equal("1", db.ItemDWLasts.Single(x => x.Id == added.Id).IdbyProject);
             }
-            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == added.Id), modelId.ToString(), projectId), Times.Once);
+            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == added.Id), modelId.ToString(), projectId), Moq.Times.Once);
         }
 
         [Fact]
@@ -214,8 +214,8 @@ namespace Renlaza.Backend.Tests.QUAMELIO
 
             container.Resolve<IEvaluable>(RenlazaType.Incident.ToString()).EvaluateRules(new List<int> { first.Id, second.Id, Unique.Id() });
 
-            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == first.Id && i.StateName == "Abierto"), modelId.ToString(), projectId), Times.Once);
-            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == second.Id), modelId.ToString(), projectId), Times.Once);
+            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == first.Id && i.StateName == "Abierto"), modelId.ToString(), projectId), Moq.Times.Once);
+            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == second.Id), modelId.ToString(), projectId), Moq.Times.Once);
             Assert.Equal(2, rules.Invocations.Count);
         }
 

@@ -375,6 +375,12 @@ namespace Renlaza.QUAMELIO.Factories
                 new InterceptionBehavior<PolicyInjectionBehavior>(),
                 new Interceptor<InterfaceInterceptor>());
 
+            this.Container.RegisterType<ICompanies, Companies>(
+                new HierarchicalLifetimeManager(),
+                FactoryUtil.GeInjectionConstructor<QUAMELIOContext, Companies>(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<InterfaceInterceptor>());
+
             this.Container.RegisterType<Renlaza.QUAMELIO.Interfaces.IMail, Mail>(
                 new HierarchicalLifetimeManager(),
                 new InterceptionBehavior<PolicyInjectionBehavior>(),

@@ -131,6 +131,15 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<EventCIOpenedDAO>(name);
             this.RegisterDAO<EventCIClosedDAO>(name);
             this.RegisterDAO<EventCIDWDAO>(name);
+            this.RegisterDAO<CompanyDAO>(name);
+            this.RegisterDAO<ProjectCompanyDAO>(name);
+            this.RegisterDAO<MailTemplateDAO>(name);
+            this.RegisterDAO<TourDAO>(name);
+            this.RegisterDAO<TourUserDAO>(name);
+            this.RegisterDAO<WebServiceDAO>(name);
+            this.RegisterDAO<WizardDAO>(name);
+            this.RegisterDAO<WizardTourDAO>(name);
+            this.RegisterDAO<WizardUserDAO>(name);
 
             #endregion
 
@@ -160,6 +169,10 @@ namespace Renlaza.ASMS.Factories
             this.RegisterRule<IModel, Model>(name);
             this.RegisterRule<IStatus, Status>(name);
             this.RegisterRule<ITimes, Times>(name);
+            this.RegisterRule<IApprovals, Approvals>(name);
+            this.RegisterRule<IHelp, Help>(name);
+            this.RegisterRule<IMail, Mail>(name);
+            this.RegisterRule<IWebService, WebService>(name);
 
             #endregion
         }
