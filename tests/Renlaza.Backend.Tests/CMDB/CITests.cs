@@ -211,7 +211,7 @@ namespace Renlaza.Backend.Tests.CMDB
             Assert.Equal(new[] { "FinalStatus", "isClosed", "Name", "StateName" }, updated.Changes.Select(x => x.FieldName).OrderBy(x => x));
             Assert.Equal((open, 2), (updated.PreviousStateId.Value, updated.Version.Value));
             var evaluated = calls.Single(x => x.Method.Name == "Evaluate");
-            Assert.Equal(new object[] { updated, "CI", project }, evaluated.Arguments);
+            Assert.Equal(new object[] { updated, model.ToString(), project }, evaluated.Arguments);
 
             module.Update(updated);
             Assert.Single(context.HistoryOpenedNotes.Where(x => x.ItemId == ci.Id && x.ItemType == RenlazaType.CI && x.Type == NoteType.Edition));

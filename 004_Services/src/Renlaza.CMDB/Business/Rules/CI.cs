@@ -1002,7 +1002,7 @@ namespace Renlaza.CMDB.Business.Rules
 			{
 				foreach (var project in moduleProject.ListbyCI(ci.Id))
 				{
-					moduleRule.Evaluate(ci, ci.Type.ToString(), project.ProjectId);
+					moduleRule.Evaluate(ci, ci.CategoryId.ToString(), project.ProjectId);
 				}
 			}
 		}
