@@ -1,8 +1,8 @@
 namespace Renlaza.ASMS.Entities
 {
     /// <summary>
-    /// Clases de los tipos de acciones de las reglas: la acción de regla (RuleActionContext) que ejecuta el tipo,
-    /// {Clase}Action en los módulos del producto del registro evaluado, o en los de ASMS.
+    /// Clases de los tipos de acciones de las reglas: la acción de regla (RuleActionContext) {Clase}Action que ejecuta el
+    /// tipo; si varios productos la tienen (MailAction, CompiledAction, WebServiceAction), la del producto del registro evaluado.
     /// </summary>
     public enum RuleActionTypeClass
     {

@@ -20,7 +20,7 @@ namespace Renlaza.Common.Business.Rules
     /// base de datos del contexto que recibe, con su conexión y su transacción. Al evaluar un objeto compila la
     /// condición de cada regla (sentencias unidas por la estructura) y, si se cumple, ejecuta sus acciones en orden.
     /// La clase de cada acción la nombra su tipo de acción de la plataforma (CLASS_ID de ASMS_RULES_ACTION_TYPE,
-    /// <see cref="RuleActionTypeClass"/>): {Clase}Action de los módulos del producto del objeto, o de ASMS.
+    /// <see cref="RuleActionTypeClass"/>): la acción {Clase}Action, la del producto del objeto si hay varias.
     /// </summary>
     public class RuleEngine : IRule
     {
@@ -216,14 +216,17 @@ namespace Renlaza.Common.Business.Rules
         }
 
         /// <summary>
-        /// Acción de la clase indicada para el producto del objeto evaluado (una instancia por clase).
+        /// Acción de la clase indicada (una instancia por clase): {Clase}Action; si varios productos la tienen, la del
+        /// producto del objeto evaluado.
         /// </summary>
         private RuleActionContext GetAction(RuleActionTypeClass actionClass, Type contextType)
         {
-            var name = ".Modules." + actionClass + "Action";
-            var product = string.Join(".", contextType.Namespace.Split('.').Take(2));
-            var assembly = typeof(RuleActionContext).Assembly;
-            var type = assembly.GetType(product + name) ?? assembly.GetType("Renlaza.ASMS" + name);
+            var name = actionClass + "Action";
+            var product = string.Join(".", contextType.Namespace.Split('.').Take(2)) + ".";
+            var types = typeof(RuleActionContext).Assembly.GetTypes()
+                .Where(x => x.Name == name && !x.IsAbstract && typeof(RuleActionContext).IsAssignableFrom(x))
+                .ToList();
+            var type = types.FirstOrDefault(x => x.Namespace.StartsWith(product)) ?? types.First();
 
             if (!actions.TryGetValue(type, out var action))
             {
