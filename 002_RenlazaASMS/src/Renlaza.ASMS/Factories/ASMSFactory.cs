@@ -24,6 +24,12 @@ namespace Renlaza.ASMS.Factories
 
             this.RegisterPlatform(null);
 
+            this.Container.RegisterType<Common.Interfaces.IRule, Common.Business.Rules.RuleEngine>(
+                new HierarchicalLifetimeManager(),
+                new InjectionConstructor(typeof(BaseContext)),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<InterfaceInterceptor>());
+
             #region Rule for type
 
             this.Container.RegisterType<ISearchable, Catalogs>(

@@ -105,6 +105,8 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<UserAuthenticationDAO>(name);
             this.RegisterDAO<UserCIOpenedDAO>(name);
             this.RegisterDAO<UserGroupDAO>(name);
+            this.RegisterDAO<RuleDAO>(name);
+            this.RegisterDAO<RuleActionDAO>(name);
             this.RegisterDAO<ApprovalDAO>(name);
             this.RegisterDAO<CalendarDAO>(name);
             this.RegisterDAO<CostDAO>(name);
@@ -169,6 +171,7 @@ namespace Renlaza.ASMS.Factories
             this.RegisterRule<IModel, Model>(name);
             this.RegisterRule<IStatus, Status>(name);
             this.RegisterRule<ITimes, Times>(name);
+            this.RegisterRule<IRule, Rule>(name);
             this.RegisterRule<IApprovals, Approvals>(name);
             this.RegisterRule<IHelp, Help>(name);
             this.RegisterRule<IMail, Mail>(name);
