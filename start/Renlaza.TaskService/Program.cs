@@ -4,8 +4,11 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Renlaza.ASMS.Factories;
+using Renlaza.ASS.Factories;
+using Renlaza.CMDB.Factories;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Infraestructure;
+using Renlaza.QUAMELIO.Factories;
 using Unity;
 
 namespace Renlaza.TaskService
@@ -29,6 +32,9 @@ namespace Renlaza.TaskService
 
             IUnityContainer container = new UnityContainer();
             container.AddExtension(new ASMSFactory());
+            container.AddExtension(new QUAMELIOFactory());
+            container.AddExtension(new ASSFactory());
+            container.AddExtension(new CMDBFactory());
             ApplicationContext.Instance = new ApplicationInstance
             {
                 ApplicationContainer = container,

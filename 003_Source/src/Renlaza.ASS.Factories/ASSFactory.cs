@@ -67,17 +67,17 @@ namespace Renlaza.ASS.Factories
                 new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
 
             Container.RegisterType<IApprovable, Article>(
-                nameof(RenlazaType.Articulo), new HierarchicalLifetimeManager(), 
+                nameof(RenlazaType.Article), new HierarchicalLifetimeManager(), 
                 FactoryUtil.GeInjectionConstructor<ASSContext, Article>(), 
                 new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
 
             Container.RegisterType<IRelationable, Article>(
-                nameof(RenlazaType.Articulo), new HierarchicalLifetimeManager(), 
+                nameof(RenlazaType.Article), new HierarchicalLifetimeManager(), 
                 FactoryUtil.GeInjectionConstructor<ASSContext, Article>(), 
                 new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
 
             Container.RegisterType<IHistoriable, Article>(
-               nameof(RenlazaType.Articulo), new HierarchicalLifetimeManager(), 
+               nameof(RenlazaType.Article), new HierarchicalLifetimeManager(), 
                FactoryUtil.GeInjectionConstructor<ASSContext, Article>(), 
                new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
 

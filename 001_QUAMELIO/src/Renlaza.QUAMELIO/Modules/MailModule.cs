@@ -77,6 +77,8 @@ namespace Renlaza.QUAMELIO.Modules
 
         protected override void Initialize()
         {
+            base.Initialize();
+
             #region Resolucion de modulos
 
             this.lazyModuleSlas = this.Container.Resolve<Lazy<QUAMELIO.ISla>>();

@@ -33,6 +33,7 @@ namespace Renlaza.CMDB.Modules
         /// </summary>
         protected override void Initialize()
         {
+            base.Initialize();
             this.lazyModuleAudit = ((TaskContext)this).Container.Resolve<Lazy<IAudit>>();
         }
 

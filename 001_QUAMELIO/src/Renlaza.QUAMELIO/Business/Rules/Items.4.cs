@@ -92,7 +92,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
                         {
                             this.moduleArticleOpened.Add(itemId, articleId, relationId, user.Value, date);
                             this.moduleArticleDW.Add(itemId, articleId, relationId, user.Value, userObject.Name, type.SourceName, type.TargetName, date);
-                            this.AddRelationNote(itemId, articleId, RenlazaType.Articulo, relationId, NoteType.ItemCIAdd, user.Value, date);
+                            this.AddRelationNote(itemId, articleId, RenlazaType.Article, relationId, NoteType.ItemCIAdd, user.Value, date);
                         }
 
                         dbContextTransaction.Commit();
