@@ -134,7 +134,7 @@ namespace Renlaza.ASMS.Business.Rules
         [ExceptionCallHandler(PolicyType.BusinessGlobal)]
         public List<Entities.ContractInfo> List()
         {
-            return this.moduleContract.List(null);
+            return this.moduleContract.List();
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using Renlaza.ASMS.Entities;
 using Renlaza.Common;
-using Renlaza.Common.Entities;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -72,7 +72,7 @@ namespace Renlaza.ASMS.Data.Access
             return context.Profiles.FirstOrDefault(x => context.ProjectUsers
                                                      .Where(y => y.UserId == userId &&
                                                             y.ProjectId == projectId &&
-                                                            y.Type == (int?)RenlazaType.Specialist)
+                                                            (int?)y.Type == (int?)RenlazaType.Specialist)
                                                      .Select(y => y.ProfileId)
                                                      .Contains(x.Id));
         }
@@ -88,7 +88,7 @@ namespace Renlaza.ASMS.Data.Access
             return context.Profiles.FirstOrDefault(x => context.ProjectGroups
                                                         .Where(y => y.GroupId == groupId &&
                                                                y.ProjectId == projectId &&
-                                                               y.Type == (int?)RenlazaType.Group)
+                                                               (int?)y.Type == (int?)RenlazaType.Group)
                                                         .Select(y => y.ProfileId)
                                                         .Contains(x.Id));
         }

@@ -6,6 +6,7 @@ using Renlaza.ASMS.Interfaces;
 using Renlaza.ASMS.Factories;
 using Renlaza.Common;
 using Renlaza.Common.Entities;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Renlaza.Common.Extensions;
 using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Exceptions;

@@ -8,6 +8,7 @@ using Renlaza.ASMS.Factories;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Common;
 using Renlaza.Common.Entities;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Renlaza.Common.Exceptions;
 using Renlaza.Common.Extensions;
 using Renlaza.Common.Infraestructure;

@@ -18,6 +18,8 @@ using ISurvey = Renlaza.ASMS.Interfaces.ISurvey;
 using IQuestion = Renlaza.Component.Survey.Interfaces.IQuestion;
 using QuestionInfo = Renlaza.Component.Survey.Entities.QuestionInfo;
 using SurveyInfo = Renlaza.Component.Survey.Entities.SurveyInfo;
+using IUser = Renlaza.ASMS.Interfaces.IUser;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 
 namespace Renlaza.ASMS.Business.Rules
 {
@@ -631,7 +633,7 @@ namespace Renlaza.ASMS.Business.Rules
                         index++;
                     }
                     
-                    list = moduleUser.ListbyIds(ids);
+                    list = moduleUser.ListbyIds(ids, false);
                 }
             }
             return list;

@@ -213,7 +213,7 @@ namespace Renlaza.ASMS.Util
             {
                 if (!reference.Name.StartsWith("System") && !reference.Name.StartsWith("mscorlib"))
                 {
-                    var assemblyReference = directory + @"\" + reference.Name + ".dll";
+                    var assemblyReference = Path.Combine(directory, reference.Name + ".dll");
                     parms.ReferencedAssemblies.Add(assemblyReference);
                 }
             }

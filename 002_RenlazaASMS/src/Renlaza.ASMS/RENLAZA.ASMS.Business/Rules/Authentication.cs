@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.DirectoryServices.Protocols;
 using System.Linq;
 using System.Web;
+using ISetting = Renlaza.Common.Interfaces.ISetting;
 
 namespace Renlaza.ASMS.Business.Rules
 {

@@ -64,7 +64,7 @@ namespace Renlaza.ASMS.Business.Rules
         [ExceptionCallHandler(PolicyType.BusinessComponent)]
         public List<TemplateInfo> List()
         {
-            return moduleTemplate.List(null);
+            return moduleTemplate.List();
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <param name="onlyActive">Filter of record actives</param>
         /// <param name="type">Type of folder</param>
         /// <param name="projectId">Id of Project</param>
-        public List<FolderInfo> List(bool onlyActive, RenlazaType? type, int? projectId = null)
+        public List<FolderInfo> List(bool onlyActive, RenlazaType? type = null, int? projectId = null)
         {
             return List(GeneralClause(onlyActive, type, projectId));
         }
@@ -57,7 +57,7 @@ namespace Renlaza.ASMS.Data.Access
         /// List records of children folders by folder
         /// </summary>
         /// <param name="id">Folder id</param>
-        public List<FolderInfo> ListChildren(int id, bool onlyActive, RenlazaType? type, int? projectId = null)
+        public List<FolderInfo> ListChildren(int id, bool onlyActive, RenlazaType? type = null, int? projectId = null)
         {
             return List(GeneralClause(onlyActive, type, projectId)
                 .And(x => x.ParentId == id));
@@ -75,7 +75,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <param name="onlyActive">Filter of record actives</param>
         /// <param name="type">Type of folder</param>
         /// <param name="projectId">Id of project</param>
-        public List<FolderInfo> ListRoot(bool onlyActive, RenlazaType? type, int? projectId = null)
+        public List<FolderInfo> ListRoot(bool onlyActive, RenlazaType? type = null, int? projectId = null)
         {
             return List(GeneralClause(onlyActive, type, projectId).And(x => x.ParentId == null));
         }

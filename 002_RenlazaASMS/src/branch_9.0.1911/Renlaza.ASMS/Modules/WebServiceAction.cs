@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Factories;
 using Renlaza.Common;
 using Renlaza.Common.Extensions;
 using Renlaza.Common.Infraestructure;

@@ -13,6 +13,7 @@ namespace Renlaza.ASMS.Modules
     using Microsoft.Practices.Unity;
 
     using ExceptionHandler = Renlaza.Common.Exceptions.ExceptionHandler;
+    using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 
     /// <summary>
     /// Rule action to send mails

@@ -34,7 +34,7 @@ namespace Renlaza.ASMS.Data.Access
             }
 
             var list = from x in context.RuleActions.Where(filter)
-                       join y in context.RuleActionTypes on x.TypeId equals y.Id
+                       join y in context.RuleActionTypes on (int?)x.TypeId equals (int?)y.Id
                        select new { x, y.Name };
 
             return list.ToList().Select(z => new RuleActionInfo { Id = z.x.Id, Name = z.Name, RuleId = z.x.RuleId, TypeId = z.x.TypeId, Order = z.x.Order }).ToList();
