@@ -22,7 +22,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>List users</returns>
         public List<UserInfo> SearchnoProfile(string filter, int projectId, int profileId, RenlazaType type)
         {
-            var usersnoProfile = context.ProjectUsers.Where(s => s.ProjectId == projectId && (int?)s.Type == (int?)type && s.ProfileId != profileId).Select(s => s.UserId);
+            var usersnoProfile = context.ProjectUsers.Where(s => s.ProjectId == projectId && s.Type == type && s.ProfileId != profileId).Select(s => s.UserId);
             Expression<Func<UserInfo, bool>> clauseUserNoProfile = x => usersnoProfile.Contains(x.Id);
             return List(clauseUserNoProfile.And(WhereClause(filter)));
         }

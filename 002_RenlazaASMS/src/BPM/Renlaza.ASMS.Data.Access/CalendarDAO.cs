@@ -64,7 +64,7 @@ namespace Renlaza.ASMS.Data.Access
         {
             return (from x in context.Calendars
                     where (from y in context.ProjectUsers
-                           where y.UserId == userId && y.ProjectId == projectId && (int?)y.Type == (int)RenlazaType.Specialist
+                           where y.UserId == userId && y.ProjectId == projectId && y.Type == RenlazaType.Specialist
                            select y.CalendarId).Contains(x.Id)
                     select x).FirstOrDefault();
         }
@@ -73,7 +73,7 @@ namespace Renlaza.ASMS.Data.Access
         {
             return (from x in context.Calendars
                     where (from y in context.ProjectGroups
-                           where y.GroupId == groupId && y.ProjectId == projectId && (int?)y.Type == (int)RenlazaType.Group
+                           where y.GroupId == groupId && y.ProjectId == projectId && y.Type == RenlazaType.Group
                            select y.CalendarId).Contains(x.Id)
                     select x).FirstOrDefault();
         }

@@ -104,7 +104,7 @@ namespace Renlaza.ASMS.Data.Access
             if (projectId.HasValue)
             {
                 whereClauseRouting = whereClauseRouting.And((x =>
-                       context.ProjectUsers.Where(y => y.ProjectId == projectId.Value && (int?)y.Type == ((int)RenlazaType.Specialist))
+                       context.ProjectUsers.Where(y => y.ProjectId == projectId.Value && y.Type == (RenlazaType.Specialist))
                        .Select(y => y.UserId).Contains(x.UserId.Value)));
             }
 

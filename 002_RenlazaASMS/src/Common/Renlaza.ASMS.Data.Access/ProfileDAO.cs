@@ -72,7 +72,7 @@ namespace Renlaza.ASMS.Data.Access
             return context.Profiles.FirstOrDefault(x => context.ProjectUsers
                                                      .Where(y => y.UserId == userId &&
                                                             y.ProjectId == projectId &&
-                                                            (int?)y.Type == (int?)RenlazaType.Specialist)
+                                                            y.Type == RenlazaType.Specialist)
                                                      .Select(y => y.ProfileId)
                                                      .Contains(x.Id));
         }
@@ -88,7 +88,7 @@ namespace Renlaza.ASMS.Data.Access
             return context.Profiles.FirstOrDefault(x => context.ProjectGroups
                                                         .Where(y => y.GroupId == groupId &&
                                                                y.ProjectId == projectId &&
-                                                               (int?)y.Type == (int?)RenlazaType.Group)
+                                                               y.Type == RenlazaType.Group)
                                                         .Select(y => y.ProfileId)
                                                         .Contains(x.Id));
         }

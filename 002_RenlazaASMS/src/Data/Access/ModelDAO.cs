@@ -55,7 +55,7 @@ namespace Renlaza.ASMS.Data.Access
         public List<ModelInfo> ListbyCategory(int categoryId, RenlazaType type)
         {
             return List(x => context.CategoryTypes.Where
-                (s => s.CategoryId == categoryId && (int?)s.Type == (int)type).Select(s => s.ModelId).Contains(x.Id));
+                (s => s.CategoryId == categoryId && s.Type == type).Select(s => s.ModelId).Contains(x.Id));
         }
 
         public ModelInfo GetDefault(int categoryId, RenlazaType type)

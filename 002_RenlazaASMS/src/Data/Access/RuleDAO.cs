@@ -69,7 +69,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>A list of RuleInfo</returns>
         public List<RuleInfo> List(RenlazaType type, int projectId)
         {
-            return this.List(x => x.ProjectId == projectId && (int?)x.RegType == (int?)type);
+            return this.List(x => x.ProjectId == projectId && x.RegType == type);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Renlaza.ASMS.Data.Access
             int rule = 0;
             try
             {
-                var result = this.context.Rules.Where(x => (int?)x.RegType == (int?)type && x.ProjectId == projectId && x.ModelId == modelId).Max(x => x.Order);
+                var result = this.context.Rules.Where(x => x.RegType == type && x.ProjectId == projectId && x.ModelId == modelId).Max(x => x.Order);
                 if (result.HasValue)
                 {
                     rule = result.Value;

@@ -37,7 +37,7 @@ namespace Renlaza.ASMS.Data.Access
             {
                 where = where.And(x => context.ProjectUsers
                                            .Where(s => projectIds.Contains(s.ProjectId.Value) &&
-                                                       (int?)s.Type == (int?)type.Value &&
+                                                       s.Type == type.Value &&
                                                        (context.Shifts.Where(y => calendarIds.Contains(y.CalendarId) &&
                                                                                   y.StartDate <= now && y.EndDate >= now)
                                                             .Select(y => y.UserId).Contains(x.Id) ||
@@ -51,7 +51,7 @@ namespace Renlaza.ASMS.Data.Access
             {
                 where = where.And(x => context.ProjectUsers
                                            .Where(s => projectIds.Contains(s.ProjectId.Value) &&
-                                                       (int?)s.Type == (int?)type.Value)
+                                                       s.Type == type.Value)
                                            .Select(s => s.UserId)
                                            .Contains(x.Id));
             }
@@ -78,7 +78,7 @@ namespace Renlaza.ASMS.Data.Access
             else if (projectIds == null && type != null && calendarIds != null)
             {
                 where = where.And(x => context.ProjectUsers
-                                           .Where(s => (int?)s.Type == (int?)type.Value &&
+                                           .Where(s => s.Type == type.Value &&
                                                        (context.Shifts.Where(y => calendarIds.Contains(y.CalendarId) &&
                                                                                   y.StartDate <= now && y.EndDate >= now)
                                                             .Select(y => y.UserId).Contains(x.Id) ||
@@ -91,7 +91,7 @@ namespace Renlaza.ASMS.Data.Access
             else if (projectIds == null && type != null && calendarIds == null)
             {
                 where = where.And(
-                    x => context.ProjectUsers.Where(s => (int?)s.Type == (int?)type.Value).Select(s => s.UserId)
+                    x => context.ProjectUsers.Where(s => s.Type == type.Value).Select(s => s.UserId)
                         .Contains(x.Id));
             }
 

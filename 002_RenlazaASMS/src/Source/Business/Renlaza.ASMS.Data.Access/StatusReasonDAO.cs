@@ -106,7 +106,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns></returns>
         public List<StatusReasonInfo> ListbyModel(RenlazaType type, int modelId)
         {
-            return ListbyTransition(tra => (int?)tra.Type == (int?)type && tra.ModelId == (int?)modelId);
+            return ListbyTransition(tra => tra.Type == type && tra.ModelId == (int?)modelId);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns></returns>
         public List<StatusReasonInfo> ListbyProject(RenlazaType type, int projectId)
         {
-            return ListbyTransition(tra => (int?)tra.Type == (int?)type && tra.ProjectId == (int?)projectId);
+            return ListbyTransition(tra => tra.Type == type && tra.ProjectId == (int?)projectId);
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>listado de centros de costo por tipo</returns>
         public List<CostCenterInfo> List(CostCenterType type = CostCenterType.Cost)
         {
-            return List(x => (int?)x.Type == (int)type);
+            return List(x => x.Type == type);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>lista de centros de costo referenciados a un proyecto</returns>
         public List<CostCenterInfo> ListbyProject(int projectId, CostCenterType type)
         {
-            return List(x => (int?)x.Type == (int)type && context.CostCenterProjects.Where(y => y.ProjectId == projectId).Select(y => y.CostcenterId).Contains(x.Id));
+            return List(x => x.Type == type && context.CostCenterProjects.Where(y => y.ProjectId == projectId).Select(y => y.CostcenterId).Contains(x.Id));
         }
         
         /// <summary>
@@ -100,7 +100,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>listado de centros de costo que cumplen con la condición</returns>
         public List<CostCenterInfo> Search(string filter,int projectId, CostCenterType type = CostCenterType.Cost)
         {
-            return List(WhereClause(filter).And(x =>(int?)x.Type == (int)type && context.CostCenterProjects.Where(y => y.ProjectId == projectId).Select(y => y.CostcenterId).Contains(x.Id)));
+            return List(WhereClause(filter).And(x =>x.Type == type && context.CostCenterProjects.Where(y => y.ProjectId == projectId).Select(y => y.CostcenterId).Contains(x.Id)));
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>listado de centros de costo que cumplen con la condición</returns>
         internal List<CostCenterInfo> SearchbyProject(string filter, int projectId, CostCenterType type = CostCenterType.Cost)
         {
-            return List(WhereClause(filter).And(x => (int?)x.Type == (int)type && context.CostCenterProjects.Where(y => y.ProjectId == projectId).Select(y => y.CostcenterId).Contains(x.Id)));
+            return List(WhereClause(filter).And(x => x.Type == type && context.CostCenterProjects.Where(y => y.ProjectId == projectId).Select(y => y.CostcenterId).Contains(x.Id)));
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>listado de centros de costo que cumplen con la condición</returns>
         public List<CostCenterInfo> SearchnoProject(string filter, int projectId, CostCenterType type = CostCenterType.Cost)
         {
-            return List(WhereClause(filter).And(x =>(int?)x.Type == (int)type && !context.CostCenterProjects.Where(y => y.ProjectId == projectId).Select(y => y.CostcenterId).Contains(x.Id)));
+            return List(WhereClause(filter).And(x =>x.Type == type && !context.CostCenterProjects.Where(y => y.ProjectId == projectId).Select(y => y.CostcenterId).Contains(x.Id)));
         }
     }
 }

@@ -134,7 +134,7 @@ namespace Renlaza.ASMS.Data.Access
             }
             else
             {
-                filter = (x) => (int)x.Type == (int) type && x.ProjectId == projectId && x.ModelId == modelId;
+                filter = (x) => x.Type == type && x.ProjectId == projectId && x.ModelId == modelId;
             }
 
             foreach (RenlazaConsoleType consoleType in System.Enum.GetValues(typeof(RenlazaConsoleType)))
