@@ -5,7 +5,6 @@ using Renlaza.ASMS.Interfaces;
 using Renlaza.Common.Entities;
 using Unity;
 using Xunit;
-using Account = Renlaza.Common.Entities.UserInfo;
 using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 
 namespace Renlaza.Backend.Tests.ASMS
@@ -13,16 +12,6 @@ namespace Renlaza.Backend.Tests.ASMS
     public class UserTests
     {
         private const int ClientRole = 33016, SpecialistRole = 33251;
-
-        /// <summary>The suite's user accounts (Renlaza.Common), which keep the passwords.</summary>
-        private class Accounts : Renlaza.Common.Interfaces.IUser
-        {
-            public readonly Dictionary<int, string> Passwords = new Dictionary<int, string>();
-            public Account Get(int id) => new Account { Id = id };
-            public Account Update(Account item) => item;
-            public Account Update(Account item, string password) { Passwords[item.Id] = password; return item; }
-            public void SetUserCultureName(int userId, string cultureName) { }
-        }
 
         /// <summary>The suite's audit trail (Renlaza.Common).</summary>
         private class Audit : Renlaza.Common.Interfaces.IAudit
@@ -41,7 +30,7 @@ namespace Renlaza.Backend.Tests.ASMS
             user.IsActive = active;
             using (var container = PlatformContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new Accounts());
+                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 container.Resolve<IUser>().Add(user, project, type);
             }
             return user;
@@ -51,7 +40,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void Add_PutsTheSpecialistInTheProjectWithItsRole_AndHandsThePasswordToTheAccount()
         {
             int project = Unique.Id();
-            var accounts = new Accounts();
+            var accounts = new SuiteAccounts();
             var user = NewUser("Ana");
             using (var container = PlatformContainer.Create())
             {

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.Linq;
+using Renlaza.ASMS.Entities;
+using Renlaza.ASMS.Interfaces;
+using Renlaza.Common.Entities;
+using Unity;
+using Xunit;
+using SettingInfo = Renlaza.ASMS.Entities.SettingInfo;
+
+namespace Renlaza.Backend.Tests.ASMS
+{
+    public class SettingTests
+    {
+        /// <summary>The suite's settings (Renlaza.Common): those that are not per case type.</summary>
+        private class SuiteSettings : Renlaza.Common.Interfaces.ISetting
+        {
+            public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+            public T GetValue<T>(string key, ApplicationCode appCode, T defaultValue, int? projectId) =>
+                Values.TryGetValue(appCode + key + projectId, out var value) ? (T)value : defaultValue;
+            public void SetValue<T>(string key, ApplicationCode appCode, T value, int? projectId) => Values[appCode + key + projectId] = value;
+            public List<Renlaza.Common.Entities.SettingInfo> GetValue(ApplicationCode appCode, int? projectId) =>
+                new List<Renlaza.Common.Entities.SettingInfo> { new Renlaza.Common.Entities.SettingInfo { AppCode = appCode, Key = "PasswordUrl", Value = "http://renlaza/clave" } };
+        }
+
+        [Fact]
+        public void SetValue_ForACaseType_KeepsOneValuePerProjectAndType()
+        {
+            int project = Unique.Id();
+            using (var container = PlatformContainer.Create())
+            {
+                var settings = container.Resolve<ISetting>();
+                settings.SetValue("DefaultService", ApplicationCode.CasesServices, 7, project, RenlazaType.Incidents);
+                settings.SetValue("DefaultService", ApplicationCode.CasesServices, 8, project, RenlazaType.Incidents);
+                settings.SetValue("DefaultService", ApplicationCode.CasesServices, 9, project, RenlazaType.Problem);
+            }
+            using (var container = PlatformContainer.Create())
+            {
+                var settings = container.Resolve<ISetting>();
+                Assert.Equal(8, settings.GetValue<int>("DefaultService", ApplicationCode.CasesServices, project, RenlazaType.Incidents));
+                Assert.Equal(9, settings.GetValue<int>("DefaultService", ApplicationCode.CasesServices, project, RenlazaType.Problem));
+                Assert.Equal(0, settings.GetValue<int>("DefaultService", ApplicationCode.CasesServices, project, RenlazaType.Change));
+                Assert.Single(settings.List(ApplicationCode.CasesServices, project, RenlazaType.Incidents));
+            }
+        }
+
+        [Fact]
+        public void AddbyProject_GivesEachCaseTypeItsSettings_DeletebyProjectRemovesThem()
+        {
+            int project = Unique.Id();
+            using (var container = PlatformContainer.Create())
+            {
+                var settings = container.Resolve<ISetting>();
+                settings.AddbyProject(project);
+                Assert.Equal(14, settings.List(ApplicationCode.CasesServices, project, RenlazaType.Release).Count);
+                Assert.Equal(14, settings.List(new List<ApplicationCode> { ApplicationCode.CasesServices }, project, RenlazaType.Task).Count);
+                Assert.False(settings.GetValue<bool>("AllowClose", ApplicationCode.CasesServices, project, RenlazaType.Change));
+
+                settings.DeletebyProject(project);
+                Assert.Empty(settings.List(ApplicationCode.CasesServices, project, RenlazaType.Release));
+            }
+        }
+
+        [Fact]
+        public void WithoutCaseType_TheSuitesSettingsAreUsed()
+        {
+            int project = Unique.Id();
+            var suite = new SuiteSettings();
+            using (var container = PlatformContainer.Create())
+            {
+                container.RegisterInstance<Renlaza.Common.Interfaces.ISetting>(suite);
+                var settings = container.Resolve<ISetting>();
+                settings.SetValue("SurveyUrl", ApplicationCode.SurveyManager, "http://renlaza/encuesta", project);
+                settings.SetValue("DefaultService", ApplicationCode.CasesServices, 3, project, RenlazaType.Incidents);
+
+                Assert.Equal("http://renlaza/encuesta", settings.GetValue<string>("SurveyUrl", ApplicationCode.SurveyManager, project));
+                Assert.Equal(new[] { "PasswordUrl", "DefaultService" }, settings.List(ApplicationCode.CasesServices, project).Select(x => x.Key));
+                Assert.Equal(new[] { "PasswordUrl" }, settings.ListConfig(ApplicationCode.Main).Select(x => x.Key));
+            }
+        }
+    }
+}
