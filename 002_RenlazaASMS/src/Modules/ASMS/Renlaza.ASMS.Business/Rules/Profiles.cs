@@ -174,7 +174,7 @@ namespace Renlaza.ASMS.Business.Rules
         /// <returns></returns>
         public ProfileInfo GetbyGroup(int groupId, int projectId)
         {
-            return this.moduleProfile.GetbyUser(groupId, projectId);
+            return this.moduleProfile.GetbyGroup(groupId, projectId);
         }
     }
 }
