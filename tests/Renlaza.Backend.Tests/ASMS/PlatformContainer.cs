@@ -42,6 +42,8 @@ namespace Renlaza.Backend.Tests.ASMS
             Rule<ITemplates, Templates>(container);
             Rule<IProfiles, Profiles>(container);
             Rule<IContract, Contract>(container);
+            Rule<IHistory, History>(container);
+            Rule<IRelationType, RelationTypes>(container);
             Rule<IRule, Rule>(container);
             Rule<IRouting, Routing>(container);
             return container;

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Renlaza.ASMS.Data.Context;
+using Renlaza.ASMS.Entities;
+using Renlaza.ASMS.Interfaces;
+using Renlaza.Common.Entities;
+using Renlaza.Common.Security;
+using Renlaza.Common.Util;
+using Xunit;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
+
+namespace Renlaza.Backend.Tests.ASMS
+{
+    public class ContractTests
+    {
+        [Fact]
+        public void Add_KeepsTheContractInTheProject_WithANoteOfItsCreationByTheCurrentUser()
+        {
+            int project = Unique.Id();
+            var company = new CompanyInfo { Name = "Proveedor " + project, StatusId = 1 };
+            var author = new UserInfo { Name = "Ana", UserName = "ana" + project, IsActive = true };
+            using (var context = new BaseContext())
+            {
+                context.Companies.Add(company);
+                context.Users.Add(author);
+                context.SaveChanges();
+            }
+            int user = author.Id;
+            var contract = new ContractInfo { Name = "Soporte 24x7", CompanyId = company.Id, Type = RenlazaType.Contract, Value = 1200m, StartDate = DateTime.Today };
+            var principal = Thread.CurrentPrincipal;
+            Thread.CurrentPrincipal = new RenlazaPrincipal(new RenlazaIdentity(user, author.UserName), new List<PermissionAppInfo>());
+            try
+            {
+                using (var container = PlatformContainer.Create())
+                {
+                    container.Resolve<IContract>().Add(contract, project);
+                }
+            }
+            finally
+            {
+                Thread.CurrentPrincipal = principal;
+            }
+            using (var container = PlatformContainer.Create())
+            {
+                var contracts = container.Resolve<IContract>();
+                Assert.Equal(new[] { contract.Id }, contracts.ListByProject(project, RenlazaType.Contract).Select(x => x.Id));
+                Assert.Empty(contracts.ListByProject(project, RenlazaType.Invoice));
+                var saved = contracts.Get(contract.Id);
+                Assert.Equal((company.Name, user), (saved.CompanyName, saved.ModifierId.Value));
+                Assert.Contains(contracts.List(), x => x.Id == contract.Id);
+                var note = container.Resolve<IHistory>().ListNotes(RenlazaType.Contract, contract.Id).Single();
+                Assert.Equal((NoteType.Created, "Ana"), (note.Type, note.UserName));
+            }
+        }
+    }
+}
