@@ -43,6 +43,7 @@ namespace Renlaza.Backend.Tests.ASMS
             Rule<IProfiles, Profiles>(container);
             Rule<IContract, Contract>(container);
             Rule<IHistory, History>(container);
+            Rule<ISurvey, Survey>(container);
             Rule<IRelationType, RelationTypes>(container);
             Rule<IRule, Rule>(container);
             Rule<IRouting, Routing>(container);
