@@ -44,6 +44,7 @@ namespace Renlaza.Backend.Tests.ASMS
             Rule<IContract, Contract>(container);
             Rule<IHistory, History>(container);
             Rule<ISurvey, Survey>(container);
+            Rule<IAuthentication, Authentication>(container);
             Rule<IRelationType, RelationTypes>(container);
             Rule<IRule, Rule>(container);
             Rule<IRouting, Routing>(container);

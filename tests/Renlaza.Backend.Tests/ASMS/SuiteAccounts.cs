@@ -7,9 +7,11 @@ namespace Renlaza.Backend.Tests.ASMS
     internal class SuiteAccounts : Renlaza.Common.Interfaces.IUser
     {
         public readonly Dictionary<int, string> Passwords = new Dictionary<int, string>();
+        public readonly Dictionary<int, Account> Updated = new Dictionary<int, Account>();
+        public readonly Dictionary<int, string> Cultures = new Dictionary<int, string>();
         public Account Get(int id) => new Account { Id = id };
-        public Account Update(Account item) => item;
+        public Account Update(Account item) => Updated[item.Id] = item;
         public Account Update(Account item, string password) { Passwords[item.Id] = password; return item; }
-        public void SetUserCultureName(int userId, string cultureName) { }
+        public void SetUserCultureName(int userId, string cultureName) => Cultures[userId] = cultureName;
     }
 }
