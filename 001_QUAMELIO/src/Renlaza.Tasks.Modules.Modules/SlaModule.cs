@@ -12,6 +12,7 @@ using Renlaza.ASMS.Entities;
 using Renlaza.QUAMELIO.Factories;
 using Renlaza.QUAMELIO.Interfaces;
 using IMail = Renlaza.ASMS.Interfaces.IMail;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 
 using Microsoft.Practices.Unity;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS

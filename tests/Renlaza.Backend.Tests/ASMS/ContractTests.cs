@@ -8,6 +8,7 @@ using Renlaza.ASMS.Interfaces;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
+using Unity;
 using Xunit;
 using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS

@@ -1,6 +1,7 @@
 using System.Linq;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS

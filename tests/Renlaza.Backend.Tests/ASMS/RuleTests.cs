@@ -65,7 +65,7 @@ namespace Renlaza.Backend.Tests.ASMS
             var suite = new SuiteRules();
             using (var container = PlatformContainer.Create())
             {
-                var types = container.Resolve<RuleActionTypeDAO>(nameof(Renlaza.ASMS.Data.Context.BaseContext));
+                var types = container.Resolve<RuleActionTypeDAO>();
                 if (types.GetObject((int)ActionType.UpdateItem) == null)
                 {
                     types.Add(new RuleActionTypeInfo { Id = (int)ActionType.UpdateItem, Name = "Actualizar caso" });

@@ -2,6 +2,7 @@ using System;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Common.Exceptions;
+using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS

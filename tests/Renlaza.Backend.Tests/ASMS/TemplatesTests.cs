@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS

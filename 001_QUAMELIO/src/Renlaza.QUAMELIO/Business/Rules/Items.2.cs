@@ -14,6 +14,7 @@ using Renlaza.ASMS.Interfaces;
 using Renlaza.Common;
 using Renlaza.Common.Entities;
 using Tuple = System.Tuple;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 
 namespace Renlaza.QUAMELIO.Business.Rules
 {
