@@ -10,6 +10,7 @@ using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.ASMS.Util;
 using Renlaza.Common.Entities;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Unity;
 using Xunit;
 using SettingInfo = Renlaza.ASMS.Entities.SettingInfo;

@@ -14,6 +14,7 @@ using Renlaza.ASS.Data.Context;
 using Renlaza.ASS.Entities;
 using Renlaza.ASS.Interfaces;
 using Renlaza.Common.Entities;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
 using Unity;

@@ -12,6 +12,7 @@ using Renlaza.ASMS.Interfaces;
 using Renlaza.ASMS.Util;
 using Renlaza.CMDB.Data.Context;
 using Renlaza.Common.Entities;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
 using Renlaza.QUAMELIO.Business.Rules;

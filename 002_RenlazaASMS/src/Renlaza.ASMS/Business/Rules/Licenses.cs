@@ -14,6 +14,7 @@ using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Common.Entities;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Renlaza.Common.Exceptions;
 using SettingInfo = Renlaza.ASMS.Entities.SettingInfo;
 
