@@ -6,6 +6,11 @@ namespace Renlaza.Common.Entities
     public class AlertInfo
     {
         /// <summary>
+        /// Identificador
+        /// </summary>
+        public int Id { get; set; }
+
+        /// <summary>
         /// Categoria
         /// </summary>
         public int CategoryId { get; set; }

@@ -3,6 +3,9 @@ using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.ASMS.Util;
+using Renlaza.Common.Business.Rules;
+using Renlaza.Common.Data.Access;
+using Renlaza.Common.Interfaces;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Unity.InterceptionExtension;
 using InterfacesRule = Renlaza.OBVERO.Business.Rules.Interfaces;
@@ -140,6 +143,7 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<WizardDAO>(name);
             this.RegisterDAO<WizardTourDAO>(name);
             this.RegisterDAO<WizardUserDAO>(name);
+            this.RegisterDAO<AlertDAO>(name);
 
             #endregion
 
@@ -173,6 +177,28 @@ namespace Renlaza.ASMS.Factories
             this.RegisterRule<IHelp, Help>(name);
             this.RegisterRule<IMail, Mail>(name);
             this.RegisterRule<IWebService, WebService>(name);
+            this.RegisterRule<IAlarms, Alarms>(name);
+            this.RegisterRule<IDashboards, Dashboards>(name);
+            this.RegisterRule<IReports, Reports>(name);
+
+            #endregion
+
+            #region Renlaza.Common
+
+            // Las reglas resuelven las clases del framework sin nombre (FactoryUtil): cada fabrica las registra sin
+            // nombre con su contexto y valen las del ultimo producto agregado al contenedor, que asi escriben con el
+            // contexto (y en la transaccion) de las reglas de ese producto.
+            this.RegisterDAO<CatalogCategoryDAO>(null);
+            this.RegisterDAO<CatalogValuesDAO>(null);
+            this.RegisterDAO<DashBoardDAO>(null);
+            this.RegisterDAO<ReportDAO>(null);
+            this.RegisterDAO<ScheduleDAO>(null);
+
+            this.RegisterCommon<ICatalog, Catalog>();
+            this.RegisterCommon<IContentManager, ContentManager>();
+            this.RegisterCommon<IDashboard, Dashboard>();
+            this.RegisterCommon<IReport, Report>();
+            this.RegisterCommon<ISchedule, Schedule>();
 
             #endregion
         }
@@ -190,6 +216,21 @@ namespace Renlaza.ASMS.Factories
                 new InjectionConstructor(typeof(TContext)),
                 new InterceptionBehavior<PolicyInjectionBehavior>(),
                 new Interceptor<VirtualMethodInterceptor>());
+        }
+
+        /// <summary>
+        /// Registra una clase del framework (Renlaza.Common): sin nombre, construida con el contexto.
+        /// </summary>
+        /// <typeparam name="TInterface">Interfaz del framework</typeparam>
+        /// <typeparam name="TRule">Clase que la implementa</typeparam>
+        private void RegisterCommon<TInterface, TRule>()
+            where TRule : TInterface
+        {
+            this.Container.RegisterType<TInterface, TRule>(
+                new HierarchicalLifetimeManager(),
+                FactoryUtil.GeInjectionConstructor<TContext, TRule>(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<InterfaceInterceptor>());
         }
 
         /// <summary>

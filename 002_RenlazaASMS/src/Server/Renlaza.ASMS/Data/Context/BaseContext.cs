@@ -611,6 +611,31 @@ namespace Renlaza.ASMS.Data.Context
         public DbSet<Common.Entities.CatalogValuesInfo> CatalogValues { get; set; }
 
         /// <summary>
+        ///     Catálogos.
+        /// </summary>
+        public DbSet<Common.Entities.CatalogCategoryInfo> Catalogs { get; set; }
+
+        /// <summary>
+        ///     Alarmas generadas por las reglas.
+        /// </summary>
+        public DbSet<Common.Entities.AlertInfo> Alerts { get; set; }
+
+        /// <summary>
+        ///     Tableros del gestor de contenidos.
+        /// </summary>
+        public DbSet<Common.Entities.DashBoardInfo> DashBoards { get; set; }
+
+        /// <summary>
+        ///     Reportes del gestor de contenidos.
+        /// </summary>
+        public DbSet<Common.Entities.ReportInfo> Reports { get; set; }
+
+        /// <summary>
+        ///     Programaciones de tareas.
+        /// </summary>
+        public DbSet<Common.Entities.ScheduleInfo> Schedules { get; set; }
+
+        /// <summary>
         /// Configuracion general.
         /// </summary>
         public DbSet<SettingInfo> Settings { get; set; }
@@ -893,6 +918,11 @@ namespace Renlaza.ASMS.Data.Context
             modelBuilder.Configurations.Add(new Data.Mapper.SurveyDataMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.ConcurrencyMapper(schema));
             modelBuilder.Configurations.Add(new Common.Data.Mapper.CatalogValuesMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.CatalogCategoryMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.AlertMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.DashBoardMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.ReportMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.ScheduleMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.SettingMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.ProcessMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.ProcessProjectMapper(schema));
