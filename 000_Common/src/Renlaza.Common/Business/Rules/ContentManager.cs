@@ -1,11 +1,9 @@
 using System.Linq;
 using System.Linq.Dynamic.Core;
 using Renlaza.ASMS.Data.Context;
-using Renlaza.ASMS.Entities;
+using Renlaza.Common.Entities;
 using Renlaza.Common.Interfaces;
-using FolderInfo = Renlaza.Common.Entities.FolderInfo;
-using SearchExpression = Renlaza.Common.Entities.SearchExpression<Renlaza.Common.Entities.FolderInfo>;
-using SearchResult = Renlaza.Common.Entities.SearchResult<Renlaza.Common.Entities.FolderInfo>;
+using SortDirectionCode = Renlaza.ASMS.Entities.SortDirectionCode;
 
 namespace Renlaza.Common.Business.Rules
 {
@@ -28,7 +26,7 @@ namespace Renlaza.Common.Business.Rules
         }
 
         /// <inheritdoc />
-        public SearchResult SearchFolder(SearchExpression search)
+        public SearchResult<FolderInfo> SearchFolder(SearchExpression<FolderInfo> search)
         {
             var query = context.Database
                 .SqlQuery<FolderInfo>("SELECT FOLD_ID AS Id, FOLD_PARENT_ID AS ParentId, FOLD_APPLICATION_ID AS Application FROM AFW_FOLDERS")
@@ -41,7 +39,7 @@ namespace Renlaza.Common.Business.Rules
                     query = query.Skip(search.StartIndex).Take(search.PageSize);
                 }
             }
-            return new SearchResult { Data = query.ToList() };
+            return new SearchResult<FolderInfo> { Data = query.ToList() };
         }
     }
 }
