@@ -175,7 +175,7 @@ namespace Renlaza.ASMS.Factories
             this.RegisterRule<IModel, Model>(name);
             this.RegisterRule<IStatus, Status>(name);
             this.RegisterRule<ITimes, Times>(name);
-            this.RegisterRule<IRule, Rule>(name);
+            this.RegisterRule<Interfaces.IRule, Rule>(name);
             this.RegisterRule<IApprovals, Approvals>(name);
             this.RegisterRule<IHelp, Help>(name);
             this.RegisterRule<IMail, Mail>(name);
