@@ -28,6 +28,15 @@ namespace Renlaza.Common.Entities
         public List<LdapFieldInfo> FieldsList { get; set; }
 
         /// <summary>
+        /// Asignacion de atributos a campos en JSON, como se guarda
+        /// </summary>
+        internal string FieldsData
+        {
+            get { return FieldsList == null ? null : JsonSerializer.Serialize(FieldsList); }
+            set { FieldsList = value == null ? null : JsonSerializer.Deserialize<List<LdapFieldInfo>>(value); }
+        }
+
+        /// <summary>
         /// Grupos a importar
         /// </summary>
         public List<ImportedGroupInfo> NodeList { get; set; }

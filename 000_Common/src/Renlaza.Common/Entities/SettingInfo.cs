@@ -26,6 +26,11 @@ namespace Renlaza.Common.Entities
         public string Value { get; set; }
 
         /// <summary>
+        /// Proyecto (null: parametro de toda la aplicacion)
+        /// </summary>
+        public int? ProjectId { get; set; }
+
+        /// <summary>
         /// Descripcion
         /// </summary>
         public string Description { get; set; }

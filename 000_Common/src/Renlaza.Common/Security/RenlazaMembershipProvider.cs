@@ -112,7 +112,7 @@ namespace Renlaza.Common.Security
         /// <summary>
         /// Guarda la contrasena con una sal nueva.
         /// </summary>
-        private static void SetPassword(UserAuthenticationInfo auth, string password)
+        internal static void SetPassword(UserAuthenticationInfo auth, string password)
         {
             byte[] salt = RandomBytes(16);
             auth.PasswordSalt = Convert.ToBase64String(salt);

@@ -183,6 +183,9 @@ namespace Renlaza.ASMS.Factories
             this.RegisterRule<IAlarms, Alarms>(name);
             this.RegisterRule<IDashboards, Dashboards>(name);
             this.RegisterRule<IReports, Reports>(name);
+            this.RegisterRule<IAuthentication, Authentication>(name);
+            this.RegisterRule<Interfaces.ISetting, Setting>(name);
+            this.RegisterRule<Interfaces.IUser, User>(name);
 
             #endregion
 
@@ -196,12 +199,20 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<DashBoardDAO>(null);
             this.RegisterDAO<ReportDAO>(null);
             this.RegisterDAO<ScheduleDAO>(null);
+            this.RegisterDAO<AppSettingDAO>(null);
+            this.RegisterDAO<AuthProviderDAO>(null);
+            this.RegisterDAO<LdapConfigurationDAO>(null);
 
             this.RegisterCommon<ICatalog, Catalog>();
             this.RegisterCommon<IContentManager, ContentManager>();
             this.RegisterCommon<IDashboard, Dashboard>();
             this.RegisterCommon<IReport, Report>();
             this.RegisterCommon<ISchedule, Schedule>();
+            this.RegisterCommon<Common.Interfaces.IUser, UserAccount>();
+            this.RegisterCommon<Common.Interfaces.ISetting, AppSetting>();
+            this.RegisterCommon<IAuthProvider, AuthProvider>();
+            this.RegisterCommon<ILdapConfiguration, LdapConfiguration>();
+            this.RegisterCommon<IUserImporter, UserImporter>();
 
             #endregion
         }

@@ -636,6 +636,21 @@ namespace Renlaza.ASMS.Data.Context
         public DbSet<Common.Entities.ScheduleInfo> Schedules { get; set; }
 
         /// <summary>
+        ///     Parametros de las aplicaciones de la suite.
+        /// </summary>
+        public DbSet<Common.Entities.AppSettingInfo> AppSettings { get; set; }
+
+        /// <summary>
+        ///     Proveedores de autenticacion.
+        /// </summary>
+        public DbSet<Common.Entities.AuthProviderInfo> AuthProviders { get; set; }
+
+        /// <summary>
+        ///     Configuraciones de importacion LDAP.
+        /// </summary>
+        public DbSet<Common.Entities.LdapConfigurationInfo> LdapConfigurations { get; set; }
+
+        /// <summary>
         /// Configuracion general.
         /// </summary>
         public DbSet<SettingInfo> Settings { get; set; }
@@ -923,6 +938,9 @@ namespace Renlaza.ASMS.Data.Context
             modelBuilder.Configurations.Add(new Common.Data.Mapper.DashBoardMapper(schema));
             modelBuilder.Configurations.Add(new Common.Data.Mapper.ReportMapper(schema));
             modelBuilder.Configurations.Add(new Common.Data.Mapper.ScheduleMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.AppSettingMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.AuthProviderMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.LdapConfigurationMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.SettingMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.ProcessMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.ProcessProjectMapper(schema));
