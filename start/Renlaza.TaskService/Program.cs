@@ -8,6 +8,7 @@ using Renlaza.ASS.Factories;
 using Renlaza.CMDB.Factories;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Infraestructure;
+using Renlaza.OBVERO.Factories;
 using Renlaza.QUAMELIO.Factories;
 using Unity;
 
@@ -32,6 +33,7 @@ namespace Renlaza.TaskService
 
             IUnityContainer container = new UnityContainer();
             container.AddExtension(new ASMSFactory());
+            container.AddExtension(new OBVEROFactory());
             container.AddExtension(new QUAMELIOFactory());
             container.AddExtension(new ASSFactory());
             container.AddExtension(new CMDBFactory());

@@ -1,4 +1,5 @@
 using Renlaza.ASMS.Business.Rules;
+using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Exceptions;
 using Renlaza.ASMS.Interfaces;
@@ -30,6 +31,21 @@ namespace Renlaza.ASMS.Factories
                 new InterceptionBehavior<PolicyInjectionBehavior>(),
                 new Interceptor<InterfaceInterceptor>());
 
+            #region DAO
+
+            // DAOs construidos solo con el contexto ASMSContext (Help y Tours, Brands)
+            this.Container.RegisterType<TourStepDAO>(
+                new HierarchicalLifetimeManager(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<VirtualMethodInterceptor>());
+
+            this.Container.RegisterType<BrandConsoleDAO>(
+                new HierarchicalLifetimeManager(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<VirtualMethodInterceptor>());
+
+            #endregion
+
             #region Rule for type
 
             this.Container.RegisterType<ISearchable, Catalogs>(
@@ -52,6 +68,18 @@ namespace Renlaza.ASMS.Factories
 
             this.Container.RegisterType<ISearchable, Status>(
                 typeof(Status).FullName,
+                new HierarchicalLifetimeManager(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<InterfaceInterceptor>());
+
+            this.Container.RegisterType<ISearchable, Calendar>(
+                typeof(Calendar).FullName,
+                new HierarchicalLifetimeManager(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<InterfaceInterceptor>());
+
+            this.Container.RegisterType<ISearchable, User>(
+                typeof(User).FullName,
                 new HierarchicalLifetimeManager(),
                 new InterceptionBehavior<PolicyInjectionBehavior>(),
                 new Interceptor<InterfaceInterceptor>());
