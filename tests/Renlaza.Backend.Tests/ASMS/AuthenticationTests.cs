@@ -1,5 +1,6 @@
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Renlaza.OBVERO.Factories;
 using Unity;
 using Xunit;
 
@@ -12,7 +13,7 @@ namespace Renlaza.Backend.Tests.ASMS
         {
             int id = Unique.Id();
             var accounts = new SuiteAccounts();
-            using (var container = PlatformContainer.Create())
+            using (var container = Registrations.Container(new OBVEROFactory()))
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(accounts);
                 var authentication = container.Resolve<IAuthentication>();

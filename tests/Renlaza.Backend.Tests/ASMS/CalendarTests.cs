@@ -31,7 +31,7 @@ namespace Renlaza.Backend.Tests.ASMS
         [Fact]
         public void FinalDate_CountsOnlyWorkingHours_SkippingHolidaysAndWeekends()
         {
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var calendars = container.Resolve<ICalendar>();
                 int calendar = OfficeCalendar(calendars);
@@ -45,7 +45,7 @@ namespace Renlaza.Backend.Tests.ASMS
         [Fact]
         public void TotalTime_AddsTheWorkingHoursBetweenTwoDates()
         {
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var calendars = container.Resolve<ICalendar>();
                 int calendar = OfficeCalendar(calendars);
@@ -58,7 +58,7 @@ namespace Renlaza.Backend.Tests.ASMS
         [Fact]
         public void AddHour_IgnoresHoursOverlappingTheCalendarsOthers()
         {
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var calendars = container.Resolve<ICalendar>();
                 int calendar = OfficeCalendar(calendars);

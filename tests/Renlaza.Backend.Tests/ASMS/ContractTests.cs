@@ -34,7 +34,7 @@ namespace Renlaza.Backend.Tests.ASMS
             Thread.CurrentPrincipal = new RenlazaPrincipal(new RenlazaIdentity(user, author.UserName), new List<PermissionAppInfo>());
             try
             {
-                using (var container = PlatformContainer.Create())
+                using (var container = AsmsContainer.Create())
                 {
                     container.Resolve<IContract>().Add(contract, project);
                 }
@@ -43,7 +43,7 @@ namespace Renlaza.Backend.Tests.ASMS
             {
                 Thread.CurrentPrincipal = principal;
             }
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var contracts = container.Resolve<IContract>();
                 Assert.Equal(new[] { contract.Id }, contracts.ListByProject(project, RenlazaType.Contract).Select(x => x.Id));

@@ -13,7 +13,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void Add_NumbersTheProjectsFieldsOfAType()
         {
             int project = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var fields = container.Resolve<IFields>();
                 fields.Add(new FieldInfo { Name = "Cargo", Identifier = "CARGO", Type = RenlazaType.Client, FieldType = FieldType.ShortText, ProjectId = project });
@@ -28,7 +28,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void UpdatebyItem_KeepsTheItemsValues_AndGivesWhatChanged()
         {
             int project = Unique.Id(), item = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var fields = container.Resolve<IFields>();
                 var field = new FieldInfo { Name = "Cargo", Identifier = "CARGO", Type = RenlazaType.Client, FieldType = FieldType.ShortText, ProjectId = project };

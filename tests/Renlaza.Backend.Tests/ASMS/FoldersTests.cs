@@ -14,7 +14,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void Lists_GiveTheProjectsTreeLevelByLevel_OnlyActiveFoldersUnlessAll()
         {
             int project = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var folders = container.Resolve<IFolders>();
                 var root = new FolderInfo { Name = "Redes", StatusId = Active, ProjectId = project };
@@ -37,7 +37,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void AddItem_MarksTheFolderAndItsParentsWithTheType_DeleteItemUnmarksThemAfterTheLastItem()
         {
             int project = Unique.Id(), first = Unique.Id(), second = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var folders = container.Resolve<IFolders>();
                 var root = new FolderInfo { Name = "Hardware", StatusId = Active, ProjectId = project };

@@ -15,14 +15,14 @@ namespace Renlaza.Backend.Tests.ASMS
             int project = Unique.Id();
             var owner = new UserInfo { Name = "Hugo", UserName = "hugo" + Unique.Id(), IsActive = true };
             var group = new GroupInfo { Name = "Redes", Active = 1 };
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 container.Resolve<IUser>().Add(owner, project, RenlazaType.Specialist);
                 group.UserId = owner.Id;
                 container.Resolve<IGroup>().Add(group, project, RenlazaType.Group);
             }
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 Assert.Equal(new[] { group.Id }, container.Resolve<IGroup>().ListGroupbyProject(project).Select(x => x.Id));
                 Assert.Equal(new[] { owner.Id }, container.Resolve<IUser>().ListSpecialistbyGroup(group.Id, project).Select(x => x.Id));
@@ -36,7 +36,7 @@ namespace Renlaza.Backend.Tests.ASMS
             var group = new GroupInfo { Name = "Mesa", UserId = Unique.Id(), Active = 1 };
             var office = new CalendarInfo { Name = "Oficina" };
             var night = new CalendarInfo { Name = "Noche" };
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var groups = container.Resolve<IGroup>();
                 container.Resolve<ICalendar>().Add(office);

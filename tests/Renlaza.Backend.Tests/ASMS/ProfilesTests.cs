@@ -11,7 +11,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void GetbyUserAndGetbyGroup_GiveTheProfileGivenInTheProject()
         {
             int project = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 var profiles = container.Resolve<IProfiles>();
@@ -26,7 +26,7 @@ namespace Renlaza.Backend.Tests.ASMS
                 Assert.Equal("Senior", profiles.GetbyUser(user.Id, project).Name);
                 Assert.Null(profiles.GetbyUser(user.Id, Unique.Id()));
                 Assert.Equal("Senior", profiles.GetbyGroup(group.Id, project).Name);
-                Assert.Null(profiles.GetbyGroup(user.Id, project));
+                Assert.Null(profiles.GetbyGroup(Unique.Id(), project));
             }
         }
     }

@@ -25,7 +25,7 @@ namespace Renlaza.Backend.Tests.ASMS
             }
             // a period of its own in the shared test database: routings overlapping any other are refused
             var start = new DateTime(2100, 1, 1).AddMinutes(10.0 * Unique.Id());
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 var user = new UserInfo { Name = "Jaime", UserName = "jaime" + Unique.Id(), IsActive = true };
@@ -50,7 +50,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void ListConfig_GivesTheRoutingsConfigurationsOfTheKindAsked()
         {
             int routing = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var routings = container.Resolve<IRouting>();
                 routings.AddConfig(new RoutingConfigInfo { RoutingId = routing, CaseType = RenlazaType.Incidents });

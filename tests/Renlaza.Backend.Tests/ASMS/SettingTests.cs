@@ -26,14 +26,14 @@ namespace Renlaza.Backend.Tests.ASMS
         public void SetValue_ForACaseType_KeepsOneValuePerProjectAndType()
         {
             int project = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var settings = container.Resolve<ISetting>();
                 settings.SetValue("DefaultService", ApplicationCode.CasesServices, 7, project, RenlazaType.Incidents);
                 settings.SetValue("DefaultService", ApplicationCode.CasesServices, 8, project, RenlazaType.Incidents);
                 settings.SetValue("DefaultService", ApplicationCode.CasesServices, 9, project, RenlazaType.Problem);
             }
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var settings = container.Resolve<ISetting>();
                 Assert.Equal(8, settings.GetValue<int>("DefaultService", ApplicationCode.CasesServices, project, RenlazaType.Incidents));
@@ -47,7 +47,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void AddbyProject_GivesEachCaseTypeItsSettings_DeletebyProjectRemovesThem()
         {
             int project = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var settings = container.Resolve<ISetting>();
                 settings.AddbyProject(project);
@@ -65,7 +65,7 @@ namespace Renlaza.Backend.Tests.ASMS
         {
             int project = Unique.Id();
             var suite = new SuiteSettings();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.ISetting>(suite);
                 var settings = container.Resolve<ISetting>();

@@ -14,7 +14,7 @@ namespace Renlaza.Backend.Tests.ASMS
         {
             int user = Unique.Id();
             var day = DateTime.Today.AddDays(3);
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var calendar = new CalendarInfo { Name = "Turnos" };
                 container.Resolve<ICalendar>().Add(calendar);

@@ -15,7 +15,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void AddUser_MakesTheUserARespondent_ListUsersGivesThem_DeleteUserRemovesThem()
         {
             int project = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 var user = new UserInfo { Name = "Karen", UserName = "karen" + Unique.Id(), IsActive = true };
@@ -39,7 +39,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void AddbyItem_SendsTheModelsSurveyOnceWhenTheCaseReachesItsStartState()
         {
             int model = Unique.Id(), item = Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var surveys = container.Resolve<ISurvey>();
                 var config = NewConfig(model);

@@ -14,7 +14,7 @@ namespace Renlaza.Backend.Tests.ASMS
         public void AddFromAStream_GetIntoAStream_GiveTheSameText()
         {
             string name = "Bienvenida " + Unique.Id();
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var templates = container.Resolve<ITemplates>();
                 int id = templates.Add(name, RenlazaType.Contract, new MemoryStream(Encoding.UTF8.GetBytes("Hola {{Name}}, año nuevo")));

@@ -28,7 +28,7 @@ namespace Renlaza.Backend.Tests.ASMS
         {
             var user = NewUser(name);
             user.IsActive = active;
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 container.Resolve<IUser>().Add(user, project, type);
@@ -42,12 +42,12 @@ namespace Renlaza.Backend.Tests.ASMS
             int project = Unique.Id();
             var accounts = new SuiteAccounts();
             var user = NewUser("Ana");
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(accounts);
                 container.Resolve<IUser>().Add(user, project, RenlazaType.Specialist);
             }
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var users = container.Resolve<IUser>();
                 Assert.Equal(new[] { user.Id }, users.ListSpecialistbyProject(project).Select(x => x.Id));
@@ -63,7 +63,7 @@ namespace Renlaza.Backend.Tests.ASMS
         {
             int first = Unique.Id(), second = Unique.Id();
             var user = Added("Beto", first, RenlazaType.Client);
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var users = container.Resolve<IUser>();
                 var roles = container.Resolve<IRoles>();
@@ -85,7 +85,7 @@ namespace Renlaza.Backend.Tests.ASMS
             int project = Unique.Id();
             var owner = Added("Carla", Unique.Id(), RenlazaType.Specialist);
             var group = new GroupInfo { Name = "Soporte", UserId = owner.Id, Active = 1 };
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.Resolve<IGroup>().Add(group, project, RenlazaType.Group);
                 Assert.Equal(new[] { owner.Id }, container.Resolve<IUser>().ListAvailableSpecialistbyGroup(group.Id, project).Select(x => x.Id));
@@ -99,7 +99,7 @@ namespace Renlaza.Backend.Tests.ASMS
             var specialist = Added("Dora", project, RenlazaType.Specialist);
             var client = Added("Elias", project, RenlazaType.Client);
             var inactive = Added("Fabio", project, RenlazaType.Specialist, active: false);
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 var users = container.Resolve<IUser>();
                 var ids = new[] { specialist.Id, client.Id, inactive.Id };
@@ -118,7 +118,7 @@ namespace Renlaza.Backend.Tests.ASMS
             var audit = new Audit();
             audit.Create(new AuditInfo { Id = 1, UserId = user.Id });
             audit.Create(new AuditInfo { Id = 2, UserId = user.Id + 1 });
-            using (var container = PlatformContainer.Create())
+            using (var container = AsmsContainer.Create())
             {
                 container.RegisterInstance<Renlaza.Common.Interfaces.IAudit>(audit);
                 container.Resolve<IUser>().Delete(user.Id);
