@@ -2,69 +2,47 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Microsoft.Practices.Unity.InterceptionExtension;
-using Moq;
-using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Data.Access;
-using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
+using Renlaza.Backend.Tests.ASMS;
 using Renlaza.CMDB.Data.Context;
+using Renlaza.CMDB.Entities;
+using Renlaza.CMDB.Factories;
+using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Entities;
 using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
-using Renlaza.QUAMELIO.Business.Rules;
 using Renlaza.QUAMELIO.Data.Access;
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
+using Renlaza.QUAMELIO.Factories;
 using Renlaza.QUAMELIO.Interfaces;
 using Unity;
-using Unity.Lifetime;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.QUAMELIO
 {
-    /// <summary>
-    /// Items registered as QUAMELIOFactory registers it (FactoryUtil constructor, interface interception), on the
-    /// test database. The platform's rule classes it calls: History and RelationTypes as they are; the others, not
-    /// in the build yet, as loose doubles under the name FactoryUtil resolves them by.
-    /// </summary>
+    /// <summary>Items as the task service resolves it (ASMSFactory, QUAMELIOFactory; CMDBFactory for the CIs it relates), on the test database.</summary>
     public class ItemsTests : IDisposable
     {
-        private readonly QUAMELIOContext context = new QUAMELIOContext();
-        private readonly UnityContainer container = new UnityContainer();
-        private readonly Mock<IRule> rules;
-        private readonly int userId = Unique.Id(), modelId = Unique.Id(), projectId, openState, closedState, relation;
+        private readonly ApplicationInstance previous = ApplicationContext.Instance;
+        private readonly IUnityContainer container = Registrations.Container(new QUAMELIOFactory());
+        private readonly QUAMELIOContext context;
+        private readonly int modelId = Unique.Id(), userId, projectId, openState, closedState, relation;
         private readonly IItems items;
 
         public ItemsTests()
         {
-            container.AddNewExtension<Interception>();
-            container.RegisterInstance(context);
-            container.RegisterInstance<BaseContext>(context);
-            container.RegisterInstance<CMDBContext>(context);
-            Platform<IHistory, History>();
-            Platform<IRelationType, RelationTypes>();
-            rules = Double<IRule>();
-            Double<IStatus>().Setup(x => x.ListInitialbyModel(RenlazaType.Incident, modelId)).Returns(() => new List<StatusInfo> { new StatusInfo { Id = openState } });
-            Double<IUser>().Setup(x => x.GetObject(userId)).Returns(new UserInfo { Id = userId, Name = "Agente" });
-            Double<ISetting>();
-            Double<IIntegrations>();
-            Double<ISurvey>();
-            Double<IFields>();
-            Double<ITimes>();
-            Double<IApprovals>();
-            Double<IConcurrency>();
-            Double<IFiles>();
-            container.RegisterType<ICostModels, CostModels>();
-            Register<IItems>(null);
-            Register<IEvaluable>(RenlazaType.Incident.ToString());
-            Register<IRelationable>(RenlazaType.Incident.ToString());
+            container.AddExtension(new CMDBFactory());
+            ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container };
             items = container.Resolve<IItems>();
+            context = container.Resolve<QUAMELIOContext>();
 
-            var project = new ProjectInfo { Name = "Mesa " + modelId, UserId = userId, Active = 1 };
+            var user = context.Users.Add(new UserInfo { Name = "Agente", IsActive = true });
+            context.SaveChanges();
+            var project = new ProjectInfo { Name = "Mesa " + modelId, UserId = user.Id, Active = 1 };
             context.Projects.Add(project);
             var open = new StatusInfo { Name = "Abierto", Type = RenlazaType.Incident, ModelId = modelId, Initial = 1 };
             var closed = new StatusInfo { Name = "Cerrado", Type = RenlazaType.Incident, ModelId = modelId, Final = 1 };
@@ -72,7 +50,8 @@ namespace Renlaza.Backend.Tests.QUAMELIO
             context.Status.Add(closed);
             context.SaveChanges();
             var type = new RelationTypeInfo { SourceType = RenlazaType.Incident, TargetType = RenlazaType.Incident, SourceName = "Padre de", TargetName = "Hijo de" };
-            new RelationTypeDAO(context).Add(type);
+            container.Resolve<RelationTypeDAO>().Add(type);
+            userId = user.Id;
             projectId = project.Id;
             openState = open.Id;
             closedState = closed.Id;
@@ -84,12 +63,14 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         {
             Thread.CurrentPrincipal = null;
             container.Dispose();
-            context.Dispose();
+            ApplicationContext.Instance = previous;
         }
 
         [Fact]
         public void Add_StoresTheCaseWithItsNumberAndNames_AndEvaluatesTheRulesOfItsModel()
         {
+            var rule = AlarmRule.Add(modelId.ToString(), projectId, "Subject", "\"Caso\"");
+
             ItemInfo added = items.Add(NewItem());
 
             Assert.Equal("1", added.IdbyProject);
@@ -101,7 +82,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 Assert.Equal("Caso", db.ItemsOpened.Single(x => x.Id == added.Id).Subject);
                 Assert.Equal("1", db.ItemDWLasts.Single(x => x.Id == added.Id).IdbyProject);
             }
-            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == added.Id), modelId.ToString(), projectId), Moq.Times.Once);
+            Assert.Equal(new[] { added.Id }, AlarmRule.Alerts(rule));
         }
 
         [Fact]
@@ -138,10 +119,9 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         public void AddCI_RelatesTheCIWithTheNoteOfTheCIRegisteredAsCI_AndDeleteCI_UnrelatesIt()
         {
             ItemInfo item = items.Add(NewItem());
-            int ci = Unique.Id();
-            var cis = new Mock<IRelationable>();
-            cis.Setup(x => x.GetRelationObject(ci)).Returns(new RelationableInfo { Id = ci, Type = RenlazaType.CI, Text = "Servidor" });
-            container.RegisterInstance(RenlazaType.CI.ToString(), cis.Object);
+            var server = container.Resolve<CMDBContext>().CIOpeneds.Add(new CIOpenedInfo { Name = "Servidor", Type = RenlazaType.CI });
+            container.Resolve<CMDBContext>().SaveChanges();
+            int ci = server.Id;
 
             items.AddCI(item.Id, ci, relation);
 
@@ -211,13 +191,11 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         public void EvaluateRules_AsTheTimeModuleResolvesIt_EvaluatesEachOpenCase()
         {
             ItemInfo first = items.Add(NewItem()), second = items.Add(NewItem());
-            rules.Invocations.Clear();
+            var rule = AlarmRule.Add(modelId.ToString(), projectId, "StateName", "\"Abierto\"");
 
             container.Resolve<IEvaluable>(RenlazaType.Incident.ToString()).EvaluateRules(new List<int> { first.Id, second.Id, Unique.Id() });
 
-            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == first.Id && i.StateName == "Abierto"), modelId.ToString(), projectId), Moq.Times.Once);
-            rules.Verify(x => x.Evaluate(It.Is<ItemOpened>(i => i.Id == second.Id), modelId.ToString(), projectId), Moq.Times.Once);
-            Assert.Equal(2, rules.Invocations.Count);
+            Assert.Equal(new[] { first.Id, second.Id }, AlarmRule.Alerts(rule));
         }
 
         [Fact]
@@ -239,34 +217,6 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         private ItemInfo NewItem()
         {
             return new ItemInfo { Type = RenlazaType.Incident, Subject = "Caso", ProjectId = projectId, ModelId = modelId, StateId = openState };
-        }
-
-        private void Register<TInterface>(string name)
-        {
-            ((IUnityContainer)container).RegisterType(typeof(TInterface), typeof(Items), name, new HierarchicalLifetimeManager(),
-                FactoryUtil.GeInjectionConstructor<QUAMELIOContext, Items>(),
-                new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
-        }
-
-        private void Platform<TInterface, TClass>() where TClass : TInterface
-        {
-            container.RegisterType<TInterface, TClass>(typeof(QUAMELIOContext).Name, FactoryUtil.GeInjectionConstructor<QUAMELIOContext, TClass>());
-        }
-
-        private Mock<T> Double<T>() where T : class
-        {
-            var mock = new Mock<T> { DefaultValueProvider = new EmptyLists() };
-            container.RegisterInstance(typeof(QUAMELIOContext).Name, mock.Object);
-            return mock;
-        }
-
-        /// <summary>Doubles answer empty lists, as the platform's classes do when they find nothing.</summary>
-        private sealed class EmptyLists : LookupOrFallbackDefaultValueProvider
-        {
-            public EmptyLists()
-            {
-                Register(typeof(List<>), (type, mock) => Activator.CreateInstance(type));
-            }
         }
     }
 }
