@@ -81,6 +81,16 @@ namespace Renlaza.ASS.Factories
                FactoryUtil.GeInjectionConstructor<ASSContext, Article>(), 
                new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
 
+            Container.RegisterType<IEvaluable, Article>(
+               nameof(RenlazaType.Article), new HierarchicalLifetimeManager(),
+               FactoryUtil.GeInjectionConstructor<ASSContext, Article>(),
+               new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
+
+            Container.RegisterType<ISearchable, Article>(
+               typeof(Article).FullName, new HierarchicalLifetimeManager(),
+               FactoryUtil.GeInjectionConstructor<ASSContext, Article>(),
+               new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
+
             #endregion
 
             //Interceptores

@@ -3,34 +3,29 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Castle.DynamicProxy;
-using Renlaza.ASMS.Business.Rules;
-using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
 using Renlaza.ASS.Business.Rules;
+using Renlaza.ASS.Factories;
+using Renlaza.Backend.Tests.ASMS;
 using Renlaza.ASS.Data.Context;
 using Renlaza.ASS.Entities;
 using Renlaza.ASS.Interfaces;
 using Renlaza.Common.Entities;
 using UserInfo = Renlaza.ASMS.Entities.UserInfo;
+using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
 using Unity;
-using Unity.Injection;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASS
 {
-    /// <summary>
-    /// Article built as ASSFactory builds it (FactoryUtil constructor; ASMS classes named by the context); the ASMS rules
-    /// that are not in the build yet (IFields, IFolders, IRouting, IRule) are recording stand-ins.
-    /// </summary>
-    public class ArticleTests : IDisposable, IInterceptor
+    /// <summary>Article as the task service resolves it (ASMSFactory, ASSFactory), on the test database.</summary>
+    public class ArticleTests : IDisposable
     {
-        private readonly IUnityContainer container = new UnityContainer();
-        private readonly List<IInvocation> calls = new List<IInvocation>();
+        private readonly ApplicationInstance previous = ApplicationContext.Instance;
+        private readonly IUnityContainer container = Registrations.Container(new ASSFactory());
         private readonly IArticle article;
         private readonly int user, other, third, project, open, solved, model, relation, group, otherGroup;
 
@@ -53,22 +48,7 @@ namespace Renlaza.Backend.Tests.ASS
             }
             SetUser(user);
 
-            const string name = nameof(ASSContext);
-            container.RegisterType<ASSContext>(new Unity.Lifetime.HierarchicalLifetimeManager());
-            foreach (Type dao in new[] { typeof(ArticleCIOpenedDAO), typeof(ArticleCIDWDAO), typeof(ArticleItemOpenedDAO), typeof(ArticleItemDWDAO),
-                typeof(UserDAO), typeof(GroupDAO), typeof(HistoryOpenedDAO), typeof(HistoryClosedDAO), typeof(RelationTypeDAO) })
-            {
-                container.RegisterType(dao, name, new InjectionConstructor(typeof(ASSContext)));
-            }
-            container.RegisterType<IHistory, History>(name, FactoryUtil.GeInjectionConstructor<ASSContext, History>());
-            container.RegisterType<IRelationType, RelationTypes>(name, FactoryUtil.GeInjectionConstructor<ASSContext, RelationTypes>());
-            container.RegisterType<IGroup, Group>(name, FactoryUtil.GeInjectionConstructor<ASSContext, Group>());
-            var proxies = new ProxyGenerator();
-            container.RegisterInstance(name, proxies.CreateInterfaceProxyWithoutTarget<IFields>(this));
-            container.RegisterInstance(name, proxies.CreateInterfaceProxyWithoutTarget<IFolders>(this));
-            container.RegisterInstance(name, proxies.CreateInterfaceProxyWithoutTarget<IRouting>(this));
-            container.RegisterInstance(name, proxies.CreateInterfaceProxyWithoutTarget<IRule>(this));
-            container.RegisterType<IArticle, Article>(FactoryUtil.GeInjectionConstructor<ASSContext, Article>());
+            ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container };
             article = container.Resolve<IArticle>();
         }
 
@@ -76,23 +56,11 @@ namespace Renlaza.Backend.Tests.ASS
         {
             container.Dispose();
             Thread.CurrentPrincipal = null;
-        }
-
-        /// <summary>Stand-in of the ASMS rules not in the build: records the call, answers empty.</summary>
-        public void Intercept(IInvocation invocation)
-        {
-            calls.Add(invocation);
-            Type type = invocation.Method.ReturnType;
-            if (type != typeof(void) && (type.IsValueType || type.GetConstructor(Type.EmptyTypes) != null))
-            {
-                invocation.ReturnValue = Activator.CreateInstance(type);
-            }
+            ApplicationContext.Instance = previous;
         }
 
         private static void SetUser(int? id) => Thread.CurrentPrincipal = id == null ? null
             : new RenlazaPrincipal(new RenlazaIdentity(id.Value, "user"), new List<PermissionAppInfo>());
-
-        private List<object[]> Called(string method) => calls.Where(x => x.Method.Name == method).Select(x => x.Arguments).ToList();
 
         private ArticleInfo New(string title, bool isPublic = false, string keyword = "", int? groupId = -1) => article.Add(new ArticleInfo
         {
@@ -105,6 +73,7 @@ namespace Renlaza.Backend.Tests.ASS
         [Fact]
         public void Add_StoresTheArticleWithAuthorNamesDWAndHistory_AndEvaluatesTheRulesOfItsModel()
         {
+            var rule = AlarmRule.Add(model.ToString(), project, "Title", "\"VPN\"");
             var item = new ArticleInfo { Title = "VPN", ProjectId = project, TypeId = model, StateId = open, GroupId = group, ResponsibleId = user };
             ArticleInfo added = article.Add(item);
 
@@ -115,8 +84,7 @@ namespace Renlaza.Backend.Tests.ASS
                 Assert.Equal(1, db.ArticlesDW.Count(x => x.Id == item.Id));
                 Assert.Equal(NoteType.Creation, db.HistoryOpenedNotes.Single(x => x.ItemId == item.Id && x.ItemType == RenlazaType.Article).Type);
             }
-            object[] evaluated = Called("Evaluate").Single();
-            Assert.Equal(new object[] { item.Id, model.ToString(), project }, new[] { ((ArticleOpenedInfo)evaluated[0]).Id, evaluated[1], evaluated[2] });
+            Assert.Equal(new[] { item.Id }, AlarmRule.Alerts(rule));
         }
 
         [Fact]
@@ -157,10 +125,11 @@ namespace Renlaza.Backend.Tests.ASS
         }
 
         [Fact]
-        public void Delete_RemovesTheArticleWithItsRelationsHitsFavoritesFoldersAndFields()
+        public void Delete_RemovesTheArticleWithItsRelationsHitsFavoritesFoldersAndHistory()
         {
             ArticleInfo a = New("A"), b = New("B");
             article.AddArticle(a.Id, b.Id, relation);
+            article.AddFolder(Unique.Id(), a.Id);
             article.AddHit(new HitInfo { ArticleId = a.Id, UserId = user });
             article.AddFavorite(user, a.Id);
 
@@ -169,7 +138,11 @@ namespace Renlaza.Backend.Tests.ASS
             Assert.Null(article.GetObject(a.Id));
             Assert.Empty(article.ListbyChild(b.Id, relation));
             Assert.False(article.IsFavorite(a.Id, user));
-            Assert.Equal(2, Called("DeletebyItem").Count(x => (int)x[0] == a.Id && (RenlazaType)x[1] == RenlazaType.Article));
+            using (var db = new ASSContext())
+            {
+                Assert.Empty(db.FolderItemOpeneds.Where(x => x.ItemId == a.Id && x.Type == RenlazaType.Article));
+                Assert.Empty(db.HistoryOpenedNotes.Where(x => x.ItemId == a.Id && x.ItemType == RenlazaType.Article));
+            }
         }
 
         [Fact]
@@ -246,23 +219,18 @@ namespace Renlaza.Backend.Tests.ASS
         }
 
         [Fact]
-        public void AddFolder_PutsTheArticleInTheFolderThroughTheFolders_AndListbyFolderListsIt()
+        public void AddFolder_PutsTheArticleInTheFolder_UntilDeleteFolder()
         {
             int folder = Unique.Id();
             ArticleInfo a = New("A");
             New("B");
             article.AddFolder(folder, a.Id);
-            article.DeleteFolder(folder, a.Id);
-            using (var db = new ASSContext())
-            {
-                db.FolderItemOpeneds.Add(new FolderItemOpenedInfo { FolderId = folder, ItemId = a.Id, Type = RenlazaType.Article });
-                db.SaveChanges();
-            }
 
-            Assert.Equal(new object[] { folder, RenlazaType.Article, a.Id }, Called("AddItem").Single());
-            Assert.Equal(new object[] { folder, RenlazaType.Article, a.Id }, Called("DeleteItem").Single());
             Assert.Equal(new[] { "A" }, Titles(article.ListbyFolder(folder)));
             Assert.Equal(new[] { "B" }, Titles(article.SearchnoFolder(null, project, folder)));
+
+            article.DeleteFolder(folder, a.Id);
+            Assert.Empty(article.ListbyFolder(folder));
         }
 
         [Fact]
@@ -339,7 +307,7 @@ namespace Renlaza.Backend.Tests.ASS
 
             ResultsInfo result = article.ListResultbyProject(project).Single();
             Assert.Equal(new object[] { "vpn", 2 }, new object[] { result.Word, result.Count });
-            Assert.Equal(new[] { "Reiniciar VPN" }, ((ISearchable)article).ListSearchValues("reiniciar", project, model, RenlazaType.Item, "ArticleId").Select(x => x.Name));
+            Assert.Equal(new[] { "Reiniciar VPN" }, container.Resolve<ISearchable>(typeof(Article).FullName).ListSearchValues("reiniciar", project, model, RenlazaType.Item, "ArticleId").Select(x => x.Name));
         }
 
         [Fact]
@@ -364,8 +332,11 @@ namespace Renlaza.Backend.Tests.ASS
             article.Route(routing);
 
             Assert.Equal(other, article.GetObject(a.Id).ResponsibleId);
-            Assert.Same(routing, Called("AddManual").Single()[0]);
-            Assert.Equal(user, routing.CreateUser);
+            using (var db = new ASSContext())
+            {
+                var stored = db.RoutingManuals.Single(x => x.CaseId == a.Id);
+                Assert.Equal((other, user), (stored.UserReplace, stored.CreateUser));
+            }
         }
 
         [Fact]
@@ -378,10 +349,14 @@ namespace Renlaza.Backend.Tests.ASS
                 new RoutingConfigInfo { ProjectId = project, GroupId = otherGroup, Balance = BalanceType.Users }
             };
 
-            article.Route(new RoutingInfo { Id = Unique.Id(), UserId = user }, configs);
+            var routing = new RoutingInfo { Id = Unique.Id(), UserId = user };
+            article.Route(routing, configs);
 
             Assert.Equal(new int?[] { third, other, user }, new[] { byRole, byUsers, kept }.Select(x => article.GetObject(x.Id).ResponsibleId));
-            Assert.Equal(new[] { byRole.Id, byUsers.Id }, Called("AddExec").Select(x => ((RoutingExecInfo)x[0]).CaseId).OrderBy(x => x));
+            using (var db = new ASSContext())
+            {
+                Assert.Equal(new[] { byRole.Id, byUsers.Id }, db.RoutingExecs.Where(x => x.RoutingId == routing.Id).Select(x => x.CaseId).OrderBy(x => x));
+            }
         }
 
         [Fact]
@@ -411,24 +386,26 @@ namespace Renlaza.Backend.Tests.ASS
         public void Hooks_RelateApproveNoteAndEvaluateTheArticles()
         {
             ArticleInfo a = New("VPN"), b = New("Correo");
-            calls.Clear();
+            string name = nameof(RenlazaType.Article);
 
-            RelationableInfo relationable = ((IRelationable)article).GetRelationObject(a.Id);
+            RelationableInfo relationable = container.Resolve<IRelationable>(name).GetRelationObject(a.Id);
             Assert.Equal(new object[] { RenlazaType.Article, "KB-VPN: VPN" }, new object[] { relationable.Type, relationable.Text });
-            Assert.Null(((IRelationable)article).GetRelationObject(-1));
+            Assert.Null(container.Resolve<IRelationable>(name).GetRelationObject(-1));
 
-            ((IApprovable)article).Approve(a.Id, solved, null, DateTime.Now, other);
+            container.Resolve<IApprovable>(name).Approve(a.Id, solved, null, DateTime.Now, other);
             Assert.Equal(solved, article.GetObject(a.Id).StateId);
 
-            ((IHistoriable)article).AddNote(new HistoryInfo { ItemId = a.Id, UserId = other, Date = DateTime.Now.AddSeconds(1), DescriptionNoHtml = "Ver anexo" });
+            var noted = AlarmRule.Add(model.ToString(), project, "HasNewNote", "true");
+            container.Resolve<IHistoriable>(name).AddNote(new HistoryInfo { ItemId = a.Id, UserId = other, Date = DateTime.Now.AddSeconds(1), DescriptionNoHtml = "Ver anexo" });
             using (var db = new ASSContext())
             {
                 Assert.Contains(db.ArticlesDW.Where(x => x.Id == a.Id), x => x.Note == "Ver anexo");
             }
-            Assert.True(((ArticleInfo)Called("Evaluate").Last()[0]).HasNewNote);
+            Assert.Equal(new[] { a.Id }, AlarmRule.Alerts(noted));
 
-            ((IEvaluable)article).EvaluateRules(new List<int> { a.Id, b.Id });
-            Assert.Equal(new[] { a.Id, b.Id }, Called("Evaluate").Skip(2).Select(x => ((ArticleInfo)x[0]).Id));
+            var all = AlarmRule.Add(model.ToString(), project, "ProjectId", project.ToString());
+            container.Resolve<IEvaluable>(name).EvaluateRules(new List<int> { a.Id, b.Id });
+            Assert.Equal(new[] { a.Id, b.Id }, AlarmRule.Alerts(all));
         }
     }
 }
