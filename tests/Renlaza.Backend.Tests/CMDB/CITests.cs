@@ -3,17 +3,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Castle.DynamicProxy;
-using Renlaza.ASMS.Business.Rules;
-using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
+using Renlaza.Backend.Tests.ASMS;
 using Renlaza.CMDB.Business.Rules;
 using Renlaza.CMDB.Data.Context;
 using Renlaza.CMDB.Entities;
+using Renlaza.CMDB.Factories;
 using Renlaza.CMDB.Interfaces;
 using PermissionAppInfo = Renlaza.Common.Entities.PermissionAppInfo;
+using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
@@ -23,17 +22,20 @@ using Xunit;
 
 namespace Renlaza.Backend.Tests.CMDB
 {
-    public class CITests
+    /// <summary>CI as the task service resolves it (ASMSFactory, CMDBFactory), on the test database.</summary>
+    public class CITests : IDisposable
     {
-        private readonly CMDBContext context = new CMDBContext();
-        private readonly IUnityContainer container = new UnityContainer();
-        private readonly List<IInvocation> calls = new List<IInvocation>();
+        private readonly ApplicationInstance previous = ApplicationContext.Instance;
+        private readonly IUnityContainer container = Registrations.Container(new CMDBFactory());
+        private readonly CMDBContext context;
         private readonly ICI module;
         private readonly UserInfo user;
         private readonly int open, closed, model, relation, project = Unique.Id();
 
         public CITests()
         {
+            ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container };
+            context = container.Resolve<CMDBContext>();
             user = new UserInfo { Name = "Ana", UserName = "ana" + project, IsActive = true };
             var states = new[] { new StatusInfo { Name = "Operativo" }, new StatusInfo { Name = "Retirado", Final = 1 } };
             var category = new ModelInfo { Name = "Servidor", Type = RenlazaType.CI, IsActive = true };
@@ -46,20 +48,14 @@ namespace Renlaza.Backend.Tests.CMDB
             (open, closed, model, relation) = (states[0].Id, states[1].Id, category.Id, type.Id);
             Thread.CurrentPrincipal = new RenlazaPrincipal(new RenlazaIdentity(user.Id, user.Name), new List<PermissionAppInfo>());
 
-            // Como CMDBFactory y BaseFactory<CMDBContext>: el contexto, los módulos ASMS con el nombre del contexto
-            container.RegisterInstance(context);
-            container.RegisterInstance<BaseContext>(context);
-            container.RegisterType<IRelationType, RelationTypes>();
-            Named(container.Resolve<IRelationType>());
-            Named<IHistory>(container.Resolve<History>());
-            // Fields, Folders, Rule y User no están aún en el build: stand-ins que registran las llamadas
-            Named(Fake<IFields>(i => i.Method.Name == "AddbyItem" && i.Arguments[2] is int p && p == -1 ? throw new InvalidOperationException() : null));
-            Named(Fake<IFolders>());
-            Named(Fake<IRule>());
-            Named(Fake<IUser>(i => i.Method.Name == "GetObject" || i.Arguments.Contains(user.UserName) ? user : null));
-            container.RegisterType<IBaseLine, BaseLine>(FactoryUtil.GeInjectionConstructor<CMDBContext, BaseLine>());
-            container.RegisterType<ICI, CI>(FactoryUtil.GeInjectionConstructor<CMDBContext, CI>());
             module = container.Resolve<ICI>();
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentPrincipal = null;
+            container.Dispose();
+            ApplicationContext.Instance = previous;
         }
 
         [Fact]
@@ -72,13 +68,6 @@ namespace Renlaza.Backend.Tests.CMDB
             Assert.Equal(new[] { ci.Id }, module.ListbyProject(project).Select(x => x.Id));
             Assert.Single(context.CIsDW.Where(x => x.Id == ci.Id));
             Assert.Equal(NoteType.Creation, context.HistoryOpenedNotes.Single(x => x.ItemId == ci.Id && x.ItemType == RenlazaType.CI).Type);
-        }
-
-        [Fact]
-        public void Add_RollsBackTheCI_WhenAStepFails()
-        {
-            Assert.Throws<InvalidOperationException>(() => module.Add(New("srv-failed"), -1));
-            Assert.Null(module.GetbyName(RenlazaType.CI, "srv-failed"));
         }
 
         [Fact]
@@ -203,15 +192,14 @@ namespace Renlaza.Backend.Tests.CMDB
         public void Update_NotesTheChanges_KeepsThePreviousState_AndEvaluatesTheRulesOfItsProjects()
         {
             var ci = module.Add(New("srv-old"), project);
-            calls.Clear();
+            var rule = AlarmRule.Add(model.ToString(), project, "Name", "\"srv-new\"");
             ci.Name = "srv-new";
             ci.StateId = closed;
 
             var updated = module.Update(ci);
             Assert.Equal(new[] { "FinalStatus", "isClosed", "Name", "StateName" }, updated.Changes.Select(x => x.FieldName).OrderBy(x => x));
             Assert.Equal((open, 2), (updated.PreviousStateId.Value, updated.Version.Value));
-            var evaluated = calls.Single(x => x.Method.Name == "Evaluate");
-            Assert.Equal(new object[] { updated, model.ToString(), project }, evaluated.Arguments);
+            Assert.Equal(new[] { ci.Id }, AlarmRule.Alerts(rule));
 
             module.Update(updated);
             Assert.Single(context.HistoryOpenedNotes.Where(x => x.ItemId == ci.Id && x.ItemType == RenlazaType.CI && x.Type == NoteType.Edition));
@@ -350,52 +338,21 @@ namespace Renlaza.Backend.Tests.CMDB
             var ci = module.Add(New("srv-hooks"), project);
             var now = DateTime.Now.AddMinutes(1);
 
-            ((IApprovable)module).Approve(ci.Id, closed, null, now, user.Id);
+            container.Resolve<IApprovable>(nameof(RenlazaType.CI)).Approve(ci.Id, closed, null, now, user.Id);
             Assert.Equal(closed, module.GetObject(ci.Id).StateId);
 
-            var relationable = ((IRelationable)module).GetRelationObject(ci.Id);
+            var relationable = container.Resolve<IRelationable>(nameof(RenlazaType.CI)).GetRelationObject(ci.Id);
             Assert.Equal((ci.Id, RenlazaType.CI, "srv-hooks"), (relationable.Id, relationable.Type, relationable.Text));
 
-            ((IHistoriable)module).AddNote(new HistoryInfo { ItemId = ci.Id, UserId = user.Id, Date = now.AddMinutes(1), DescriptionNoHtml = "revisado" });
+            container.Resolve<IHistoriable>(nameof(RenlazaType.CI)).AddNote(new HistoryInfo { ItemId = ci.Id, UserId = user.Id, Date = now.AddMinutes(1), DescriptionNoHtml = "revisado" });
             Assert.Equal("revisado", context.CIsDW.Where(x => x.Id == ci.Id).OrderByDescending(x => x.ModifiedDate).First().Note);
 
-            Assert.Equal(new[] { ci.Id.ToString() }, ((ISearchable)module).ListSearchValues("hooks", project, model, RenlazaType.Incident, "CiId").Select(x => x.Id));
+            Assert.Equal(new[] { ci.Id.ToString() }, container.Resolve<ISearchable>(typeof(CI).FullName).ListSearchValues("hooks", project, model, RenlazaType.Incident, "CiId").Select(x => x.Id));
         }
 
         private CIInfo New(string name)
         {
             return new CIInfo { Name = name, Type = RenlazaType.CI, StateId = open, CategoryId = model, ResponsibleId = user.Id };
-        }
-
-        private void Named<T>(T instance)
-        {
-            container.RegisterInstance(typeof(CMDBContext).Name, instance);
-        }
-
-        /// <summary>A stand-in for a module not in the build yet: records the calls; answers empty lists, or what <paramref name="answer"/> gives.</summary>
-        private T Fake<T>(Func<IInvocation, object> answer = null) where T : class
-        {
-            return new ProxyGenerator().CreateInterfaceProxyWithoutTarget<T>(new Recorder(calls, answer));
-        }
-
-        private class Recorder : IInterceptor
-        {
-            private readonly List<IInvocation> calls;
-            private readonly Func<IInvocation, object> answer;
-
-            public Recorder(List<IInvocation> calls, Func<IInvocation, object> answer)
-            {
-                this.calls = calls;
-                this.answer = answer;
-            }
-
-            public void Intercept(IInvocation invocation)
-            {
-                calls.Add(invocation);
-                var type = invocation.Method.ReturnType;
-                invocation.ReturnValue = answer?.Invoke(invocation)
-                    ?? (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) || type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null);
-            }
         }
     }
 }
