@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Castle.DynamicProxy;
-using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
 using Renlaza.Common.Entities;
+using Renlaza.OBVERO.Factories;
 using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Unity;
 using Xunit;
@@ -17,20 +15,20 @@ using SettingInfo = Renlaza.ASMS.Entities.SettingInfo;
 
 namespace Renlaza.Backend.Tests.ASMS
 {
-    public class LicensesTests : IInterceptor
+    public class LicensesTests : IDisposable
     {
-        private readonly BaseContext context = new BaseContext();
+        private readonly IUnityContainer container = Registrations.Container(new OBVEROFactory());
+        private readonly BaseContext context;
         private readonly ILicenses module;
-        private readonly List<IInvocation> userCalls = new List<IInvocation>();
 
         public LicensesTests()
         {
-            var container = new UnityContainer();
-            container.RegisterInstance(context);
-            container.RegisterInstance(typeof(BaseContext).Name, new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IUser>(this));
-            container.RegisterType<ILicenses, Licenses>(FactoryUtil.GeInjectionConstructor<BaseContext, Licenses>());
+            container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
+            context = container.Resolve<BaseContext>();
             module = container.Resolve<ILicenses>();
         }
+
+        public void Dispose() => container.Dispose();
 
         [Fact]
         public void Register_RefusesALicenceTheVendorDidNotSign_AndKeepsNothing()
@@ -63,25 +61,24 @@ namespace Renlaza.Backend.Tests.ASMS
         }
 
         [Fact]
-        public void TheSpecialistLists_AskForTheUsersNamedInTheLicence()
+        public void TheSpecialistLists_GiveTheSpecialistsNamedInTheLicence_OrTheOthers()
         {
-            int licence = Unique.Id(), user = Unique.Id();
-            context.Settings.Add(new SettingInfo { AppCode = ApplicationCode.Main, Key = "LicenseUser." + licence, Value = user.ToString() });
+            int licence = Unique.Id();
+            string name = "Ana" + licence;
+            int named = Specialist(name), other = Specialist(name + "b");
+            context.Settings.Add(new SettingInfo { AppCode = ApplicationCode.Main, Key = "LicenseUser." + licence, Value = named.ToString() });
             context.SaveChanges();
 
-            module.ListAllSpecialistbyLicense(licence);
-            module.SearchSpecialistnoLicense("ana", licence);
-            module.ListAllSpecialistbyLicense(0);
-
-            Assert.Equal(new[] { "ListAllSpecialistbyIds", "SearchAllSpecialistnoIds", "ListAllSpecialist" }, userCalls.Select(x => x.Method.Name));
-            Assert.Equal(new[] { user }, (int[])userCalls[0].Arguments[0]);
-            Assert.Equal(new[] { user }, (int[])userCalls[1].Arguments[1]);
+            Assert.Equal(new[] { named }, module.ListAllSpecialistbyLicense(licence).Select(x => x.Id));
+            Assert.Equal(new[] { other }, module.SearchSpecialistnoLicense(name, licence).Select(x => x.Id));
+            Assert.Contains(module.ListAllSpecialistbyLicense(0), x => x.Id == other);
         }
 
-        void IInterceptor.Intercept(IInvocation invocation)
+        private int Specialist(string name)
         {
-            userCalls.Add(invocation);
-            invocation.ReturnValue = new List<UserInfo>();
+            var user = new UserInfo { Name = name, UserName = name, IsActive = true };
+            container.Resolve<IUser>().Add(user, Unique.Id(), RenlazaType.Specialist);
+            return user.Id;
         }
 
         private string MachineKey()
