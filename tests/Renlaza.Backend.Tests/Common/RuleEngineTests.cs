@@ -1,17 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Data.Access;
-using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
-using Renlaza.CMDB.Business.Rules;
 using Renlaza.CMDB.Data.Context;
 using Renlaza.CMDB.Entities;
-using Renlaza.CMDB.Interfaces;
-using Renlaza.Common.Business.Rules;
+using Renlaza.CMDB.Factories;
 using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
@@ -23,24 +19,19 @@ using SearchConditionValue = Renlaza.Common.Entities.SearchConditionValue;
 
 namespace Renlaza.Backend.Tests.Common
 {
-    public class RuleEngineTests
+    public class RuleEngineTests : IDisposable
     {
-        private readonly CMDBContext context = new CMDBContext();
-        private readonly IUnityContainer container = new UnityContainer();
+        private readonly ApplicationInstance previous = ApplicationContext.Instance;
+        private readonly IUnityContainer container = Registrations.Container(new CMDBFactory());
+        private readonly CMDBContext context;
         private readonly IRule rules;
         private readonly int model = Unique.Id(), project = Unique.Id();
 
         public RuleEngineTests()
         {
-            // Como la fábrica: el motor de la suite con el contexto, la regla ASMS sobre él, y lo que usa BaseLineAction
-            container.RegisterInstance(context);
-            container.RegisterInstance<BaseContext>(context);
-            container.RegisterInstance<Renlaza.Common.Interfaces.IRule>(new RuleEngine(context));
-            container.RegisterType<IRule, Rule>();
-            container.RegisterInstance<IHistory>(nameof(CMDBContext), container.Resolve<History>());
-            container.RegisterType<IBaseLine, BaseLine>(FactoryUtil.GeInjectionConstructor<CMDBContext, BaseLine>());
-            container.RegisterType<ICI, CI>(FactoryUtil.GeInjectionConstructor<CMDBContext, CI>());
+            // El motor de la suite tras la regla ASMS, como en el servicio de tareas; BaseLineAction usa el contenedor de la aplicación
             ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container };
+            context = container.Resolve<CMDBContext>();
             Thread.CurrentPrincipal = new RenlazaPrincipal(new RenlazaIdentity(Unique.Id(), "Ana"), new List<PermissionAppInfo>());
 
             var types = container.Resolve<RuleActionTypeDAO>();
@@ -49,6 +40,13 @@ namespace Renlaza.Backend.Tests.Common
                 types.Add(new RuleActionTypeInfo { Id = (int)ActionType.OnChangeHistoryCIAdd, Name = "Línea base", Class = RuleActionTypeClass.BaseLine });
             }
             rules = container.Resolve<IRule>();
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentPrincipal = null;
+            container.Dispose();
+            ApplicationContext.Instance = previous;
         }
 
         [Fact]
