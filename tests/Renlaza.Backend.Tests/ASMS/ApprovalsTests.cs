@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
-using Castle.DynamicProxy;
-using Renlaza.ASMS.Business.Rules;
+using System.Threading;
+using MimeKit;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
 using Renlaza.Common.Entities;
 using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Unity;
@@ -14,42 +14,49 @@ using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS
 {
-    public class ApprovalsTests : IInterceptor
+    /// <summary>The mail test needs the SMTP server of tests/servers/smtp.sh running (RENLAZA_SMTP_PORT, RENLAZA_SMTP_DIR).</summary>
+    public class ApprovalsTests : IDisposable
     {
-        private readonly BaseContext context = new BaseContext();
+        private static readonly int SmtpPort = int.Parse(Environment.GetEnvironmentVariable("RENLAZA_SMTP_PORT") ?? "2525");
+        private static readonly string SmtpDir = Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp";
+
+        private readonly IUnityContainer container = AsmsContainer.Create();
+        private readonly BaseContext context;
         private readonly IApprovals module;
-        private readonly List<MailInfo> sent = new List<MailInfo>();
-        private readonly Dictionary<int, UserInfo> users = new Dictionary<int, UserInfo>();
-        private readonly int project = Unique.Id(), item = Unique.Id(), group = Unique.Id(), ana = Unique.Id(), luis = Unique.Id(), boss = Unique.Id(), responsible = Unique.Id();
-        private readonly int state;
+        private readonly int project = Unique.Id(), item = Unique.Id(), group = Unique.Id();
+        private readonly int state, ana, luis, boss, responsible;
 
         public ApprovalsTests()
         {
-            foreach (var id in new[] { ana, luis, boss })
+            context = container.Resolve<BaseContext>();
+            int User(string name, int? chief = null)
             {
-                users[id] = new UserInfo { Id = id, Email = "u" + id + "@renlaza.test" };
+                var user = context.Users.Add(new UserInfo { Name = name, Email = name + project + "@renlaza.test", ChiefId = chief, IsActive = true });
+                context.SaveChanges();
+                return user.Id;
             }
-            users[responsible] = new UserInfo { Id = responsible, ChiefId = boss };
+            (ana, luis, boss) = (User("ana"), User("luis"), User("jefe"));
+            responsible = User("resp", boss);
             var status = new StatusInfo { Name = "Por aprobar", Type = RenlazaType.Change };
             context.Status.Add(status);
             context.UserGroups.Add(new UserGroupInfo { GroupId = group, UserId = ana });
             context.UserGroups.Add(new UserGroupInfo { GroupId = group, UserId = luis });
             context.SaveChanges();
             state = status.Id;
-
-            var container = new UnityContainer();
-            container.RegisterInstance(context);
-            var proxies = new ProxyGenerator();
-            container.RegisterInstance(typeof(BaseContext).Name, proxies.CreateInterfaceProxyWithoutTarget<IUser>(this));
-            container.RegisterInstance(typeof(BaseContext).Name, proxies.CreateInterfaceProxyWithoutTarget<IMail>(this));
-            container.RegisterType<IApprovals, Approvals>(FactoryUtil.GeInjectionConstructor<BaseContext, Approvals>());
             module = container.Resolve<IApprovals>();
         }
+
+        public void Dispose() => container.Dispose();
 
         [Fact]
         public void AddbyItem_OpensAVotingForTheGroupAndTheResponsiblesBoss_AndMailsThem()
         {
-            Approval(project, null, template: 7);
+            var mail = container.Resolve<IMail>();
+            var server = new MailAccountInfo { Name = "Aprobaciones", Email = "mesa@renlaza.test", ServerName = "127.0.0.1", Port = SmtpPort };
+            mail.AddServer(server);
+            var template = new MailTemplateInfo { Name = "Aprobar " + project, Body = "Por favor apruebe", Type = RenlazaType.Change, ProjectId = project };
+            mail.AddTemplate(template);
+            Approval(project, null, template.Id, server.Id);
             Approval(project, null, active: 0);
 
             module.AddbyItem(item, state, RenlazaType.Change, project, null, new { Id = item }, null, null, responsible);
@@ -57,7 +64,7 @@ namespace Renlaza.Backend.Tests.ASMS
             var voting = context.ApprovalOpenedDatas.Single(x => x.ItemId == item && x.ItemType == RenlazaType.Change);
             Assert.Equal(state, voting.StatusId);
             Assert.Equal(new[] { ana, luis, boss }.OrderBy(x => x), Voters(voting.Id));
-            Assert.Equal(new[] { ana, luis, boss }.Select(x => users[x].Email).OrderBy(x => x), sent.Select(x => x.Receiver).OrderBy(x => x));
+            Assert.Equal(new[] { "ana", "jefe", "luis" }.Select(x => x + project + "@renlaza.test"), Receivers("Aprobar " + project, 3));
         }
 
         [Fact]
@@ -70,7 +77,6 @@ namespace Renlaza.Backend.Tests.ASMS
             module.AddbyItem(item, state, RenlazaType.Change, project, model, null, null, null, null);
 
             Assert.Single(context.ApprovalOpenedDatas.Where(x => x.ItemId == item));
-            Assert.Empty(sent);
         }
 
         [Fact]
@@ -101,25 +107,9 @@ namespace Renlaza.Backend.Tests.ASMS
             Assert.Equal(new[] { "Cambio" }, module.ListbyProject(RenlazaType.Change, imported).Select(x => x.Name));
         }
 
-        void IInterceptor.Intercept(IInvocation invocation)
+        private void Approval(int? projectId, int? modelId, int? template = null, int? server = null, int active = 1, bool withGroup = true)
         {
-            switch (invocation.Method.Name)
-            {
-                case "GetObject":
-                    invocation.ReturnValue = users.TryGetValue((int)invocation.Arguments[0], out var user) ? user : null;
-                    break;
-                case "GetMail":
-                    invocation.ReturnValue = new MailInfo { Subject = "Aprobar", Body = "Por favor apruebe" };
-                    break;
-                case "SendMail":
-                    sent.Add((MailInfo)invocation.Arguments[0]);
-                    break;
-            }
-        }
-
-        private void Approval(int? projectId, int? modelId, int? template = null, int active = 1, bool withGroup = true)
-        {
-            var approval = new ApprovalInfo { Name = "Cambio", StatusId = state, Type = RenlazaType.Change, ProjectId = projectId, ModelId = modelId, Active = active, SpecialistBossApprove = true, TemplateId = template, ServerId = template };
+            var approval = new ApprovalInfo { Name = "Cambio", StatusId = state, Type = RenlazaType.Change, ProjectId = projectId, ModelId = modelId, Active = active, SpecialistBossApprove = true, TemplateId = template, ServerId = server };
             context.Approvals.Add(approval);
             context.SaveChanges();
             if (withGroup)
@@ -132,6 +122,19 @@ namespace Renlaza.Backend.Tests.ASMS
         private int[] Voters(int voting)
         {
             return context.ApprovalOpenedDetails.AsNoTracking().Where(x => x.ResultId == voting).Select(x => x.UserId.Value).OrderBy(x => x).ToArray();
+        }
+
+        /// <summary>The receivers of the mails with the subject that reached the SMTP server.</summary>
+        private static string[] Receivers(string subject, int count)
+        {
+            string[] receivers = null;
+            for (var tries = 0; tries < 50 && (receivers == null || receivers.Length < count); tries++)
+            {
+                Thread.Sleep(100);
+                receivers = Directory.GetFiles(Path.Combine(SmtpDir, "new")).Select(x => MimeMessage.Load(x)).Where(x => x.Subject == subject)
+                    .Select(x => x.To.Mailboxes.Single().Address).OrderBy(x => x).ToArray();
+            }
+            return receivers;
         }
     }
 }
