@@ -3,7 +3,6 @@ using System.Data.Entity.Infrastructure;
 using System.Diagnostics;
 using System.IO;
 using Renlaza.ASMS.Entities;
-using Renlaza.ASMS.Factories;
 using Renlaza.ASMS.Interfaces;
 using Unity;
 using Xunit;
@@ -12,17 +11,10 @@ namespace Renlaza.Backend.Tests.ASMS
 {
     public class ASMSFactoryTests
     {
-        private static IUnityContainer Container()
-        {
-            IUnityContainer container = new UnityContainer();
-            container.AddExtension(new ASMSFactory());
-            return container.CreateChildContainer();
-        }
-
         [Fact]
         public void BusinessRule_GetsUtcDateArgumentsAsLocalTime()
         {
-            var history = Container().Resolve<IHistory>();
+            var history = AsmsContainer.Create().CreateChildContainer().Resolve<IHistory>();
             var note = new HistoryInfo { ItemType = RenlazaType.Contract, ItemId = Unique.Id(), Type = NoteType.Modified, Description = "nota" };
             var utc = DateTime.UtcNow;
 
@@ -40,7 +32,7 @@ namespace Renlaza.Backend.Tests.ASMS
             Trace.Listeners.Add(listener);
             try
             {
-                var tasks = Container().Resolve<ITask>();
+                var tasks = AsmsContainer.Create().CreateChildContainer().Resolve<ITask>();
                 Assert.Throws<DbUpdateConcurrencyException>(() => tasks.Update(new TaskInfo { Id = Unique.Id(), Name = "falta" }));
             }
             finally

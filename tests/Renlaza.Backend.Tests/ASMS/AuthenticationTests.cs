@@ -11,20 +11,21 @@ namespace Renlaza.Backend.Tests.ASMS
         [Fact]
         public void UpdateUserAndPassword_GoToTheUsersSuiteAccount()
         {
-            int id = Unique.Id();
-            var accounts = new SuiteAccounts();
+            var user = new UserInfo { Name = "Luis", UserName = "luis" + Unique.Id(), IsActive = true, Password = "clave" };
             using (var container = Registrations.Container(new OBVEROFactory()))
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(accounts);
+                container.Resolve<IUser>().Add(user);
                 var authentication = container.Resolve<IAuthentication>();
 
-                authentication.UpdateUser(new UserInfo { Id = id, Name = "Luis", Email = "luis@renlaza.co", Mobil = "300", TimeZone = "SA Pacific Standard Time", CultureName = "es-CO" });
-                Assert.True(authentication.UpdateUserPassword(id, "nueva"));
+                authentication.UpdateUser(new UserInfo { Id = user.Id, Name = "Luis Mora", Email = "luis@renlaza.co", Mobil = "300", TimeZone = "SA Pacific Standard Time", CultureName = "es-CO" });
+                Assert.True(authentication.UpdateUserPassword(user.Id, "nueva"));
             }
-            var account = accounts.Updated[id];
-            Assert.Equal(("Luis", "luis@renlaza.co", "300", "SA Pacific Standard Time"), (account.Name, account.Email, account.Mobil, account.TimeZone));
-            Assert.Equal("es-CO", accounts.Cultures[id]);
-            Assert.Equal("nueva", accounts.Passwords[id]);
+            using (var container = Registrations.Container(new OBVEROFactory()))
+            {
+                var account = container.Resolve<IUser>().GetObject(user.Id);
+                Assert.Equal(("Luis Mora", "luis@renlaza.co", "300", "SA Pacific Standard Time", "es-CO"), (account.Name, account.Email, account.Mobil, account.TimeZone, account.CultureName));
+                Assert.True(container.Resolve<IAuthentication>().UpdateUserPassword(user.Id, "otra", "nueva"));
+            }
         }
     }
 }

@@ -1,11 +1,10 @@
 using System;
 using System.Linq;
 using Renlaza.ASMS.Entities;
-using Renlaza.ASMS.Factories;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.QUAMELIO.Data.Context;
+using Renlaza.QUAMELIO.Factories;
 using Unity;
-using Unity.Lifetime;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASMS
@@ -15,9 +14,7 @@ namespace Renlaza.Backend.Tests.ASMS
         [Fact]
         public void PlatformRuleNamedByTheContext_WritesInTheProductsTransaction()
         {
-            IUnityContainer container = new UnityContainer();
-            container.RegisterType<QUAMELIOContext>(new HierarchicalLifetimeManager());
-            container.AddNewExtension<BaseFactory<QUAMELIOContext>>();
+            var container = Registrations.Container(new QUAMELIOFactory());
             int item = Unique.Id();
 
             var scope = container.CreateChildContainer();

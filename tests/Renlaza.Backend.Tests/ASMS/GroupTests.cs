@@ -17,7 +17,6 @@ namespace Renlaza.Backend.Tests.ASMS
             var group = new GroupInfo { Name = "Redes", Active = 1 };
             using (var container = AsmsContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 container.Resolve<IUser>().Add(owner, project, RenlazaType.Specialist);
                 group.UserId = owner.Id;
                 container.Resolve<IGroup>().Add(group, project, RenlazaType.Group);

@@ -1,14 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
+using Renlaza.OBVERO.Factories;
 using Unity;
 using Xunit;
 
@@ -16,13 +15,16 @@ namespace Renlaza.Backend.Tests.ASMS
 {
     public class HelpTests
     {
-        private readonly ASMSContext context = new ASMSContext();
+        private readonly BaseContext context;
         private readonly IHelp module;
         private readonly WizardInfo wizard = new WizardInfo { Name = "Primeros pasos", isActive = true };
         private readonly TourInfo[] tours = { new TourInfo { Name = "Casos", Page = "cases.aspx" }, new TourInfo { Name = "Tableros", Page = "boards.aspx" } };
 
         public HelpTests()
         {
+            var container = Registrations.Container(new OBVEROFactory());
+            context = container.Resolve<BaseContext>();
+            module = container.Resolve<IHelp>();
             var user = Unique.Id();
             Thread.CurrentPrincipal = new RenlazaPrincipal(new RenlazaIdentity(user, "ana"), new List<PermissionAppInfo>());
             context.Wizards.Add(wizard);
@@ -31,12 +33,6 @@ namespace Renlaza.Backend.Tests.ASMS
             context.WizardTours.Add(new WizardTourInfo { WizardId = wizard.Id, TourId = tours[0].Id, Order = 1 });
             context.WizardTours.Add(new WizardTourInfo { WizardId = wizard.Id, TourId = tours[1].Id, Order = 2 });
             context.SaveChanges();
-
-            var container = new UnityContainer();
-            container.RegisterInstance(context);
-            container.RegisterInstance<BaseContext>(context);
-            container.RegisterType<IHelp, Help>(FactoryUtil.GeInjectionConstructor<BaseContext, Help>());
-            module = container.Resolve<IHelp>();
         }
 
         [Fact]

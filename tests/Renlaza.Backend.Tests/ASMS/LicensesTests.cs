@@ -23,7 +23,6 @@ namespace Renlaza.Backend.Tests.ASMS
 
         public LicensesTests()
         {
-            container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
             context = container.Resolve<BaseContext>();
             module = container.Resolve<ILicenses>();
         }

@@ -3,11 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using MimeKit;
-using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
 using Renlaza.Common.Entities;
 using Unity;
 using Xunit;
@@ -22,15 +20,14 @@ namespace Renlaza.Backend.Tests.ASMS
         private static readonly int SmtpPort = int.Parse(Environment.GetEnvironmentVariable("RENLAZA_SMTP_PORT") ?? "2525");
         private static readonly string SmtpDir = Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp";
 
-        private readonly BaseContext context = new BaseContext();
+        private readonly BaseContext context;
         private readonly IMail module;
         private readonly int project = Unique.Id();
 
         public MailTests()
         {
-            var container = new UnityContainer();
-            container.RegisterInstance(context);
-            container.RegisterType<IMail, Mail>(FactoryUtil.GeInjectionConstructor<BaseContext, Mail>());
+            var container = AsmsContainer.Create();
+            context = container.Resolve<BaseContext>();
             module = container.Resolve<IMail>();
         }
 

@@ -13,7 +13,6 @@ namespace Renlaza.Backend.Tests.ASMS
             int project = Unique.Id();
             using (var container = AsmsContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 var profiles = container.Resolve<IProfiles>();
                 var senior = new ProfileInfo { Name = "Senior" };
                 profiles.Add(senior);

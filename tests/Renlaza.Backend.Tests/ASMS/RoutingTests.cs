@@ -27,7 +27,6 @@ namespace Renlaza.Backend.Tests.ASMS
             var start = new DateTime(2100, 1, 1).AddMinutes(10.0 * Unique.Id());
             using (var container = AsmsContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 var user = new UserInfo { Name = "Jaime", UserName = "jaime" + Unique.Id(), IsActive = true };
                 container.Resolve<IUser>().Add(user, project, RenlazaType.Specialist);
                 var calendar = new CalendarInfo { Name = "Reemplazo" };

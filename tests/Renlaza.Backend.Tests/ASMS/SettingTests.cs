@@ -5,23 +5,11 @@ using Renlaza.ASMS.Interfaces;
 using Renlaza.Common.Entities;
 using Unity;
 using Xunit;
-using SettingInfo = Renlaza.ASMS.Entities.SettingInfo;
 
 namespace Renlaza.Backend.Tests.ASMS
 {
     public class SettingTests
     {
-        /// <summary>The suite's settings (Renlaza.Common): those that are not per case type.</summary>
-        private class SuiteSettings : Renlaza.Common.Interfaces.ISetting
-        {
-            public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-            public T GetValue<T>(string key, ApplicationCode appCode, T defaultValue, int? projectId) =>
-                Values.TryGetValue(appCode + key + projectId, out var value) ? (T)value : defaultValue;
-            public void SetValue<T>(string key, ApplicationCode appCode, T value, int? projectId) => Values[appCode + key + projectId] = value;
-            public List<Renlaza.Common.Entities.SettingInfo> GetValue(ApplicationCode appCode, int? projectId) =>
-                new List<Renlaza.Common.Entities.SettingInfo> { new Renlaza.Common.Entities.SettingInfo { AppCode = appCode, Key = "PasswordUrl", Value = "http://renlaza/clave" } };
-        }
-
         [Fact]
         public void SetValue_ForACaseType_KeepsOneValuePerProjectAndType()
         {
@@ -64,17 +52,20 @@ namespace Renlaza.Backend.Tests.ASMS
         public void WithoutCaseType_TheSuitesSettingsAreUsed()
         {
             int project = Unique.Id();
-            var suite = new SuiteSettings();
             using (var container = AsmsContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.ISetting>(suite);
                 var settings = container.Resolve<ISetting>();
                 settings.SetValue("SurveyUrl", ApplicationCode.SurveyManager, "http://renlaza/encuesta", project);
+                settings.SetValue("PasswordUrl", ApplicationCode.CasesServices, "http://renlaza/clave", project);
                 settings.SetValue("DefaultService", ApplicationCode.CasesServices, 3, project, RenlazaType.Incidents);
+                settings.SetValue("PasswordUrl", ApplicationCode.Main, "http://renlaza/clave");
+                settings.SetValue("PasswordUrl", ApplicationCode.Main, "http://renlaza/otra", project);
 
                 Assert.Equal("http://renlaza/encuesta", settings.GetValue<string>("SurveyUrl", ApplicationCode.SurveyManager, project));
                 Assert.Equal(new[] { "PasswordUrl", "DefaultService" }, settings.List(ApplicationCode.CasesServices, project).Select(x => x.Key));
-                Assert.Equal(new[] { "PasswordUrl" }, settings.ListConfig(ApplicationCode.Main).Select(x => x.Key));
+                var config = settings.ListConfig(ApplicationCode.Main);
+                Assert.Contains(config, x => x.Key == "PasswordUrl" && x.Value == "http://renlaza/clave");
+                Assert.DoesNotContain(config, x => x.ProjectId == project);
             }
         }
     }

@@ -17,7 +17,6 @@ namespace Renlaza.Backend.Tests.ASMS
             int project = Unique.Id();
             using (var container = AsmsContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 var user = new UserInfo { Name = "Karen", UserName = "karen" + Unique.Id(), IsActive = true };
                 var other = new UserInfo { Name = "Karla", UserName = "karla" + Unique.Id(), IsActive = true };
                 container.Resolve<IUser>().Add(user, project, RenlazaType.Client);

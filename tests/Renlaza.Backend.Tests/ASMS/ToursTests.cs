@@ -1,9 +1,8 @@
 using System.Linq;
-using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
+using Renlaza.OBVERO.Factories;
 using Unity;
 using Xunit;
 
@@ -11,15 +10,13 @@ namespace Renlaza.Backend.Tests.ASMS
 {
     public class ToursTests
     {
-        private readonly ASMSContext context = new ASMSContext();
+        private readonly BaseContext context;
         private readonly ITours module;
 
         public ToursTests()
         {
-            var container = new UnityContainer();
-            container.RegisterInstance(context);
-            container.RegisterInstance<BaseContext>(context);
-            container.RegisterType<ITours, Tours>(FactoryUtil.GeInjectionConstructor<BaseContext, Tours>());
+            var container = Registrations.Container(new OBVEROFactory());
+            context = container.Resolve<BaseContext>();
             module = container.Resolve<ITours>();
         }
 

@@ -1,5 +1,6 @@
-using System.Collections.Generic;
+using System;
 using System.Linq;
+using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Common.Entities;
@@ -13,15 +14,6 @@ namespace Renlaza.Backend.Tests.ASMS
     {
         private const int ClientRole = 33016, SpecialistRole = 33251;
 
-        /// <summary>The suite's audit trail (Renlaza.Common).</summary>
-        private class Audit : Renlaza.Common.Interfaces.IAudit
-        {
-            public readonly List<AuditInfo> Records = new List<AuditInfo>();
-            public ListDataInfo<AuditInfo> Search(AuditSearch search) => new ListDataInfo<AuditInfo> { Data = Records.Where(x => x.UserId == search.UserId).ToList() };
-            public AuditInfo Create(AuditInfo item) { Records.Add(item); return item; }
-            public void Delete(int id) => Records.RemoveAll(x => x.Id == id);
-        }
-
         private static UserInfo NewUser(string name) => new UserInfo { Name = name, UserName = name + Unique.Id(), IsActive = true, Password = "clave" };
 
         private static UserInfo Added(string name, int project, RenlazaType type, bool active = true)
@@ -30,7 +22,6 @@ namespace Renlaza.Backend.Tests.ASMS
             user.IsActive = active;
             using (var container = AsmsContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(new SuiteAccounts());
                 container.Resolve<IUser>().Add(user, project, type);
             }
             return user;
@@ -40,11 +31,9 @@ namespace Renlaza.Backend.Tests.ASMS
         public void Add_PutsTheSpecialistInTheProjectWithItsRole_AndHandsThePasswordToTheAccount()
         {
             int project = Unique.Id();
-            var accounts = new SuiteAccounts();
             var user = NewUser("Ana");
             using (var container = AsmsContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IUser>(accounts);
                 container.Resolve<IUser>().Add(user, project, RenlazaType.Specialist);
             }
             using (var container = AsmsContainer.Create())
@@ -54,8 +43,8 @@ namespace Renlaza.Backend.Tests.ASMS
                 Assert.Empty(users.ListClientbyProject(project));
                 Assert.True(container.Resolve<IRoles>().UserHasRol(SpecialistRole, user.Id));
                 Assert.False(users.GetObject(user.Id).IsBuiltin);
+                Assert.True(container.Resolve<IAuthentication>().UpdateUserPassword(user.Id, "nueva", "clave"));
             }
-            Assert.Equal("clave", accounts.Passwords[user.Id]);
         }
 
         [Fact]
@@ -115,16 +104,19 @@ namespace Renlaza.Backend.Tests.ASMS
         public void Delete_RemovesTheUsersAuditRecordsAndTheUser()
         {
             var user = Added("Gina", Unique.Id(), RenlazaType.Specialist);
-            var audit = new Audit();
-            audit.Create(new AuditInfo { Id = 1, UserId = user.Id });
-            audit.Create(new AuditInfo { Id = 2, UserId = user.Id + 1 });
+            int other = Unique.Id();
             using (var container = AsmsContainer.Create())
             {
-                container.RegisterInstance<Renlaza.Common.Interfaces.IAudit>(audit);
+                var audit = container.Resolve<Renlaza.Common.Interfaces.IAudit>();
+                audit.Create(new AuditInfo { Application = ApplicationCode.Main, UserId = user.Id, PermissionId = 1, StartDate = DateTime.Now });
+                audit.Create(new AuditInfo { Application = ApplicationCode.Main, UserId = other, PermissionId = 1, StartDate = DateTime.Now });
+
                 container.Resolve<IUser>().Delete(user.Id);
                 Assert.Null(container.Resolve<IUser>().GetObject(user.Id));
+                var audits = container.Resolve<BaseContext>().UserAudits;
+                Assert.False(audits.Any(x => x.UserId == user.Id));
+                Assert.True(audits.Any(x => x.UserId == other));
             }
-            Assert.Equal(new[] { 2 }, audit.Records.Select(x => x.Id));
         }
     }
 }

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Renlaza.ASMS.Business.Rules;
-using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
 using Unity;
 using Xunit;
 
@@ -15,10 +12,7 @@ namespace Renlaza.Backend.Tests.ASMS
         [Fact]
         public void List_GivesTheQueuedCallsOfTheTypesInArrivalOrder_UntilDeleted()
         {
-            var container = new UnityContainer();
-            container.RegisterInstance(new BaseContext());
-            container.RegisterType<IWebService, WebService>(FactoryUtil.GeInjectionConstructor<BaseContext, WebService>());
-            var module = container.Resolve<IWebService>();
+            var module = AsmsContainer.Create().Resolve<IWebService>();
             int item = Unique.Id();
             var calls = new[] { RenlazaType.Incident, RenlazaType.Task, RenlazaType.Incident }
                 .Select(type => new WebServiceInfo { Url = "http://127.0.0.1/hook", Type = type, ItemId = item, Value = type.ToString() }).ToList();

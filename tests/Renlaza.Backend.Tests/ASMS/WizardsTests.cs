@@ -1,9 +1,8 @@
 using System.Linq;
-using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
+using Renlaza.OBVERO.Factories;
 using Unity;
 using Xunit;
 
@@ -14,10 +13,8 @@ namespace Renlaza.Backend.Tests.ASMS
         [Fact]
         public void Delete_RemovesTheWizardWithItsTourList_AndListSearchKeepsTheActiveOnes()
         {
-            var context = new ASMSContext();
-            var container = new UnityContainer();
-            container.RegisterInstance<BaseContext>(context);
-            container.RegisterType<IWizards, Wizards>(FactoryUtil.GeInjectionConstructor<BaseContext, Wizards>());
+            var container = Registrations.Container(new OBVEROFactory());
+            var context = container.Resolve<BaseContext>();
             var module = container.Resolve<IWizards>();
             var name = "Asistente " + Unique.Id();
             var active = new WizardInfo { Name = name, Description = "activo", isActive = true };

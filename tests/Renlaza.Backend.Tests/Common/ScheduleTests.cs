@@ -1,4 +1,3 @@
-using Renlaza.ASMS.Factories;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Interfaces;
 using Renlaza.QUAMELIO.Entities;
@@ -11,23 +10,15 @@ namespace Renlaza.Backend.Tests.Common
 {
     public class ScheduleTests
     {
-        private static IUnityContainer Container()
-        {
-            var container = new UnityContainer();
-            container.AddExtension(new ASMSFactory());
-            container.AddExtension(new QUAMELIOFactory());
-            return container;
-        }
-
         [Fact]
         public void Metrics_AddTheirScheduleForTheMetricTask_AndDeleteItWithTheMetric()
         {
             var metric = new MetricInfo { Name = "Tiempo " + Unique.Id(), Schedule = new ScheduleInfo() };
-            using (var container = Container())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
                 container.Resolve<IMetrics>().Add(metric);
             }
-            using (var container = Container())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
                 var schedule = container.Resolve<IMetrics>().GetObject(metric.Id).Schedule;
                 Assert.Equal(metric.ScheduleId, schedule.Id);
@@ -44,23 +35,23 @@ namespace Renlaza.Backend.Tests.Common
         public void EventConfigs_WriteTheirScheduleInsideTheEventsTransaction()
         {
             var config = new EventConfigInfo { Name = "Visor " + Unique.Id(), IsActive = true, Schedule = new ScheduleInfo { Name = "Cada hora" } };
-            using (var container = Container())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
                 container.Resolve<IEvents>().AddConfig(config);
             }
-            using (var container = Container())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
                 var stored = container.Resolve<IEvents>().GetConfig(config.Id);
                 Assert.Equal("Cada hora", stored.Schedule.Name);
                 stored.Schedule = new ScheduleInfo { Name = "Cada dia" };
                 container.Resolve<IEvents>().UpdateConfig(stored);
             }
-            using (var container = Container())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
                 Assert.Equal("Cada dia", container.Resolve<ISchedule>().Get(config.ScheduleId.Value).Name);
                 container.Resolve<IEvents>().DeleteConfig(config.Id);
             }
-            using (var container = Container())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
                 Assert.Null(container.Resolve<ISchedule>().Get(config.ScheduleId.Value));
             }

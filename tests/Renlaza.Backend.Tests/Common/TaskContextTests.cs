@@ -1,6 +1,6 @@
 using System.Collections.Generic;
+using Renlaza.Backend.Tests.ASMS;
 using Renlaza.Common.Infraestructure;
-using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.Common
@@ -21,7 +21,7 @@ namespace Renlaza.Backend.Tests.Common
         public void Run_InitializesTheModuleOnce_AndRunsItWithEachRunsParameters_InAChildOfTheApplicationContainer()
         {
             var previous = ApplicationContext.Instance;
-            var container = new UnityContainer();
+            var container = AsmsContainer.Create();
             ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container, TenantId = "renlaza" };
             try
             {

@@ -1,9 +1,7 @@
 using System.Linq;
-using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
-using Renlaza.ASMS.Util;
-using Renlaza.QUAMELIO.Business.Rules;
 using Renlaza.QUAMELIO.Data.Context;
+using Renlaza.QUAMELIO.Factories;
 using Renlaza.QUAMELIO.Interfaces;
 using Unity;
 using Xunit;
@@ -17,15 +15,13 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         {
             int project = Unique.Id(), client = Unique.Id();
             var name = "Acme " + project;
-            var context = new QUAMELIOContext();
+            var container = Registrations.Container(new QUAMELIOFactory());
+            var context = container.Resolve<QUAMELIOContext>();
             var companies = new[] { new CompanyInfo { Name = name + " Norte", StatusId = 1 }, new CompanyInfo { Name = name + " Sur", StatusId = 0 } };
             context.Companies.AddRange(companies);
             context.SaveChanges();
             context.UserCompanies.Add(new UserCompanyInfo { UserId = client, CompanyId = companies[1].Id });
             context.SaveChanges();
-            var container = new UnityContainer();
-            container.RegisterInstance(context);
-            container.RegisterType<ICompanies, Companies>(FactoryUtil.GeInjectionConstructor<QUAMELIOContext, Companies>());
             var module = container.Resolve<ICompanies>();
 
             Assert.Equal(2, module.SearchnoProject(name, project, RenlazaType.Company).Count);

@@ -3,31 +3,20 @@ using System.IO;
 using System.Linq;
 using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Entities;
-using Renlaza.ASMS.Util;
+using Renlaza.ASMS.Interfaces;
 using Renlaza.QUAMELIO.Business.Rules;
 using Renlaza.QUAMELIO.Data.Access;
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
+using Renlaza.QUAMELIO.Factories;
 using Renlaza.QUAMELIO.Interfaces;
 using Unity;
-using Unity.Injection;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.QUAMELIO
 {
     public class SlaTests
     {
-        /// <summary>Sla built as QUAMELIOFactory registers it; the ASMS DAOs under the context's name, as BaseFactory gives them.</summary>
-        private static Sla NewSla(QUAMELIOContext context)
-        {
-            var container = new UnityContainer();
-            container.RegisterInstance(context);
-            container.RegisterType<TimeSlaOpenedDAO>(nameof(QUAMELIOContext), new InjectionConstructor(context));
-            container.RegisterType<TimeSlaClosedDAO>(nameof(QUAMELIOContext), new InjectionConstructor(context));
-            container.RegisterType<ISla, Sla>(FactoryUtil.GeInjectionConstructor<QUAMELIOContext, Sla>());
-            return (Sla)container.Resolve<ISla>();
-        }
-
         private static int NewStatus(QUAMELIOContext context, bool final)
         {
             var status = new StatusInfo { Name = final ? "Vencido" : "Vigente", Type = RenlazaType.SLA, IsFinal = final };
@@ -56,19 +45,20 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         [Fact]
         public void Add_GivesTheSlaTheTimesOfItsContractType_AndGetObjectReadsItWithItsNames()
         {
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
+                var context = container.Resolve<QUAMELIOContext>();
                 var time = new TimeInfo { Name = "Solución", ContractType = RenlazaType.UC, Target = 480 };
                 context.Times.Add(time);
                 context.SaveChanges();
                 var item = NewSlaInfo(context, Unique.Id());
                 item.ContractType = RenlazaType.UC;
 
-                var added = NewSla(context).Add(item);
+                var added = container.Resolve<ISla>().Add(item);
 
                 Assert.Equal(added.Id, item.Id);
                 Assert.Contains(new TimeSlaOpenedDAO(context).ListbySLA(item.Id), x => x.TimeId == time.Id && x.Target == 480);
-                var read = NewSla(new QUAMELIOContext()).GetObject(item.Id);
+                var read = Registrations.Container(new QUAMELIOFactory()).Resolve<ISla>().GetObject(item.Id);
                 Assert.Equal(new[] { "Oro", "Vigente", "Laboral" }, new[] { read.Name, read.StateName, read.CalendarName });
             }
         }
@@ -77,9 +67,10 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         public void Update_ToAFinalState_ArchivesTheSlaWithItsTimesAndMetrics_AndReOpenBringsThemBack()
         {
             int project = Unique.Id();
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewSla(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<ISla>();
                 var item = rule.Add(NewSlaInfo(context, project));
                 int time = NewTime(context);
                 rule.AddTime(new TimeSlaInfo { SlaId = item.Id, TimeId = time, Target = 60 });
@@ -112,15 +103,16 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         [Fact]
         public void Approve_MovesTheSlaToTheState_KeepingThePreviousOne()
         {
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewSla(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<ISla>();
                 var item = NewSlaInfo(context, Unique.Id());
                 int id = rule.Add(item).Id, previous = item.StateId.Value, next = NewStatus(context, false);
 
-                rule.Approve(id, next, null, new DateTime(2024, 5, 2), 7);
+                container.Resolve<IApprovable>(RenlazaType.Sla.ToString()).Approve(id, next, null, new DateTime(2024, 5, 2), 7);
 
-                var read = NewSla(new QUAMELIOContext()).GetObject(id);
+                var read = Registrations.Container(new QUAMELIOFactory()).Resolve<ISla>().GetObject(id);
                 Assert.Equal(new int?[] { next, previous, 7 }, new[] { read.StateId, read.PreviousStateId, read.ModifierId });
             }
         }
@@ -129,9 +121,10 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         public void ListPending_GivesTheSlasWhoseNoticeIsDue_UntilUpdateBasicMarksItSent()
         {
             var now = new DateTime(2030, 1, 10);
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewSla(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<ISla>();
                 var due = NewSlaInfo(context, Unique.Id(), "Vence");
                 due.FinishHasAlarm = true;
                 due.FinishDate = now.AddDays(3);
@@ -148,7 +141,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
 
                 pending[0].FinishScheduleFlag = true;
                 rule.UpdateBasic(pending[0]);
-                Assert.DoesNotContain(NewSla(new QUAMELIOContext()).ListPending(now), x => x.Id == due.Id);
+                Assert.DoesNotContain(Registrations.Container(new QUAMELIOFactory()).Resolve<ISla>().ListPending(now), x => x.Id == due.Id);
             }
         }
 
@@ -156,9 +149,9 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         public void Relations_GoToTheTableOfTheItemType_AndGetbyServiceandItemGivesTheirSla()
         {
             int service = Unique.Id(), item = Unique.Id();
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewSla(context);
+                var rule = container.Resolve<ISla>();
                 rule.AddRelation(1, item, service, RenlazaType.Client);
                 rule.AddRelation(2, item, service, RenlazaType.Company);
                 rule.AddRelation(3, item, service, RenlazaType.ConfigurationItem);
@@ -176,9 +169,10 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         [Fact]
         public void ListRelations_JoinTheNamesOfServiceItemAndSla_AndDeleteClearsTheSlaFromThem()
         {
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewSla(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<ISla>();
                 var sla = rule.Add(NewSlaInfo(context, Unique.Id()));
                 var service = new ServiceOpenedInfo { Name = "Correo", ProjectId = sla.ProjectId.Value };
                 var company = new CompanyInfo { Name = "Acme" };
@@ -203,9 +197,10 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         public void Searches_FindTheClientsOfTheProjectWithAndWithoutTheService()
         {
             int project = Unique.Id();
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewSla(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<ISla>();
                 var service = new ServiceOpenedInfo { Name = "Correo", ProjectId = project };
                 var client = new UserInfo { Name = "Ana Pérez", UserName = "ana", Email = "ana@acme.com", IsActive = true };
                 context.ServiceOpened.Add(service);
@@ -226,9 +221,10 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         public void Templates_CopyTheSlaWithItsTimes_AndExportImportRoundTrips()
         {
             int project = Unique.Id();
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewSla(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<ISla>();
                 var sla = rule.Add(NewSlaInfo(context, Unique.Id()));
                 int time = NewTime(context);
                 rule.AddTime(new TimeSlaInfo { SlaId = sla.Id, TimeId = time, Target = 30 });
@@ -250,9 +246,10 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         public void SearchbyProject_PutsNamesStartingWithTheFilterFirst_AndSearchValuesPickTheContractByField()
         {
             int project = Unique.Id();
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewSla(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<ISla>();
                 rule.Add(NewSlaInfo(context, project, "Soporte oro"));
                 rule.Add(NewSlaInfo(context, project, "Oro"));
                 var ola = NewSlaInfo(context, project, "Oro interno");
@@ -260,8 +257,8 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 rule.Add(ola);
 
                 Assert.Equal(new[] { "Oro", "Soporte oro" }, rule.SearchbyProject("oro", project, RenlazaType.SLA).Select(x => x.Name));
-                Assert.Equal(new[] { "Oro interno" }, rule.ListSearchValues("oro", project, 0, RenlazaType.Incident, "OlaId").Select(x => x.Name));
-                Assert.Equal(2, rule.ListSearchValues("oro", project, 0, RenlazaType.Incident, "SlaId").Count);
+                Assert.Equal(new[] { "Oro interno" }, container.Resolve<ISearchable>(typeof(Sla).FullName).ListSearchValues("oro", project, 0, RenlazaType.Incident, "OlaId").Select(x => x.Name));
+                Assert.Equal(2, container.Resolve<ISearchable>(typeof(Sla).FullName).ListSearchValues("oro", project, 0, RenlazaType.Incident, "SlaId").Count);
             }
         }
     }

@@ -1,9 +1,9 @@
 using System.Linq;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
-using Renlaza.QUAMELIO.Business.Rules;
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
+using Renlaza.QUAMELIO.Factories;
 using Renlaza.QUAMELIO.Interfaces;
 using Unity;
 using Xunit;
@@ -13,15 +13,6 @@ namespace Renlaza.Backend.Tests.QUAMELIO
 {
     public class ViewTests
     {
-        /// <summary>View built as QUAMELIOFactory registers it.</summary>
-        private static IView NewView(QUAMELIOContext context)
-        {
-            var container = new UnityContainer();
-            container.RegisterInstance(context);
-            container.RegisterType<IView, View>();
-            return container.Resolve<IView>();
-        }
-
         private static ViewInfo AddView(IView rule)
         {
             var view = new ViewInfo { Name = "Mis casos", Type = RenlazaType.Incident, ProjectId = Unique.Id() };
@@ -35,9 +26,10 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         [Fact]
         public void Selects_KeepTheColumnsInOrder_AndTheSelectClauseFollowsThem()
         {
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewView(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<IView>();
                 var view = AddView(rule);
                 var columns = new[] { "Subject", "StateName", "Id" }.Select(x => new InterfaceBuiltinInfo { Resource = x, Member = x, SelectMember = x }).ToList();
                 context.InterfaceBuiltins.AddRange(columns);
@@ -51,16 +43,16 @@ namespace Renlaza.Backend.Tests.QUAMELIO
 
                 rule.DeleteSelect(selects[0].Id);
                 Assert.Equal(new[] { "Id", "StateName" }, rule.ListSelect(view.Id).Select(x => x.Name));
-                Assert.Equal("Id, StateName", NewView(new QUAMELIOContext()).GetObject(view.Id).SelectClause);
+                Assert.Equal("Id, StateName", Registrations.Container(new QUAMELIOFactory()).Resolve<IView>().GetObject(view.Id).SelectClause);
             }
         }
 
         [Fact]
         public void Wheres_BuildTheWhereClauseFromTheConditionTree()
         {
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewView(context);
+                var rule = container.Resolve<IView>();
                 var view = AddView(rule);
 
                 Assert.Equal("PriorityId == 1", rule.AddWhere(Condition(view.Id, "PriorityId", "1")));
@@ -86,7 +78,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         [Fact]
         public void ValidateWhere_ParsesTheTextOverTheCasesOfTheType()
         {
-            var rule = NewView(new QUAMELIOContext());
+            var rule = Registrations.Container(new QUAMELIOFactory()).Resolve<IView>();
 
             rule.ValidateWhere("Subject == \"Correo\" && PriorityId == 1", RenlazaType.Incident);
             Assert.Throws<System.Linq.Dynamic.Core.Exceptions.ParseException>(() => rule.ValidateWhere("NoSuchField == 1", RenlazaType.Incident));
@@ -95,9 +87,10 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         [Fact]
         public void DeleteView_RemovesItsColumnsAndConditions()
         {
-            using (var context = new QUAMELIOContext())
+            using (var container = Registrations.Container(new QUAMELIOFactory()))
             {
-                var rule = NewView(context);
+                var context = container.Resolve<QUAMELIOContext>();
+                var rule = container.Resolve<IView>();
                 var view = AddView(rule);
                 rule.AddSelect(new ViewSelectInfo { ViewId = view.Id, ColumnId = 1 });
                 rule.AddWhere(Condition(view.Id, "PriorityId", "1"));

@@ -33,12 +33,7 @@ namespace Renlaza.ASMS.Factories
 
             #region DAO
 
-            // DAOs construidos solo con el contexto ASMSContext (Help y Tours, Brands)
-            this.Container.RegisterType<TourStepDAO>(
-                new HierarchicalLifetimeManager(),
-                new InterceptionBehavior<PolicyInjectionBehavior>(),
-                new Interceptor<VirtualMethodInterceptor>());
-
+            // DAOs construidos solo con el contexto ASMSContext (Brands)
             this.Container.RegisterType<BrandConsoleDAO>(
                 new HierarchicalLifetimeManager(),
                 new InterceptionBehavior<PolicyInjectionBehavior>(),

@@ -140,6 +140,7 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<ProjectCompanyDAO>(name);
             this.RegisterDAO<MailTemplateDAO>(name);
             this.RegisterDAO<TourDAO>(name);
+            this.RegisterDAO<TourStepDAO>(name);
             this.RegisterDAO<TourUserDAO>(name);
             this.RegisterDAO<WebServiceDAO>(name);
             this.RegisterDAO<WizardDAO>(name);
@@ -218,6 +219,7 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<AppSettingDAO>(null);
             this.RegisterDAO<AuthProviderDAO>(null);
             this.RegisterDAO<LdapConfigurationDAO>(null);
+            this.RegisterDAO<UserAuditDAO>(null);
 
             this.RegisterCommon<ICatalog, Catalog>();
             this.RegisterCommon<IContentManager, ContentManager>();
@@ -229,6 +231,7 @@ namespace Renlaza.ASMS.Factories
             this.RegisterCommon<IAuthProvider, AuthProvider>();
             this.RegisterCommon<ILdapConfiguration, LdapConfiguration>();
             this.RegisterCommon<IUserImporter, UserImporter>();
+            this.RegisterCommon<IAudit, Audit>();
 
             #endregion
         }

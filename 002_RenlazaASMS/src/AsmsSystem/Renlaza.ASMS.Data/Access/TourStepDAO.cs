@@ -14,7 +14,7 @@ namespace Renlaza.ASMS.Data.Access
         /// Initializes a new instance of the <see cref="TourStepDAO"/> class.
         /// </summary>
         /// <param name="context">The context.</param>
-        public TourStepDAO(ASMSContext context)
+        public TourStepDAO(BaseContext context)
             : base(context)
         {
         }

@@ -651,6 +651,11 @@ namespace Renlaza.ASMS.Data.Context
         public DbSet<Common.Entities.LdapConfigurationInfo> LdapConfigurations { get; set; }
 
         /// <summary>
+        ///     Auditoria de acciones de los usuarios.
+        /// </summary>
+        public DbSet<Common.Entities.UserAuditInfo> UserAudits { get; set; }
+
+        /// <summary>
         /// Configuracion general.
         /// </summary>
         public DbSet<SettingInfo> Settings { get; set; }
@@ -941,6 +946,7 @@ namespace Renlaza.ASMS.Data.Context
             modelBuilder.Configurations.Add(new Common.Data.Mapper.AppSettingMapper(schema));
             modelBuilder.Configurations.Add(new Common.Data.Mapper.AuthProviderMapper(schema));
             modelBuilder.Configurations.Add(new Common.Data.Mapper.LdapConfigurationMapper(schema));
+            modelBuilder.Configurations.Add(new Common.Data.Mapper.UserAuditMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.SettingMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.ProcessMapper(schema));
             modelBuilder.Configurations.Add(new Data.Mapper.ProcessProjectMapper(schema));
