@@ -213,6 +213,21 @@ namespace Renlaza.ASMS.Entities
         /// <summary>
         /// Restaurar los artículos hijos desde la línea base.
         /// </summary>
-        OnChangeHistoryArticleRestoreChilds = 42
+        OnChangeHistoryArticleRestoreChilds = 42,
+
+        /// <summary>
+        /// Enviar un correo.
+        /// </summary>
+        SendMail = 43,
+
+        /// <summary>
+        /// Ejecutar código compilado sobre el registro.
+        /// </summary>
+        ExecuteCode = 44,
+
+        /// <summary>
+        /// Crear una alarma.
+        /// </summary>
+        CreateAlarm = 45
     }
 }

@@ -146,6 +146,16 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<WizardTourDAO>(name);
             this.RegisterDAO<WizardUserDAO>(name);
             this.RegisterDAO<AlertDAO>(name);
+            this.RegisterDAO<ApprovalGroupDAO>(name);
+            this.RegisterDAO<ApprovalOpenedDataDAO>(name);
+            this.RegisterDAO<ApprovalOpenedDetailDAO>(name);
+            this.RegisterDAO<ProfileDAO>(name);
+            this.RegisterDAO<RoutingDAO>(name);
+            this.RegisterDAO<ServiceCIOpenedDAO>(name);
+            this.RegisterDAO<ProcessDAO>(name);
+            this.RegisterDAO<ProcessProjectDAO>(name);
+            this.RegisterDAO<ProcessInstanceDAO>(name);
+            this.RegisterDAO<ServiceProcessOpenedDAO>(name);
 
             #endregion
 
@@ -183,6 +193,14 @@ namespace Renlaza.ASMS.Factories
             this.RegisterRule<IAlarms, Alarms>(name);
             this.RegisterRule<IDashboards, Dashboards>(name);
             this.RegisterRule<IReports, Reports>(name);
+            this.RegisterRule<Interfaces.IUser, User>(name);
+            this.RegisterRule<Interfaces.ISetting, Setting>(name);
+            this.RegisterRule<IFolders, Folders>(name);
+            this.RegisterRule<ITemplates, Templates>(name);
+            this.RegisterRule<IProfiles, Profiles>(name);
+            this.RegisterRule<IContract, Contract>(name);
+            this.RegisterRule<IRouting, Routing>(name);
+            this.RegisterRule<ISurvey, Survey>(name);
 
             #endregion
 

@@ -411,7 +411,7 @@ namespace Renlaza.ASMS.Business.Rules
             commonRule.RuleContextId = (int)RuleCompiler.GetContextId(item.RegType);
             commonRule.ProjectId = item.ProjectId;
             commonRule.Name = item.Name;
-            commonRule.RuleType = item.ModelId.ToString();
+            commonRule.RuleType = item.ModelId?.ToString() ?? item.RegType.ToString();
             commonRule.Order = item.Order;
             commonRule.IsActive = item.Active == 1 ? true : false;
             commonRule.Definition = new Renlaza.Common.Entities.RuleDefinitionInfo();

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Renlaza.ASMS.Entities;
+using Renlaza.ASMS.Factories;
+using Renlaza.ASS.Factories;
+using Renlaza.CMDB.Factories;
+using ApplicationCode = Renlaza.Common.Entities.ApplicationCode;
+using PermissionAppInfo = Renlaza.Common.Entities.PermissionAppInfo;
+using Renlaza.Common.Infraestructure;
+using Renlaza.Common.Security;
+using Renlaza.Common.Util;
+using Renlaza.QUAMELIO.Factories;
+using Moq;
+using Renlaza.ASMS.Business.Rules;
+using Renlaza.ASMS.Data.Context;
+using Renlaza.ASMS.Interfaces;
+using Renlaza.ASMS.Util;
+using Renlaza.ASS.Data.Context;
+using Renlaza.CMDB.Data.Context;
+using Renlaza.QUAMELIO.Data.Context;
+using Unity;
+using Unity.Lifetime;
+using IRule = Renlaza.ASMS.Interfaces.IRule;
+using SearchConditionType = Renlaza.Common.Entities.SearchConditionType;
+using SearchConditionValue = Renlaza.Common.Entities.SearchConditionValue;
+
+namespace Renlaza.Backend.Tests.Common
+{
+    /// <summary>
+    /// The task service's application: its container with the four parts' factories as ApplicationContext's (where the
+    /// rule actions and modules resolve what they use) and a signed-in user; rules made through the platform's IRule as
+    /// its editor makes them.
+    /// </summary>
+    public sealed class Suite : IDisposable
+    {
+        private readonly ApplicationInstance previous = ApplicationContext.Instance;
+
+        public Suite()
+        {
+            IUnityContainer container = new UnityContainer();
+            container.AddExtension(new ASMSFactory());
+            container.AddExtension(new QUAMELIOFactory());
+            container.AddExtension(new ASSFactory());
+            container.AddExtension(new CMDBFactory());
+            // The suite's own services (Renlaza.Common, outside this repository) that the platform's User and Setting take
+            container.RegisterInstance(new Mock<Renlaza.Common.Interfaces.ISetting>().Object);
+            container.RegisterInstance(new Mock<Renlaza.Common.Interfaces.IUser>().Object);
+            container.RegisterInstance(new Mock<Renlaza.Common.Interfaces.IAudit>().Object);
+            if (!container.IsRegistered<ISetting>())
+            {
+                container.RegisterType<ISetting, Setting>(new HierarchicalLifetimeManager());
+                container.RegisterType<IUser, User>(new HierarchicalLifetimeManager());
+            }
+            Platform<QUAMELIOContext>(container);
+            Platform<ASSContext>(container);
+            Platform<CMDBContext>(container);
+            ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container, AppCode = ApplicationCode.ServiceDesk, TenantId = "tests" };
+            using (var db = new BaseContext())
+            {
+                var user = db.Users.Add(new UserInfo { Name = "Ana", UserName = "ana" + Unique.Id(), Email = "ana@renlaza.test", IsActive = true });
+                db.SaveChanges();
+                UserId = user.Id;
+            }
+            Thread.CurrentPrincipal = new RenlazaPrincipal(new RenlazaIdentity(UserId, "ana"), new List<PermissionAppInfo>());
+            Container = container.CreateChildContainer();
+        }
+
+        /// <summary>The platform's Setting and User as BaseFactory registers its rules for a part, where it does not register them.</summary>
+        private static void Platform<TContext>(IUnityContainer container) where TContext : BaseContext
+        {
+            if (!container.IsRegistered<ISetting>(typeof(TContext).Name))
+            {
+                container.RegisterType<ISetting, Setting>(typeof(TContext).Name, new HierarchicalLifetimeManager(), FactoryUtil.GeInjectionConstructor<TContext, Setting>());
+                container.RegisterType<IUser, User>(typeof(TContext).Name, new HierarchicalLifetimeManager(), FactoryUtil.GeInjectionConstructor<TContext, User>());
+            }
+        }
+
+        /// <summary>The signed-in user.</summary>
+        public int UserId { get; }
+
+        /// <summary>A scope of the application's container, as a front end or module takes one.</summary>
+        public IUnityContainer Container { get; }
+
+        /// <summary>
+        /// An active rule of the record type (and model) in the project whose condition is field == value, with one action
+        /// of the type and parameters (actionTypeId added).
+        /// </summary>
+        public RuleInfo Rule(RenlazaType type, int? model, int project, string field, FieldType fieldType, string value, ActionType action, params (string Name, string Value)[] parameters)
+        {
+            var rules = Container.Resolve<IRule>();
+            var rule = new RuleInfo { Name = action + " " + field, Active = 1, ProjectId = project, ModelId = model, RegType = type, Type = RuleType.Condition };
+            rules.Add(rule);
+            rules.AddCondition(new SearchCondition { ParentId = rule.Id, ConditionType = SearchConditionType.Value, FieldValue = field, FieldType = fieldType, OperatorId = (int)SearchConditionValue.Equals, OperatorValue = "==", Value = value });
+            rules.AddAction(new RuleActionInfo
+            {
+                RuleId = rule.Id,
+                TypeId = action,
+                Params = parameters.Prepend((Name: "actionTypeId", Value: ((int)action).ToString())).Select(x => new RuleParamInfo { ParamId = x.Name, Value = x.Value }).ToList()
+            });
+            return rule;
+        }
+
+        /// <summary>A project of the signed-in user with an initial and a final state of the record type (and model).</summary>
+        public (int Project, int Open, int Closed) Project(RenlazaType type, int? model = null)
+        {
+            using (var db = new BaseContext())
+            {
+                var project = db.Projects.Add(new ProjectInfo { Name = "Mesa", Active = 1, UserId = UserId });
+                db.SaveChanges();
+                var open = db.Status.Add(new StatusInfo { Name = "Abierto", Type = type, ModelId = model, ProjectId = project.Id, Behavior = 1, Initial = 1 });
+                var closed = db.Status.Add(new StatusInfo { Name = "Cerrado", Type = type, ModelId = model, ProjectId = project.Id, Behavior = 2, Final = 1 });
+                db.SaveChanges();
+                return (project.Id, open.Id, closed.Id);
+            }
+        }
+
+        public void Dispose()
+        {
+            Container.Dispose();
+            ApplicationContext.Instance = previous;
+            Thread.CurrentPrincipal = null;
+        }
+    }
+}
