@@ -12,6 +12,8 @@ using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
 using Renlaza.QUAMELIO.Factories;
+using System.IO;
+using MimeKit;
 using Moq;
 using Renlaza.ASMS.Business.Rules;
 using Renlaza.ASMS.Data.Context;
@@ -114,6 +116,21 @@ namespace Renlaza.Backend.Tests.Common
                 db.SaveChanges();
                 return (project.Id, open.Id, closed.Id);
             }
+        }
+
+        /// <summary>The message of the subject that the SMTP server of tests/servers/smtp.sh received (RENLAZA_SMTP_DIR).</summary>
+        public static MimeMessage Received(string subject)
+        {
+            var folder = Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp", "new");
+            for (var tries = 0; tries < 50; tries++, Thread.Sleep(100))
+            {
+                var message = Directory.GetFiles(folder).Select(x => MimeMessage.Load(x)).FirstOrDefault(x => x.Subject == subject);
+                if (message != null)
+                {
+                    return message;
+                }
+            }
+            throw new Xunit.Sdk.XunitException("The SMTP server did not receive '" + subject + "'");
         }
 
         public void Dispose()
