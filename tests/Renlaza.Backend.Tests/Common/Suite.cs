@@ -118,6 +118,17 @@ namespace Renlaza.Backend.Tests.Common
             }
         }
 
+        /// <summary>A model (case model, article type, CI category) of the record type.</summary>
+        public static int Model(RenlazaType type)
+        {
+            using (var db = new BaseContext())
+            {
+                var model = db.Models.Add(new ModelInfo { Name = type + " " + Unique.Id(), Type = type, IsActive = true });
+                db.SaveChanges();
+                return model.Id;
+            }
+        }
+
         /// <summary>The message of the subject that the SMTP server of tests/servers/smtp.sh received (RENLAZA_SMTP_DIR).</summary>
         public static MimeMessage Received(string subject)
         {
