@@ -7,6 +7,7 @@ using Renlaza.ASMS.Factories;
 using Renlaza.ASS.Factories;
 using Renlaza.CMDB.Factories;
 using ApplicationCode = Renlaza.Common.Entities.ApplicationCode;
+using MailAccountInfo = Renlaza.Common.Entities.MailAccountInfo;
 using PermissionAppInfo = Renlaza.Common.Entities.PermissionAppInfo;
 using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Security;
@@ -116,6 +117,15 @@ namespace Renlaza.Backend.Tests.Common
                 db.SaveChanges();
                 return (project.Id, open.Id, closed.Id);
             }
+        }
+
+        /// <summary>A mail server on the SMTP server of tests/servers/smtp.sh (RENLAZA_SMTP_PORT), the default of the application in the project.</summary>
+        public void MailServer(ApplicationCode application, int project)
+        {
+            var mail = Container.Resolve<IMail>();
+            var server = new MailAccountInfo { Name = "Mesa", Email = "mesa@renlaza.test", ServerName = "127.0.0.1", Port = int.Parse(Environment.GetEnvironmentVariable("RENLAZA_SMTP_PORT") ?? "2525") };
+            mail.AddServer(server);
+            mail.SetDefaultServer(server.Id, application, project);
         }
 
         /// <summary>A model (case model, article type, CI category) of the record type.</summary>

@@ -20,10 +20,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
             {
                 int model = Unique.Id();
                 var (project, open, _) = suite.Project(RenlazaType.Incident, model);
-                var mail = suite.Container.Resolve<Renlaza.ASMS.Interfaces.IMail>();
-                var server = new MailAccountInfo { Name = "Mesa", Email = "mesa@renlaza.test", ServerName = "127.0.0.1", Port = int.Parse(System.Environment.GetEnvironmentVariable("RENLAZA_SMTP_PORT") ?? "2525") };
-                mail.AddServer(server);
-                mail.SetDefaultServer(server.Id, ApplicationCode.ServiceDesk, project);
+                suite.MailServer(ApplicationCode.ServiceDesk, project);
                 suite.Rule(RenlazaType.Incident, model, project, "StateId", FieldType.Numeric, open.ToString(), ActionType.SendMail,
                     ("projectId", project.ToString()), ("receiverType", "Author"), ("subject", "Caso {{Subject}} " + project), ("body", "Hola {{User.Name}}"));
 
