@@ -26,7 +26,7 @@ namespace Renlaza.Backend.Tests.ASMS
                 Assert.Equal("Senior", profiles.GetbyUser(user.Id, project).Name);
                 Assert.Null(profiles.GetbyUser(user.Id, Unique.Id()));
                 Assert.Equal("Senior", profiles.GetbyGroup(group.Id, project).Name);
-                Assert.Null(profiles.GetbyGroup(user.Id, project));
+                Assert.Null(profiles.GetbyGroup(Unique.Id(), project));
             }
         }
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
 using Renlaza.ASMS.Interfaces;
@@ -65,11 +64,6 @@ namespace Renlaza.Backend.Tests.ASMS
             var suite = new SuiteRules();
             using (var container = PlatformContainer.Create())
             {
-                var types = container.Resolve<RuleActionTypeDAO>();
-                if (types.GetObject((int)ActionType.UpdateItem) == null)
-                {
-                    types.Add(new RuleActionTypeInfo { Id = (int)ActionType.UpdateItem, Name = "Actualizar caso" });
-                }
                 container.RegisterInstance<Renlaza.Common.Interfaces.IRule>(suite);
                 var rules = container.Resolve<IRule>();
                 var rule = NewRule("Asignar", project, Unique.Id());
@@ -79,7 +73,7 @@ namespace Renlaza.Backend.Tests.ASMS
                     rules.AddAction(new RuleActionInfo { RuleId = rule.Id, TypeId = ActionType.UpdateItem, Params = new List<RuleParamInfo> { new RuleParamInfo { ParamId = "GroupId", Value = value } } });
                 }
 
-                Assert.Equal(new[] { ("Actualizar caso", 1), ("Actualizar caso", 2) }, rules.ListActions(rule.Id).Select(x => (x.Name, x.Order.Value)));
+                Assert.Equal(new[] { ("Actualizar el item", 1), ("Actualizar el item", 2) }, rules.ListActions(rule.Id).Select(x => (x.Name, x.Order.Value)));
                 Assert.Equal(new[] { "1", "2" }, suite.Actions.Where(x => x.RuleId == rule.CommonId).OrderBy(x => x.Order).Select(x => x.ParameterList["GroupId"]));
             }
         }

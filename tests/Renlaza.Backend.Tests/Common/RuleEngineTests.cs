@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Renlaza.ASMS.Business.Rules;
-using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
@@ -43,11 +42,6 @@ namespace Renlaza.Backend.Tests.Common
             ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container };
             Thread.CurrentPrincipal = new RenlazaPrincipal(new RenlazaIdentity(Unique.Id(), "Ana"), new List<PermissionAppInfo>());
 
-            var types = container.Resolve<RuleActionTypeDAO>();
-            if (types.GetObject((int)ActionType.OnChangeHistoryCIAdd) == null)
-            {
-                types.Add(new RuleActionTypeInfo { Id = (int)ActionType.OnChangeHistoryCIAdd, Name = "Línea base", Class = RuleActionTypeClass.BaseLine });
-            }
             rules = container.Resolve<IRule>();
         }
 

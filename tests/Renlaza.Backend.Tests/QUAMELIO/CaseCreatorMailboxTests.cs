@@ -66,7 +66,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         {
             var subject = "Impresora " + Unique.Id();
             File.WriteAllText(Path.Combine(Inbox, "new", Guid.NewGuid().ToString("N") + ".eml"),
-                "From: ana@example.test\r\nTo: " + User + "@example.test\r\nSubject: " + subject + "\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
+                "From: ana@example.test\r\nTo: " + User + "@example.test\r\nSubject: " + subject + "\r\nMessage-ID: <" + Guid.NewGuid().ToString("N") + "@example.test>\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
             return subject;
         }
 
