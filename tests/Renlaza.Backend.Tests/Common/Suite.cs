@@ -1,31 +1,25 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using MimeKit;
+using Moq;
+using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Factories;
+using Renlaza.ASMS.Interfaces;
 using Renlaza.ASS.Factories;
 using Renlaza.CMDB.Factories;
-using ApplicationCode = Renlaza.Common.Entities.ApplicationCode;
-using MailAccountInfo = Renlaza.Common.Entities.MailAccountInfo;
-using PermissionAppInfo = Renlaza.Common.Entities.PermissionAppInfo;
 using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
 using Renlaza.QUAMELIO.Factories;
-using System.IO;
-using MimeKit;
-using Moq;
-using Renlaza.ASMS.Business.Rules;
-using Renlaza.ASMS.Data.Context;
-using Renlaza.ASMS.Interfaces;
-using Renlaza.ASMS.Util;
-using Renlaza.ASS.Data.Context;
-using Renlaza.CMDB.Data.Context;
-using Renlaza.QUAMELIO.Data.Context;
 using Unity;
-using Unity.Lifetime;
+using ApplicationCode = Renlaza.Common.Entities.ApplicationCode;
 using IRule = Renlaza.ASMS.Interfaces.IRule;
+using MailAccountInfo = Renlaza.Common.Entities.MailAccountInfo;
+using PermissionAppInfo = Renlaza.Common.Entities.PermissionAppInfo;
 using SearchConditionType = Renlaza.Common.Entities.SearchConditionType;
 using SearchConditionValue = Renlaza.Common.Entities.SearchConditionValue;
 
@@ -47,19 +41,9 @@ namespace Renlaza.Backend.Tests.Common
             container.AddExtension(new QUAMELIOFactory());
             container.AddExtension(new ASSFactory());
             container.AddExtension(new CMDBFactory());
-            // The suite's own services (Renlaza.Common, outside this repository) that the platform's User and Setting take
+            // The suite's settings (Renlaza.Common, outside this repository), which the platform's Setting reads
             container.RegisterInstance(new Mock<Renlaza.Common.Interfaces.ISetting>().Object);
-            container.RegisterInstance(new Mock<Renlaza.Common.Interfaces.IUser>().Object);
-            container.RegisterInstance(new Mock<Renlaza.Common.Interfaces.IAudit>().Object);
-            if (!container.IsRegistered<ISetting>())
-            {
-                container.RegisterType<ISetting, Setting>(new HierarchicalLifetimeManager());
-                container.RegisterType<IUser, User>(new HierarchicalLifetimeManager());
-            }
-            Platform<QUAMELIOContext>(container);
-            Platform<ASSContext>(container);
-            Platform<CMDBContext>(container);
-            ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container, AppCode = ApplicationCode.ServiceDesk, TenantId = "tests" };
+            ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container, AppCode = ApplicationCode.RENLAZA_SERVICE_DESK, TenantId = "tests" };
             using (var db = new BaseContext())
             {
                 var user = db.Users.Add(new UserInfo { Name = "Ana", UserName = "ana" + Unique.Id(), Email = "ana@renlaza.test", IsActive = true });
@@ -68,16 +52,6 @@ namespace Renlaza.Backend.Tests.Common
             }
             Thread.CurrentPrincipal = new RenlazaPrincipal(new RenlazaIdentity(UserId, "ana"), new List<PermissionAppInfo>());
             Container = container.CreateChildContainer();
-        }
-
-        /// <summary>The platform's Setting and User as BaseFactory registers its rules for a part, where it does not register them.</summary>
-        private static void Platform<TContext>(IUnityContainer container) where TContext : BaseContext
-        {
-            if (!container.IsRegistered<ISetting>(typeof(TContext).Name))
-            {
-                container.RegisterType<ISetting, Setting>(typeof(TContext).Name, new HierarchicalLifetimeManager(), FactoryUtil.GeInjectionConstructor<TContext, Setting>());
-                container.RegisterType<IUser, User>(typeof(TContext).Name, new HierarchicalLifetimeManager(), FactoryUtil.GeInjectionConstructor<TContext, User>());
-            }
         }
 
         /// <summary>The signed-in user.</summary>
