@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
@@ -47,11 +46,6 @@ namespace Renlaza.Backend.Tests.ASMS
             int project = Unique.Id();
             using (var container = AsmsContainer.Create())
             {
-                var types = container.Resolve<RuleActionTypeDAO>();
-                if (types.GetObject((int)ActionType.UpdateItem) == null)
-                {
-                    types.Add(new RuleActionTypeInfo { Id = (int)ActionType.UpdateItem, Name = "Actualizar caso" });
-                }
                 var rules = container.Resolve<IRule>();
                 var rule = NewRule("Asignar", project, Unique.Id());
                 rules.Add(rule);
@@ -60,7 +54,7 @@ namespace Renlaza.Backend.Tests.ASMS
                     rules.AddAction(new RuleActionInfo { RuleId = rule.Id, TypeId = ActionType.UpdateItem, Params = new List<RuleParamInfo> { new RuleParamInfo { ParamId = "GroupId", Value = value } } });
                 }
 
-                Assert.Equal(new[] { ("Actualizar caso", 1), ("Actualizar caso", 2) }, rules.ListActions(rule.Id).Select(x => (x.Name, x.Order.Value)));
+                Assert.Equal(new[] { ("Actualizar el item", 1), ("Actualizar el item", 2) }, rules.ListActions(rule.Id).Select(x => (x.Name, x.Order.Value)));
                 Assert.Equal(new[] { "{\"GroupId\":\"1\"}", "{\"GroupId\":\"2\"}" }, container.Resolve<BaseContext>().Database
                     .SqlQuery<string>("SELECT RUAC_PARAMETERS FROM AFW_RULES_ACTIONS WHERE RUAC_RULE_ID = @p0 ORDER BY RUAC_ORDER", rule.CommonId).ToList());
             }
