@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using MimeKit;
-using Moq;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Factories;
@@ -41,8 +40,6 @@ namespace Renlaza.Backend.Tests.Common
             container.AddExtension(new QUAMELIOFactory());
             container.AddExtension(new ASSFactory());
             container.AddExtension(new CMDBFactory());
-            // The suite's settings (Renlaza.Common, outside this repository), which the platform's Setting reads
-            container.RegisterInstance(new Mock<Renlaza.Common.Interfaces.ISetting>().Object);
             ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container, AppCode = ApplicationCode.RENLAZA_SERVICE_DESK, TenantId = "tests" };
             using (var db = new BaseContext())
             {
