@@ -4,13 +4,34 @@ using Renlaza.ASS.Data.Context;
 using Renlaza.ASS.Entities;
 using Renlaza.ASS.Interfaces;
 using Renlaza.Backend.Tests.Common;
+using Renlaza.Common.Entities;
 using Unity;
 using Xunit;
 
 namespace Renlaza.Backend.Tests.ASS
 {
+    /// <summary>The mail test needs the SMTP server of tests/servers/smtp.sh (RENLAZA_SMTP_PORT, RENLAZA_SMTP_DIR).</summary>
     public class ArticleActionTests
     {
+        [Fact]
+        public void SendMail_OfARuleOfTheArticlesType_MailsTheArticlesResponsible()
+        {
+            using (var suite = new Suite())
+            {
+                int type = Suite.Model(RenlazaType.Article);
+                var (project, open, _) = suite.Project(RenlazaType.Article);
+                suite.MailServer(ApplicationCode.ServiceDesk, project);
+                suite.Rule(RenlazaType.Article, type, project, "StateId", FieldType.Numeric, open.ToString(), ActionType.SendMail,
+                    ("projectId", project.ToString()), ("receiverType", "SpecialistAssigned"), ("subject", "Artículo " + project), ("body", "Hola {{User.Name}}"));
+
+                suite.Container.Resolve<IArticle>().Add(new ArticleInfo { Title = "VPN", ProjectId = project, TypeId = type, StateId = open, ResponsibleId = suite.UserId });
+
+                var message = Suite.Received("Artículo " + project);
+                Assert.Equal("ana@renlaza.test", message.To.Mailboxes.Single().Address);
+                Assert.Contains("Hola Ana", message.HtmlBody);
+            }
+        }
+
         [Fact]
         public void UpdateItemArticle_OfARuleOfTheArticlesType_ChangesTheArticleWhoseConditionHolds()
         {

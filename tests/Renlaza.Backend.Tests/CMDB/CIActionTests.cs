@@ -1,6 +1,7 @@
 using System.Linq;
 using Renlaza.ASMS.Entities;
 using Renlaza.Backend.Tests.Common;
+using Renlaza.Common.Entities;
 using Renlaza.CMDB.Data.Context;
 using Renlaza.CMDB.Entities;
 using Renlaza.CMDB.Interfaces;
@@ -9,8 +10,28 @@ using Xunit;
 
 namespace Renlaza.Backend.Tests.CMDB
 {
+    /// <summary>The mail test needs the SMTP server of tests/servers/smtp.sh (RENLAZA_SMTP_PORT, RENLAZA_SMTP_DIR).</summary>
     public class CIActionTests
     {
+        [Fact]
+        public void SendMail_OfARuleOfTheCIsCategory_MailsTheCIsResponsible()
+        {
+            using (var suite = new Suite())
+            {
+                int category = Suite.Model(RenlazaType.CI);
+                var (project, open, _) = suite.Project(RenlazaType.CI);
+                suite.MailServer(ApplicationCode.ServiceDesk, project);
+                suite.Rule(RenlazaType.Ci, category, project, "StateId", FieldType.Numeric, open.ToString(), ActionType.SendMail,
+                    ("projectId", project.ToString()), ("receiverType", "SpecialistAssigned"), ("subject", "Activo " + project), ("body", "Hola {{User.Name}}"));
+
+                suite.Container.Resolve<ICI>().Add(new CIInfo { Name = "srv-web", Type = RenlazaType.CI, StateId = open, CategoryId = category, ResponsibleId = suite.UserId }, project);
+
+                var message = Suite.Received("Activo " + project);
+                Assert.Equal("ana@renlaza.test", message.To.Mailboxes.Single().Address);
+                Assert.Contains("Hola Ana", message.HtmlBody);
+            }
+        }
+
         [Fact]
         public void ChangeFieldCI_OfARuleOfTheCIsCategory_ChangesTheCIWhoseConditionHolds()
         {
