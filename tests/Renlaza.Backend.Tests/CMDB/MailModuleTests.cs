@@ -7,9 +7,9 @@ using Renlaza.Backend.Tests.Common;
 using Renlaza.CMDB.Data.Context;
 using Renlaza.CMDB.Entities;
 using Renlaza.CMDB.Modules;
-using ApplicationCode = Renlaza.Common.Entities.ApplicationCode;
 using Unity;
 using Xunit;
+using ApplicationCode = Renlaza.Common.Entities.ApplicationCode;
 
 namespace Renlaza.Backend.Tests.CMDB
 {
