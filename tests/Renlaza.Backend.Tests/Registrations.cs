@@ -8,16 +8,19 @@ using Unity.Extension;
 namespace Renlaza.Backend.Tests
 {
     /// <summary>
-    /// A part's factory added to a container as the task service adds it (after ASMSFactory).
+    /// Parts' factories added to a container as the task service adds them (after ASMSFactory).
     /// </summary>
     public static class Registrations
     {
-        /// <summary>The task service's container with the part's factory.</summary>
-        public static IUnityContainer Container(UnityContainerExtension factory)
+        /// <summary>The task service's container: ASMSFactory, then the parts' factories.</summary>
+        public static IUnityContainer Container(params UnityContainerExtension[] factories)
         {
             IUnityContainer container = new UnityContainer();
             container.AddExtension(new ASMSFactory());
-            container.AddExtension(factory);
+            foreach (var factory in factories)
+            {
+                container.AddExtension(factory);
+            }
             return container;
         }
 

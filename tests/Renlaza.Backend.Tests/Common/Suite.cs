@@ -6,7 +6,6 @@ using System.Threading;
 using MimeKit;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
-using Renlaza.ASMS.Factories;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.ASS.Factories;
 using Renlaza.CMDB.Factories;
@@ -35,11 +34,7 @@ namespace Renlaza.Backend.Tests.Common
 
         public Suite()
         {
-            IUnityContainer container = new UnityContainer();
-            container.AddExtension(new ASMSFactory());
-            container.AddExtension(new QUAMELIOFactory());
-            container.AddExtension(new ASSFactory());
-            container.AddExtension(new CMDBFactory());
+            IUnityContainer container = Registrations.Container(new QUAMELIOFactory(), new ASSFactory(), new CMDBFactory());
             ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container, AppCode = ApplicationCode.RENLAZA_SERVICE_DESK, TenantId = "tests" };
             using (var db = new BaseContext())
             {
