@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
 using System.Linq;
@@ -8,6 +9,7 @@ using Renlaza.ASS.Factories;
 using Renlaza.CMDB.Factories;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Infraestructure;
+using Renlaza.Common.Security;
 using Renlaza.OBVERO.Factories;
 using Renlaza.QUAMELIO.Factories;
 using Unity;
@@ -44,6 +46,10 @@ namespace Renlaza.TaskService
                 TenantId = ConfigurationManager.AppSettings["TenantId"],
                 SessionTimeOut = int.Parse(ConfigurationManager.AppSettings["SessionTimeOut"])
             };
+
+            // Usuario con que corren los modulos: autor y modificador de lo que escriben
+            var user = new RenlazaMembershipProvider().GetUser(int.Parse(ConfigurationManager.AppSettings["UserId"]));
+            Thread.CurrentPrincipal = new RenlazaPrincipal(user, new List<PermissionAppInfo>());
 
             var schedules = Schedule.Load();
             if (args.Contains("--once"))

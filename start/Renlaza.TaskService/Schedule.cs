@@ -102,8 +102,10 @@ namespace Renlaza.TaskService
         /// </summary>
         public void Start()
         {
+            var principal = Thread.CurrentPrincipal;
             this.timer = new Timer(x =>
             {
+                Thread.CurrentPrincipal = principal;
                 this.Run();
                 this.timer.Change(this.Seconds * 1000, Timeout.Infinite);
             });

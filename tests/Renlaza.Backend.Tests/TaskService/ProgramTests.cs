@@ -1,6 +1,9 @@
 using System;
+using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using MimeKit;
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.TaskService;
@@ -31,6 +34,7 @@ namespace Renlaza.Backend.Tests.TaskService
             finally
             {
                 Console.SetOut(console);
+                System.Threading.Thread.CurrentPrincipal = null;
             }
 
             Assert.Equal(1, exit);
@@ -41,6 +45,59 @@ namespace Renlaza.Backend.Tests.TaskService
             using (var db = new QUAMELIOContext())
             {
                 Assert.NotNull(db.Metrics.Single(x => x.ScheduleId == metricSchedule).LastDate);
+            }
+        }
+    
+
+        /// <summary>
+        /// The start as README shows it, on a database of schema.sql and example.sql. Needs the servers of tests/servers/ on
+        /// the example's addresses (SMTP 2525, IMAP 10143 with the account renlaza and its Maildir under RENLAZA_MAIL_DIR,
+        /// web services 10080).
+        /// </summary>
+        [Fact]
+        public void Once_OnTheExampleDatabase_FiresARuleOfEachAction_AndTheModulesDoTheirWork()
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory, database = Path.Combine(folder, "renlaza.db");
+            File.Delete(database);
+            using (var connection = new SQLiteConnection("Data Source=" + database))
+            {
+                connection.Open();
+                new SQLiteCommand(File.ReadAllText(Path.Combine(folder, "schema.sql")) + File.ReadAllText(Path.Combine(folder, "example.sql")), connection).ExecuteNonQuery();
+            }
+            string messageId = Unique.Id() + "@example.test";
+            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_MAIL_DIR") ?? "/tmp/renlaza-mail", "mail", "renlaza", "new", Guid.NewGuid().ToString("N")),
+                "Received: from mx.example.test by mail.example.test; " + DateTime.UtcNow.ToString("r") + "\r\nFrom: pedro@example.test\r\nTo: renlaza@example.test\r\nSubject: No imprime\r\nMessage-ID: <" + messageId + ">\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
+
+            var start = Process.Start(new ProcessStartInfo("mono", "Renlaza.TaskService.exe --once") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true });
+            string output = start.StandardOutput.ReadToEnd();
+            start.WaitForExit();
+
+            Assert.True(start.ExitCode == 0, output);
+            using (var connection = new SQLiteConnection("Data Source=" + database))
+            {
+                connection.Open();
+                string Read(string sql) => Convert.ToString(new SQLiteCommand(sql, connection).ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture);
+                Assert.Equal(new[]
+                {
+                    "Revisado: Sin red|3", "Revisar Sin red", "50", "Caso 1", "1", "caso-1", "Solución del caso 1", "7", "1", "10", "1", "0"
+                }, new[]
+                {
+                    Read("SELECT SUBJECT || '|' || STATE_ID FROM QUAMELIO_ITEM WHERE ID = 1"), // ItemAction, then CompiledAction
+                    Read("SELECT SUBJECT FROM QUAMELIO_ITEM WHERE TYPE_ID = 6 AND ID = (SELECT MIN(ID) FROM QUAMELIO_ITEM WHERE TYPE_ID = 6)"), // TaskAction
+                    Read("SELECT COST_SURCHARGE FROM QUAMELIO_ITEM_ACCOUNTING WHERE ITEM_ID = 1"), // AccountingAction
+                    Read("SELECT ALER_TITLE FROM AFW_ALERTS WHERE ALER_ITEM_ID = 1"), // AlarmAction
+                    Read("SELECT COUNT(*) FROM ASMS_WEBSERVICES WHERE WEB_ITEM = 1 AND WEB_METHOD = 1"), // WebServiceAction
+                    Read("SELECT IDENTIFIER FROM QUAMELIO_EVENT WHERE ID = 1"), // EventAction
+                    Read("SELECT DESCRIPTION FROM ASS_ARTICLE WHERE TITLE = 'Sin red'"), // ArticleAction
+                    Read("SELECT STATE_ID FROM CMDB_CI WHERE ID = 1"), // CIAction
+                    Read("SELECT COUNT(*) FROM ASMS_HISTORY WHERE ITEM_ID = 1 AND DESCRIPTION = 'Al pasar a mantenimiento'"), // BaseLineAction
+                    Read("SELECT STATE_ID FROM QUAMELIO_SERVICE WHERE ID = 1"), // ServiceAction, through MetricsModule
+                    Read("SELECT COUNT(*) FROM QUAMELIO_MAIL_LOG WHERE PLAP_MSG_ID = '" + messageId + "'"), // CaseCreatorModule
+                    Read("SELECT COUNT(*) FROM ASMS_WEBSERVICES WHERE WEBL_ID <= 3") // the parts' WebServiceModules
+                });
+                string sent = Read("SELECT PLAP_MSG_ID FROM QUAMELIO_MAIL_LOG WHERE PLAP_ID_QUAMELIO = 1"); // MailAction
+                var smtp = Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp", "new");
+                Assert.Contains(Directory.GetFiles(smtp), x => MimeMessage.Load(x).MessageId == sent);
             }
         }
     }
