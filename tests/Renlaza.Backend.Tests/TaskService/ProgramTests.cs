@@ -51,8 +51,8 @@ namespace Renlaza.Backend.Tests.TaskService
 
         /// <summary>
         /// The start as README shows it, on a database of schema.sql and example.sql. Needs the servers of tests/servers/ on
-        /// the example's addresses (SMTP 2525, IMAP 10143 with the account renlaza and its Maildir under RENLAZA_MAIL_DIR,
-        /// web services 10080).
+        /// the example's addresses (SMTP 2525 with its maildir under RENLAZA_SMTP_DIR, IMAP 10143 with the account renlaza and
+        /// its Maildir under RENLAZA_MAIL_DIR, web services 10080).
         /// </summary>
         [Fact]
         public void Once_OnTheExampleDatabase_FiresARuleOfEachAction_AndTheModulesDoTheirWork()
@@ -67,8 +67,12 @@ namespace Renlaza.Backend.Tests.TaskService
             string messageId = Unique.Id() + "@example.test";
             File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_MAIL_DIR") ?? "/tmp/renlaza-mail", "mail", "renlaza", "new", Guid.NewGuid().ToString("N")),
                 "Received: from mx.example.test by mail.example.test; " + DateTime.UtcNow.ToString("r") + "\r\nFrom: pedro@example.test\r\nTo: renlaza@example.test\r\nSubject: No imprime\r\nMessage-ID: <" + messageId + ">\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
+            var smtp = Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp", "new");
+            var before = Directory.GetFiles(smtp);
 
-            var start = Process.Start(new ProcessStartInfo("mono", "Renlaza.TaskService.exe --once") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true });
+            var info = new ProcessStartInfo("mono", "Renlaza.TaskService.exe --once") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
+            info.EnvironmentVariables.Remove("MONO_EVENTLOG_TYPE"); // as README runs it (EventsTests sets a local event log store)
+            var start = Process.Start(info);
             string output = start.StandardOutput.ReadToEnd();
             start.WaitForExit();
 
@@ -79,26 +83,34 @@ namespace Renlaza.Backend.Tests.TaskService
                 string Read(string sql) => Convert.ToString(new SQLiteCommand(sql, connection).ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture);
                 Assert.Equal(new[]
                 {
-                    "Revisado: Sin red|3", "Revisar Sin red", "50", "Caso 1", "1", "caso-1", "Solución del caso 1", "7", "1", "10", "1", "0"
+                    "Revisado: Sin red|3", "Revisar Sin red", "50", "Caso 1", "1", "1", "Solución del caso 1", "7", "1", "10",
+                    "1", "0", "1", "1", "2"
                 }, new[]
                 {
                     Read("SELECT SUBJECT || '|' || STATE_ID FROM QUAMELIO_ITEM WHERE ID = 1"), // ItemAction, then CompiledAction
-                    Read("SELECT SUBJECT FROM QUAMELIO_ITEM WHERE TYPE_ID = 6 AND ID = (SELECT MIN(ID) FROM QUAMELIO_ITEM WHERE TYPE_ID = 6)"), // TaskAction
+                    Read("SELECT SUBJECT FROM QUAMELIO_ITEM WHERE ID = (SELECT MIN(ID) FROM QUAMELIO_ITEM WHERE TYPE_ID = 6)"), // TaskAction
                     Read("SELECT COST_SURCHARGE FROM QUAMELIO_ITEM_ACCOUNTING WHERE ITEM_ID = 1"), // AccountingAction
                     Read("SELECT ALER_TITLE FROM AFW_ALERTS WHERE ALER_ITEM_ID = 1"), // AlarmAction
                     Read("SELECT COUNT(*) FROM ASMS_WEBSERVICES WHERE WEB_ITEM = 1 AND WEB_METHOD = 1"), // WebServiceAction
-                    Read("SELECT IDENTIFIER FROM QUAMELIO_EVENT WHERE ID = 1"), // EventAction
+                    Read("SELECT COUNT(*) FROM QUAMELIO_EVENT WHERE IDENTIFIER = 'caso-1'"), // EventAction
                     Read("SELECT DESCRIPTION FROM ASS_ARTICLE WHERE TITLE = 'Sin red'"), // ArticleAction
                     Read("SELECT STATE_ID FROM CMDB_CI WHERE ID = 1"), // CIAction
                     Read("SELECT COUNT(*) FROM ASMS_HISTORY WHERE ITEM_ID = 1 AND DESCRIPTION = 'Al pasar a mantenimiento'"), // BaseLineAction
                     Read("SELECT STATE_ID FROM QUAMELIO_SERVICE WHERE ID = 1"), // ServiceAction, through MetricsModule
                     Read("SELECT COUNT(*) FROM QUAMELIO_MAIL_LOG WHERE PLAP_MSG_ID = '" + messageId + "'"), // CaseCreatorModule
-                    Read("SELECT COUNT(*) FROM ASMS_WEBSERVICES WHERE WEBL_ID <= 3") // the parts' WebServiceModules
+                    Read("SELECT COUNT(*) FROM ASMS_WEBSERVICES WHERE WEBL_ID <= 3"), // the parts' WebServiceModules
+                    Read("SELECT RESPONSIBLE_ID FROM QUAMELIO_ITEM WHERE SUBJECT = 'Impresora'"), // RoutingModule
+                    Read("SELECT STATE_ID FROM QUAMELIO_SERVICE_BAG WHERE SERVICE_ID = 1"), // ServiceAcccountingModule
+                    Read("SELECT RECURRENCE FROM QUAMELIO_EVENT WHERE ID = 1") // EventModule
                 });
-                string sent = Read("SELECT PLAP_MSG_ID FROM QUAMELIO_MAIL_LOG WHERE PLAP_ID_QUAMELIO = 1"); // MailAction
-                var smtp = Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp", "new");
-                Assert.Contains(Directory.GetFiles(smtp), x => MimeMessage.Load(x).MessageId == sent);
             }
+            // MailAction, the three MailModules, SlaModule, AuditModule and both SurveyModules
+            var sent = Directory.GetFiles(smtp).Except(before).Select(x => MimeMessage.Load(x).Subject).ToList();
+            Assert.Empty(new[]
+            {
+                "Caso 1: Sin red", "Acuerdo Oro", "Contrato Soporte", "Auditoría Inventario", "Vence el acuerdo Oro", "Aviso de auditoría: Inventario",
+                "Encuesta de clima para Ana", "Encuesta sobre la solicitud 1: Cuenta de correo"
+            }.Except(sent));
         }
     }
 }
