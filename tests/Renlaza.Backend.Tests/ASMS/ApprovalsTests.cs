@@ -7,6 +7,7 @@ using MimeKit;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Renlaza.Backend.Tests.Common;
 using Renlaza.Common.Entities;
 using UserInfo = Renlaza.ASMS.Entities.UserInfo;
 using Unity;
@@ -18,7 +19,6 @@ namespace Renlaza.Backend.Tests.ASMS
     public class ApprovalsTests : IDisposable
     {
         private static readonly int SmtpPort = int.Parse(Environment.GetEnvironmentVariable("RENLAZA_SMTP_PORT") ?? "2525");
-        private static readonly string SmtpDir = Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp";
 
         private readonly IUnityContainer container = AsmsContainer.Create();
         private readonly BaseContext context;
@@ -131,7 +131,7 @@ namespace Renlaza.Backend.Tests.ASMS
             for (var tries = 0; tries < 50 && (receivers == null || receivers.Length < count); tries++)
             {
                 Thread.Sleep(100);
-                receivers = Directory.GetFiles(Path.Combine(SmtpDir, "new")).Select(x => MimeMessage.Load(x)).Where(x => x.Subject == subject)
+                receivers = Directory.GetFiles(Suite.Sent).Select(x => MimeMessage.Load(x)).Where(x => x.Subject == subject)
                     .Select(x => x.To.Mailboxes.Single().Address).OrderBy(x => x).ToArray();
             }
             return receivers;

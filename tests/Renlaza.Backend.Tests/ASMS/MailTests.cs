@@ -6,6 +6,7 @@ using MimeKit;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Renlaza.Backend.Tests.Common;
 using Renlaza.Common.Entities;
 using Unity;
 using Xunit;
@@ -18,7 +19,6 @@ namespace Renlaza.Backend.Tests.ASMS
     public class MailTests
     {
         private static readonly int SmtpPort = int.Parse(Environment.GetEnvironmentVariable("RENLAZA_SMTP_PORT") ?? "2525");
-        private static readonly string SmtpDir = Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp";
 
         private readonly BaseContext context;
         private readonly IMail module;
@@ -102,7 +102,7 @@ namespace Renlaza.Backend.Tests.ASMS
         {
             for (var tries = 0; tries < 50; tries++)
             {
-                foreach (var file in Directory.GetFiles(Path.Combine(SmtpDir, "new")))
+                foreach (var file in Directory.GetFiles(Suite.Sent))
                 {
                     var message = MimeMessage.Load(file);
                     if (message.Subject == subject)

@@ -105,19 +105,31 @@ namespace Renlaza.Backend.Tests.Common
             }
         }
 
-        /// <summary>The message of the subject that the SMTP server of tests/servers/smtp.sh received (RENLAZA_SMTP_DIR).</summary>
+        /// <summary>The folder where the SMTP server of tests/servers/smtp.sh keeps each message it receives (RENLAZA_SMTP_DIR).</summary>
+        public static string Sent => Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp", "new");
+
+        /// <summary>The message of the subject that the SMTP server of tests/servers/smtp.sh received.</summary>
         public static MimeMessage Received(string subject)
         {
-            var folder = Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp", "new");
             for (var tries = 0; tries < 50; tries++, Thread.Sleep(100))
             {
-                var message = Directory.GetFiles(folder).Select(x => MimeMessage.Load(x)).FirstOrDefault(x => x.Subject == subject);
+                var message = Directory.GetFiles(Sent).Select(x => MimeMessage.Load(x)).FirstOrDefault(x => x.Subject == subject);
                 if (message != null)
                 {
                     return message;
                 }
             }
             throw new Xunit.Sdk.XunitException("The SMTP server did not receive '" + subject + "'");
+        }
+
+        /// <summary>
+        /// A message from pedro@example.test for the account of tests/servers/mail.sh (RENLAZA_MAIL_DIR), delivered into its
+        /// Maildir as a mail delivery agent does.
+        /// </summary>
+        public static void Deliver(string user, string subject, string messageId)
+        {
+            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_MAIL_DIR") ?? "/tmp/renlaza-mail", "mail", user, "new", Guid.NewGuid().ToString("N") + ".eml"),
+                "Received: from mx.example.test by mail.example.test; " + DateTime.UtcNow.ToString("r") + "\r\nFrom: pedro@example.test\r\nTo: " + user + "@example.test\r\nSubject: " + subject + "\r\nMessage-ID: <" + messageId + ">\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
         }
 
         public void Dispose()

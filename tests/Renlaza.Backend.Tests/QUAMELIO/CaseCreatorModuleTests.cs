@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
@@ -43,9 +42,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                     UserName = user, Password = Setting("RENLAZA_MAIL_PASSWORD", "renlaza"), Folder = "INBOX", ScriptId = script.Id, ScheduleId = schedule, IsActive = true, DeleteEmails = true
                 });
                 string subject = "Impresora " + schedule;
-                // Delivered into the account's Maildir as a mail delivery agent does
-                File.WriteAllText(Path.Combine(Setting("RENLAZA_MAIL_DIR", "/tmp/renlaza-mail"), "mail", user, "new", Guid.NewGuid().ToString("N") + ".eml"),
-                    "Received: from mx.example.test by mail.example.test; " + DateTime.UtcNow.ToString("r") + "\r\nFrom: pedro@example.test\r\nTo: " + user + "@example.test\r\nSubject: " + subject + "\r\nMessage-ID: <" + schedule + "@example.test>\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
+                Suite.Deliver(user, subject, schedule + "@example.test");
 
                 new CaseCreatorModule().Run(new Dictionary<string, string> { { ScheduleInfo.PARAMETER_SCHEDULE_ID, schedule.ToString() } });
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using MimeKit;
+using Renlaza.Backend.Tests.Common;
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.TaskService;
@@ -47,7 +48,6 @@ namespace Renlaza.Backend.Tests.TaskService
                 Assert.NotNull(db.Metrics.Single(x => x.ScheduleId == metricSchedule).LastDate);
             }
         }
-    
 
         /// <summary>
         /// The start as README shows it, on a database of schema.sql and example.sql. Needs the servers of tests/servers/ on
@@ -65,10 +65,8 @@ namespace Renlaza.Backend.Tests.TaskService
                 new SQLiteCommand(File.ReadAllText(Path.Combine(folder, "schema.sql")) + File.ReadAllText(Path.Combine(folder, "example.sql")), connection).ExecuteNonQuery();
             }
             string messageId = Unique.Id() + "@example.test";
-            File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_MAIL_DIR") ?? "/tmp/renlaza-mail", "mail", "renlaza", "new", Guid.NewGuid().ToString("N")),
-                "Received: from mx.example.test by mail.example.test; " + DateTime.UtcNow.ToString("r") + "\r\nFrom: pedro@example.test\r\nTo: renlaza@example.test\r\nSubject: No imprime\r\nMessage-ID: <" + messageId + ">\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
-            var smtp = Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_SMTP_DIR") ?? "/tmp/renlaza-smtp", "new");
-            var before = Directory.GetFiles(smtp);
+            Suite.Deliver("renlaza", "No imprime", messageId);
+            var before = Directory.GetFiles(Suite.Sent);
 
             var info = new ProcessStartInfo("mono", "Renlaza.TaskService.exe --once") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
             info.EnvironmentVariables.Remove("MONO_EVENTLOG_TYPE"); // as README runs it (EventsTests sets a local event log store)
@@ -105,7 +103,7 @@ namespace Renlaza.Backend.Tests.TaskService
                 });
             }
             // MailAction, the three MailModules, SlaModule, AuditModule and both SurveyModules
-            var sent = Directory.GetFiles(smtp).Except(before).Select(x => MimeMessage.Load(x).Subject).ToList();
+            var sent = Directory.GetFiles(Suite.Sent).Except(before).Select(x => MimeMessage.Load(x).Subject).ToList();
             Assert.Empty(new[]
             {
                 "Caso 1: Sin red", "Acuerdo Oro", "Contrato Soporte", "Auditoría Inventario", "Vence el acuerdo Oro", "Aviso de auditoría: Inventario",
