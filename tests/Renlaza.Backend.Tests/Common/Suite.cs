@@ -12,6 +12,7 @@ using Renlaza.CMDB.Factories;
 using Renlaza.Common.Infraestructure;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
+using Renlaza.OBVERO.Factories;
 using Renlaza.QUAMELIO.Factories;
 using Unity;
 using ApplicationCode = Renlaza.Common.Entities.ApplicationCode;
@@ -24,7 +25,7 @@ using SearchConditionValue = Renlaza.Common.Entities.SearchConditionValue;
 namespace Renlaza.Backend.Tests.Common
 {
     /// <summary>
-    /// The task service's application: its container with the four parts' factories as ApplicationContext's (where the
+    /// The task service's application: its container with the parts' factories in Program.Main's order as ApplicationContext's (where the
     /// rule actions and modules resolve what they use) and a signed-in user; rules made through the platform's IRule as
     /// its editor makes them.
     /// </summary>
@@ -34,7 +35,7 @@ namespace Renlaza.Backend.Tests.Common
 
         public Suite()
         {
-            IUnityContainer container = Registrations.Container(new QUAMELIOFactory(), new ASSFactory(), new CMDBFactory());
+            IUnityContainer container = Registrations.Container(new OBVEROFactory(), new QUAMELIOFactory(), new ASSFactory(), new CMDBFactory());
             ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container, AppCode = ApplicationCode.RENLAZA_SERVICE_DESK, TenantId = "tests" };
             using (var db = new BaseContext())
             {
