@@ -1,10 +1,16 @@
+using System;
+using System.Data.Entity;
 using System.Linq;
+using Renlaza.ASMS.Data.Access;
+using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.Backend.Tests.Common;
 using Renlaza.Common.Entities;
 using Renlaza.CMDB.Data.Context;
 using Renlaza.CMDB.Entities;
 using Renlaza.CMDB.Interfaces;
+using Renlaza.QUAMELIO.Entities;
+using Renlaza.QUAMELIO.Interfaces;
 using Unity;
 using Xunit;
 
@@ -46,6 +52,39 @@ namespace Renlaza.Backend.Tests.CMDB
                 using (var db = new CMDBContext())
                 {
                     Assert.Contains(db.CIsDW.Where(x => x.Id == ci.Id).ToList(), x => x.StateId == closed);
+                }
+            }
+        }
+
+        [Fact]
+        public void ChangeFieldRelatedCI_OfARuleOfTheCasesModel_WithoutAResponsible_ChangesOnlyTheStateOfTheAffectedCI()
+        {
+            using (var suite = new Suite())
+            {
+                int model = Unique.Id(), category = Suite.Model(RenlazaType.CI);
+                var (project, open, _) = suite.Project(RenlazaType.Incident, model);
+                var (_, running, maintenance) = suite.Project(RenlazaType.CI);
+                var relation = new RelationTypeInfo { SourceType = RenlazaType.Incident, TargetType = RenlazaType.CI, SourceName = "Afecta a", TargetName = "Afectado por" };
+                using (var db = new BaseContext())
+                {
+                    new RelationTypeDAO(db).Add(relation);
+                }
+                var cis = suite.Container.Resolve<ICI>();
+                var items = suite.Container.Resolve<IItems>();
+                var ci = cis.Add(new CIInfo { Name = "srv-web", Type = RenlazaType.CI, StateId = running, CategoryId = category, ResponsibleId = suite.UserId,
+                    Serial = "SN-1", Price = 1200m, CheckinDate = new DateTime(2026, 1, 5), UsefulLife = 36 }, project);
+                var item = items.Add(new ItemInfo { Type = RenlazaType.Incident, Subject = "Sin red", ProjectId = project, ModelId = model, StateId = open });
+                cis.AddItem(item.Id, ci.Id, relation.Id);
+                suite.Rule(RenlazaType.Incident, model, project, "StateId", FieldType.Numeric, open.ToString(), ActionType.ChangeFieldRelatedCI,
+                    ("stateId", maintenance.ToString()), ("modelId", category.ToString()), ("relationId", relation.Id.ToString()));
+
+                items.Update(new ItemOpened(item) { ModifiedDate = null });
+
+                using (var db = new CMDBContext())
+                {
+                    var stored = db.CIOpeneds.AsNoTracking().Single(x => x.Id == ci.Id);
+                    Assert.Equal((maintenance, "SN-1", 1200m, new DateTime(2026, 1, 5), 36, suite.UserId),
+                        (stored.StateId, stored.Serial, stored.Price, stored.CheckinDate, stored.UsefulLife, stored.ResponsibleId));
                 }
             }
         }

@@ -559,14 +559,14 @@ namespace Renlaza.CMDB.Business.Rules
 		[ExceptionCallHandler(Common.Exceptions.PolicyType.Business)]
 		public List<CIInfo> ListbyParentRules(int ciId, int relationTypeId)
 		{
-			return moduleOpened.ListbyParentRules(ciId, relationTypeId).ToList<CIInfo>();
+			return moduleOpened.ListbyParentRules(ciId, relationTypeId).Select(x => (CIInfo)moduleOpened.List(false, y => y.Id == x.Id).First()).ToList();
 		}
 
 		/// <inheritdoc />
 		[ExceptionCallHandler(Common.Exceptions.PolicyType.Business)]
 		public List<CIInfo> ListbyChildRules(int ciId, int relationTypeId)
 		{
-			return moduleOpened.ListbyChildRules(ciId, relationTypeId).ToList<CIInfo>();
+			return moduleOpened.ListbyChildRules(ciId, relationTypeId).Select(x => (CIInfo)moduleOpened.List(false, y => y.Id == x.Id).First()).ToList();
 		}
 
 		/// <inheritdoc />
@@ -594,7 +594,7 @@ namespace Renlaza.CMDB.Business.Rules
 		[ExceptionCallHandler(Common.Exceptions.PolicyType.Business)]
 		public List<CIInfo> ListbyItemRules(int itemId, int relationTypeId)
 		{
-			return moduleOpened.ListbyItemRules(itemId, relationTypeId).ToList<CIInfo>();
+			return moduleOpened.ListbyItemRules(itemId, relationTypeId).Select(x => (CIInfo)moduleOpened.List(false, y => y.Id == x.Id).First()).ToList();
 		}
 
 		/// <inheritdoc />
@@ -622,7 +622,7 @@ namespace Renlaza.CMDB.Business.Rules
 		[ExceptionCallHandler(Common.Exceptions.PolicyType.Business)]
 		public List<CIInfo> ListbyArticleRules(int articleId, int relationTypeId)
 		{
-			return moduleOpened.ListbyArticleRules(articleId, relationTypeId).ToList<CIInfo>();
+			return moduleOpened.ListbyArticleRules(articleId, relationTypeId).Select(x => (CIInfo)moduleOpened.List(false, y => y.Id == x.Id).First()).ToList();
 		}
 
 		/// <inheritdoc />
