@@ -4,6 +4,9 @@ using System.Linq;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Renlaza.Backend.Tests.Common;
+using Renlaza.QUAMELIO.Entities;
+using Renlaza.QUAMELIO.Interfaces;
 using Unity;
 using Xunit;
 
@@ -56,6 +59,20 @@ namespace Renlaza.Backend.Tests.ASMS
         }
 
         private static TimeDataInfo Clock(ITimes times, int item, bool closed = false) => times.ListData(item, Type, closed).Single();
+
+        [Fact]
+        public void Add_OfAContractType_GivesTheTimeToTheOpenAgreementsOfThatType()
+        {
+            using (var suite = new Suite())
+            {
+                var ola = suite.Container.Resolve<ISla>().Add(new SlaInfo { Name = "Soporte interno", ProjectId = Unique.Id(), ContractType = RenlazaType.OLA });
+                var time = new TimeInfo { Name = "Respuesta", ContractType = RenlazaType.OLA, Target = 30 };
+
+                suite.Container.Resolve<ITimes>().Add(time);
+
+                Assert.Equal(30, suite.Container.Resolve<BaseContext>().TimeSlaOpeneds.Single(x => x.TimeId == time.Id && x.SlaId == ola.Id).Target);
+            }
+        }
 
         [Fact]
         public void Process_MovesTheRunningClocks_AndRaisesTimesChanged()

@@ -6,6 +6,7 @@ using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Backend.Tests.ASMS;
+using Renlaza.Backend.Tests.Common;
 using Renlaza.CMDB.Data.Context;
 using Renlaza.CMDB.Entities;
 using Renlaza.CMDB.Factories;
@@ -213,6 +214,131 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 Assert.Equal(new int?[] { userId, userId }, db.ItemAccountingInfos.Where(x => x.ItemId == item.Id).Select(x => x.UserId));
             }
         }
+
+        [Fact]
+        public void List_OfTheOpenedRepository_FindsTheOpenCasesWithTheirNames_AsCountListCountsThem()
+        {
+            using (var suite = new Suite())
+            {
+                int ci = Unique.Id();
+                var (project, _, monitor, printer) = Cases(suite, Unique.Id(), ci);
+                var items = suite.Container.Resolve<IItems>();
+
+                var list = items.List(project, RenlazaType.Incident, null, RepositoryType.Opened).OrderBy(x => x.Id).ToList();
+
+                Assert.Equal(new[] { (monitor.Id, "Abierto", "Mesa", "Ana", false), (printer.Id, "Abierto", "Mesa", null, false) },
+                    list.Select(x => (x.Id, x.StateName, x.ProjectName, x.CustomerName, x.isClosed)));
+                Assert.Equal(2, items.CountList(project, RenlazaType.Incident, RepositoryType.Opened));
+                Assert.Equal(new[] { monitor.Id }, items.ListbyCI(ci, new[] { project }, new[] { RenlazaType.Incident }, null, RepositoryType.Opened).Select(x => x.Id));
+                Assert.Equal(new[] { monitor.Id }, items.ListbyClient(suite.UserId, new[] { project }, new[] { RenlazaType.Incident }, null, RepositoryType.Opened).Select(x => x.Id));
+                Assert.Equal(new[] { monitor.Id }, items.ListbyClient(new[] { project }, new[] { RenlazaType.Incident }, null, RepositoryType.Opened).Select(x => x.Id));
+            }
+        }
+
+        [Fact]
+        public void Search_OfTheOpenedRepository_FindsOnlyTheCaseThatMatches_AsCountSearchCountsIt()
+        {
+            using (var suite = new Suite())
+            {
+                var (project, _, monitor, _) = Cases(suite, Unique.Id());
+                var items = suite.Container.Resolve<IItems>();
+                var subject = Condition("Subject", FieldType.ShortText, "==", "Monitor parpadea");
+
+                Assert.Equal(new[] { monitor.Id }, items.Search("monitor", project, RenlazaType.Incident, null, RepositoryType.Opened).Select(x => x.Id));
+                Assert.Equal(new[] { monitor.Id }, items.Search(subject, project, RenlazaType.Incident, null, RepositoryType.Opened).Select(x => x.Id));
+                Assert.Equal(1, items.CountSearch("monitor", project, RenlazaType.Incident, RepositoryType.Opened));
+                Assert.Equal(1, items.CountSearch(subject, project, RenlazaType.Incident, RepositoryType.Opened));
+            }
+        }
+
+        [Fact]
+        public void View_FindsOnlyTheCaseItsWhereClauseSelects_AsCountViewCountsIt()
+        {
+            using (var suite = new Suite())
+            {
+                var (project, _, monitor, _) = Cases(suite, Unique.Id());
+                var items = suite.Container.Resolve<IItems>();
+                var views = suite.Container.Resolve<IView>();
+                var view = new ViewInfo { Name = "Monitores", Type = RenlazaType.Incident, ProjectId = project };
+                views.AddView(view);
+                var where = Condition("Subject", FieldType.ShortText, "==", "Monitor parpadea").Single();
+                where.ParentId = view.Id;
+                views.AddWhere(where);
+
+                Assert.Equal(new[] { monitor.Id }, items.View(view.Id, project, RenlazaType.Incident, null, RepositoryType.Opened).Select(x => x.Id));
+                Assert.Equal(1, items.CountView(view.Id, project, RenlazaType.Incident, RepositoryType.Opened));
+            }
+        }
+
+        [Fact]
+        public void List_OfTheClosedRepository_HasOnlyTheClosedCase_AndOfAll_BothCases()
+        {
+            using (var suite = new Suite())
+            {
+                var (project, closed, monitor, printer) = Cases(suite, Unique.Id());
+                var items = suite.Container.Resolve<IItems>();
+                items.Update(new ItemOpened(printer) { StateId = closed, ModifiedDate = null });
+
+                Assert.Equal(new[] { (printer.Id, "Cerrado", true) }, items.List(project, RenlazaType.Incident, null, RepositoryType.Closed).Select(x => (x.Id, x.StateName, x.isClosed)));
+                Assert.Equal(new[] { monitor.Id, printer.Id }, items.List(project, RenlazaType.Incident, null, RepositoryType.All).Select(x => x.Id).OrderBy(x => x));
+            }
+        }
+
+        [Fact]
+        public void Search_OfAllCases_ByAFieldOrATime_ReadsTheDataOfTheOpenAndTheClosedCases()
+        {
+            using (var suite = new Suite())
+            {
+                int model = Unique.Id(), field = Unique.Id();
+                var time = new TimeInfo { Name = "Solución", ModelId = model };
+                suite.Container.Resolve<ITimes>().Add(time);
+                var (project, closed, monitor, printer) = Cases(suite, model);
+                var items = suite.Container.Resolve<IItems>();
+                items.Update(new ItemOpened(printer) { StateId = closed, ModifiedDate = null });
+                using (var db = new QUAMELIOContext())
+                {
+                    db.FieldOpenedData.Add(new FieldOpenedDataInfo { FieldId = field, ItemId = monitor.Id, Type = RenlazaType.Incident, StringValue = "rojo" });
+                    db.FieldClosedData.Add(new FieldClosedDataInfo { FieldId = field, ItemId = printer.Id, Type = RenlazaType.Incident, StringValue = "rojo" });
+                    db.SaveChanges();
+                }
+
+                Assert.Equal(new[] { monitor.Id, printer.Id }, items.Search(Condition("Fields.GetString(" + field + ")", FieldType.ShortText, "==", "rojo"), project, RenlazaType.Incident, null, RepositoryType.All).Select(x => x.Id).OrderBy(x => x));
+                Assert.Equal(new[] { monitor.Id, printer.Id }, items.Search(Condition("Times.GetTime(" + time.Id + ")", FieldType.Numeric, ">=", "0"), project, RenlazaType.Incident, null, RepositoryType.All).Select(x => x.Id).OrderBy(x => x));
+            }
+        }
+
+        [Fact]
+        public void ExportIcs_HasTheEventOfTheOpenRecallWhoseDatesFallInTheRange()
+        {
+            using (var suite = new Suite())
+            {
+                int model = Unique.Id();
+                var (project, open, _) = suite.Project(RenlazaType.Recall, model);
+                var items = suite.Container.Resolve<IItems>();
+                items.Add(new ItemInfo { Type = RenlazaType.Recall, Subject = "Llamar al proveedor", ProjectId = project, ModelId = model, StateId = open, AddDate1 = new DateTime(2027, 1, 4, 9, 0, 0), AddDate2 = new DateTime(2027, 1, 4, 10, 0, 0) });
+
+                string ics = items.ExportIcs(project, new DateTime(2027, 1, 1), new DateTime(2027, 2, 1));
+
+                Assert.Contains("BEGIN:VEVENT", ics);
+                Assert.Contains("DESCRIPTION:Llamar al proveedor", ics);
+            }
+        }
+
+        /// <summary>
+        /// "Monitor parpadea" (the signed-in user's, on the CI) and "Impresora atascada", open incidents of the model in a new
+        /// project "Mesa", added through the suite's IItems.
+        /// </summary>
+        private static (int Project, int Closed, ItemInfo Monitor, ItemInfo Printer) Cases(Suite suite, int model, int? ci = null)
+        {
+            var (project, open, closed) = suite.Project(RenlazaType.Incident, model);
+            var items = suite.Container.Resolve<IItems>();
+            var monitor = items.Add(new ItemInfo { Type = RenlazaType.Incident, Subject = "Monitor parpadea", ProjectId = project, ModelId = model, StateId = open, CustomerId = suite.UserId, CiId = ci });
+            var printer = items.Add(new ItemInfo { Type = RenlazaType.Incident, Subject = "Impresora atascada", ProjectId = project, ModelId = model, StateId = open });
+            return (project, closed, monitor, printer);
+        }
+
+        private static List<SearchCondition> Condition(string field, FieldType type, string op, string value) =>
+            new List<SearchCondition> { new SearchCondition { ConditionType = SearchConditionType.Value, FieldType = type, FieldValue = field, OperatorValue = op, Value = value } };
 
         private ItemInfo NewItem()
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using Renlaza.ASMS.Data.Access;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Renlaza.Backend.Tests.Common;
 using Renlaza.QUAMELIO.Business.Rules;
 using Renlaza.QUAMELIO.Data.Access;
 using Renlaza.QUAMELIO.Data.Context;
@@ -97,6 +98,23 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 Assert.Equal("Vigente", rule.GetObject(reopened.Id).StateName);
                 Assert.Equal(60, new TimeSlaOpenedDAO(context).ListbySLA(reopened.Id).Single(x => x.TimeId == time).Target);
                 Assert.Equal(99, new SlaMetricOpenedDAO(context).ListbySLA(reopened.Id).Single().Limit);
+            }
+        }
+
+        [Fact]
+        public void List_OfAllTheRepository_HasTheOpenAndTheClosedSlasWithTheirStateNames()
+        {
+            int project = Unique.Id();
+            using (var suite = new Suite())
+            {
+                var context = suite.Container.Resolve<QUAMELIOContext>();
+                var rule = suite.Container.Resolve<ISla>();
+                rule.Add(NewSlaInfo(context, project));
+                var silver = rule.Add(NewSlaInfo(context, project, "Plata"));
+                silver.StateId = NewStatus(context, true);
+                rule.Update(silver);
+
+                Assert.Equal(new[] { ("Oro", "Vigente"), ("Plata", "Vencido") }, rule.List(project, repository: RepositoryType.All).Select(x => (x.Name, x.StateName)));
             }
         }
 
