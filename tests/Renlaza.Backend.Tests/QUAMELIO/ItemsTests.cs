@@ -285,6 +285,20 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         }
 
         [Fact]
+        public void ListBasic_AndSearchBasic_OfTheClosedRepository_ListOnlyTheClosedCases()
+        {
+            using (var suite = new Suite())
+            {
+                var (project, closed, _, printer) = Cases(suite, Unique.Id());
+                var items = suite.Container.Resolve<IItems>();
+                items.Update(new ItemOpened(printer) { StateId = closed, ModifiedDate = null });
+
+                Assert.Equal(new[] { printer.Id }, items.ListBasic(project, RenlazaType.Incident, null, RepositoryType.Closed).Select(x => x.Id));
+                Assert.Equal(new[] { printer.Id }, items.SearchBasic("a", project, RenlazaType.Incident, null, RepositoryType.Closed).Select(x => x.Id));
+            }
+        }
+
+        [Fact]
         public void Search_OfAllCases_ByAFieldOrATime_ReadsTheDataOfTheOpenAndTheClosedCases()
         {
             using (var suite = new Suite())

@@ -197,7 +197,7 @@ namespace Renlaza.QUAMELIO.Data.Access
             {
                 clause = clause.And(x => x.FinalStatus == 0);
             }
-            else if (repository == RepositoryType.ClosedSupport)
+            else if (repository == RepositoryType.ClosedSupport || repository == RepositoryType.Closed)
             {
                 clause = clause.And(x => x.FinalStatus == 1);
             }
