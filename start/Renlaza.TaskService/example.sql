@@ -133,7 +133,7 @@ INSERT INTO "QUAMELIO_MAIL_CONFIG" ("CNF_ID", "CNF_NAME", "CNF_PASS", "CNF_FOLDE
 -- WebServiceModule
 INSERT INTO "ASMS_WEBSERVICES" ("WEBL_ID", "WEB_URL", "WEB_METHOD", "WEB_ITEM", "WEB_VALUE") VALUES (1, 'http://127.0.0.1:10080/ItemService', 34, 1, '{"Id":1,"Type":1,"Subject":"Sin red"}');
 INSERT INTO "ASMS_WEBSERVICES" ("WEBL_ID", "WEB_URL", "WEB_METHOD", "WEB_ITEM", "WEB_VALUE") VALUES (2, 'http://127.0.0.1:10080/ArticleService', 7, 1, '{"Id":1,"Title":"VPN"}');
-INSERT INTO "ASMS_WEBSERVICES" ("WEBL_ID", "WEB_URL", "WEB_METHOD", "WEB_ITEM", "WEB_VALUE") VALUES (3, 'http://127.0.0.1:10080/CIService', 32, 1, '{"Id":1,"Type":8,"Name":"srv-web"}');
+INSERT INTO "ASMS_WEBSERVICES" ("WEBL_ID", "WEB_URL", "WEB_METHOD", "WEB_ITEM", "WEB_VALUE") VALUES (3, 'http://127.0.0.1:10080/CIService', 8, 1, '{"Id":1,"Type":8,"Name":"srv-web"}');
 
 -- Rules, as IRule stores them in the rule engine (condition StateId == value; one action each, by ActionType).
 -- Case model 1, state 1 (Abierto): SendMail (MailAction) to the author, CreateAlarm (AlarmAction), NotifySource

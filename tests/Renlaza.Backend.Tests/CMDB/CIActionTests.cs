@@ -49,5 +49,34 @@ namespace Renlaza.Backend.Tests.CMDB
                 }
             }
         }
+
+        [Fact]
+        public void ChangeFieldChildCI_OfARuleOfTheCIsCategory_ChangesItsChildCIsOfTheRulesCategory()
+        {
+            using (var suite = new Suite())
+            {
+                int category = Suite.Model(RenlazaType.CI);
+                var (project, open, closed) = suite.Project(RenlazaType.CI);
+                var cis = suite.Container.Resolve<ICI>();
+                var parent = cis.Add(new CIInfo { Name = "srv-web", Type = RenlazaType.CI, StateId = open, CategoryId = category, ResponsibleId = suite.UserId }, project);
+                var child = cis.Add(new CIInfo { Name = "disco", Type = RenlazaType.CI, StateId = open, CategoryId = category, ResponsibleId = suite.UserId }, project);
+                var relation = new RelationTypeInfo { SourceName = "Contiene", TargetName = "Parte de", SourceType = RenlazaType.CI, TargetType = RenlazaType.CI };
+                using (var db = new CMDBContext())
+                {
+                    db.RelationTypes.Add(relation);
+                    db.SaveChanges();
+                }
+                cis.AddCI(parent.Id, child.Id, relation.Id);
+                suite.Rule(RenlazaType.Ci, category, project, "StateId", FieldType.Numeric, open.ToString(), ActionType.ChangeFieldChildCI,
+                    ("stateId", closed.ToString()), ("modelId", category.ToString()), ("relationId", relation.Id.ToString()), ("isReverse", "false"));
+
+                cis.Update(parent, project);
+
+                using (var db = new CMDBContext())
+                {
+                    Assert.Equal(closed, db.CIOpeneds.Single(x => x.Id == child.Id).StateId);
+                }
+            }
+        }
     }
 }

@@ -338,13 +338,13 @@ namespace Renlaza.Backend.Tests.CMDB
             var ci = module.Add(New("srv-hooks"), project);
             var now = DateTime.Now.AddMinutes(1);
 
-            container.Resolve<IApprovable>(nameof(RenlazaType.CI)).Approve(ci.Id, closed, null, now, user.Id);
+            container.Resolve<IApprovable>(RenlazaType.CI.ToString()).Approve(ci.Id, closed, null, now, user.Id);
             Assert.Equal(closed, module.GetObject(ci.Id).StateId);
 
-            var relationable = container.Resolve<IRelationable>(nameof(RenlazaType.CI)).GetRelationObject(ci.Id);
+            var relationable = container.Resolve<IRelationable>(RenlazaType.CI.ToString()).GetRelationObject(ci.Id);
             Assert.Equal((ci.Id, RenlazaType.CI, "srv-hooks"), (relationable.Id, relationable.Type, relationable.Text));
 
-            container.Resolve<IHistoriable>(nameof(RenlazaType.CI)).AddNote(new HistoryInfo { ItemId = ci.Id, UserId = user.Id, Date = now.AddMinutes(1), DescriptionNoHtml = "revisado" });
+            container.Resolve<IHistoriable>(RenlazaType.CI.ToString()).AddNote(new HistoryInfo { ItemId = ci.Id, UserId = user.Id, Date = now.AddMinutes(1), DescriptionNoHtml = "revisado" });
             Assert.Equal("revisado", context.CIsDW.Where(x => x.Id == ci.Id).OrderByDescending(x => x.ModifiedDate).First().Note);
 
             Assert.Equal(new[] { ci.Id.ToString() }, container.Resolve<ISearchable>(typeof(CI).FullName).ListSearchValues("hooks", project, model, RenlazaType.Incident, "CiId").Select(x => x.Id));

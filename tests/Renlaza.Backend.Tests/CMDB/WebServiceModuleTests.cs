@@ -8,6 +8,7 @@ using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Backend.Tests.Common;
 using Renlaza.CMDB.Entities;
+using Renlaza.CMDB.Interfaces;
 using Renlaza.CMDB.Modules;
 using Unity;
 using Xunit;
@@ -25,7 +26,7 @@ namespace Renlaza.Backend.Tests.CMDB
                 int id = Unique.Id();
                 suite.Container.Resolve<IWebService>().Add(new WebServiceInfo
                 {
-                    Url = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("RENLAZA_WS_PORT") ?? "10080") + "/CIService",
+                    Url = Url,
                     Type = RenlazaType.ConfigurationItem,
                     ItemId = id,
                     Value = "{\"Id\":" + id + ",\"Type\":8,\"Name\":\"srv-web\"}"
@@ -33,9 +34,7 @@ namespace Renlaza.Backend.Tests.CMDB
 
                 new WebServiceModule().Run(new Dictionary<string, string> { { "scheduleId", "13" } });
 
-                var sent = new DirectoryInfo(Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_WS_DIR") ?? "/tmp/renlaza-ws", "CIService")).GetFiles()
-                    .Select(x => { using (var stream = x.OpenRead()) return (CIInfo)new DataContractSerializer(typeof(CIInfo)).ReadObject(stream); })
-                    .Single(x => x.Id == id);
+                var sent = Received().Single(x => x.Id == id);
                 Assert.Equal((RenlazaType.CI, "srv-web"), (sent.Type, sent.Name));
                 using (var db = new BaseContext())
                 {
@@ -43,5 +42,32 @@ namespace Renlaza.Backend.Tests.CMDB
                 }
             }
         }
+
+        [Fact]
+        public void Run_SendsTheCallANotifySourceRuleQueuedForACI_AndDropsIt()
+        {
+            using (var suite = new Suite())
+            {
+                int category = Suite.Model(RenlazaType.CI);
+                string name = "srv-" + Unique.Id();
+                var (project, open, _) = suite.Project(RenlazaType.CI);
+                suite.Rule(RenlazaType.Ci, category, project, "StateId", FieldType.Numeric, open.ToString(), ActionType.NotifySource, ("url", Url));
+                var ci = suite.Container.Resolve<ICI>().Add(new CIInfo { Name = name, Type = RenlazaType.CI, StateId = open, CategoryId = category, ResponsibleId = suite.UserId }, project);
+
+                new WebServiceModule().Run(new Dictionary<string, string> { { "scheduleId", "13" } });
+
+                Assert.Equal(ci.Id, Received().Single(x => x.Name == name).Id);
+                using (var db = new BaseContext())
+                {
+                    Assert.False(db.WebServices.Any(x => x.Value.Contains(name)));
+                }
+            }
+        }
+
+        private static string Url => "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("RENLAZA_WS_PORT") ?? "10080") + "/CIService";
+
+        /// <summary>The CIs the CIService of the stand-in received.</summary>
+        private static IEnumerable<CIInfo> Received() => new DirectoryInfo(Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_WS_DIR") ?? "/tmp/renlaza-ws", "CIService")).GetFiles()
+            .Select(x => { using (var stream = x.OpenRead()) return (CIInfo)new DataContractSerializer(typeof(CIInfo)).ReadObject(stream); });
     }
 }

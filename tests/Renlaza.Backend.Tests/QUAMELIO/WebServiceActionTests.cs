@@ -26,7 +26,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 using (var db = new BaseContext())
                 {
                     var call = db.WebServices.Single(x => x.ItemId == item.Id);
-                    Assert.Equal(("http://127.0.0.1/ItemService", RenlazaType.Incident, "mesa", "clave"), (call.Url, call.Type, call.UserName, call.Paswword));
+                    Assert.Equal(("http://127.0.0.1/ItemService", RenlazaType.ItemOpened, "mesa", "clave"), (call.Url, call.Type, call.UserName, call.Paswword));
                     Assert.Contains("\"Subject\":\"Sin red\"", call.Value);
                 }
             }

@@ -3,6 +3,7 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using MimeKit;
 using Renlaza.Backend.Tests.Common;
 using Renlaza.QUAMELIO.Data.Context;
@@ -67,6 +68,8 @@ namespace Renlaza.Backend.Tests.TaskService
             string messageId = Unique.Id() + "@example.test";
             Suite.Deliver("renlaza", "No imprime", messageId);
             var before = Directory.GetFiles(Suite.Sent);
+            string items = Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_WS_DIR") ?? "/tmp/renlaza-ws", "ItemService");
+            var calls = Directory.GetFiles(items);
 
             var info = new ProcessStartInfo("mono", "Renlaza.TaskService.exe --once") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
             info.EnvironmentVariables.Remove("MONO_EVENTLOG_TYPE"); // as README runs it (EventsTests sets a local event log store)
@@ -81,7 +84,7 @@ namespace Renlaza.Backend.Tests.TaskService
                 string Read(string sql) => Convert.ToString(new SQLiteCommand(sql, connection).ExecuteScalar(), System.Globalization.CultureInfo.InvariantCulture);
                 Assert.Equal(new[]
                 {
-                    "Revisado: Sin red|3", "Revisar Sin red", "50", "Caso 1", "1", "1", "Solución del caso 1", "7", "1", "10",
+                    "Revisado: Sin red|3", "Revisar Sin red", "50", "Caso 1", "1", "Solución del caso 1", "7", "1", "10",
                     "1", "0", "1", "1", "2"
                 }, new[]
                 {
@@ -89,19 +92,21 @@ namespace Renlaza.Backend.Tests.TaskService
                     Read("SELECT SUBJECT FROM QUAMELIO_ITEM WHERE ID = (SELECT MIN(ID) FROM QUAMELIO_ITEM WHERE TYPE_ID = 6)"), // TaskAction
                     Read("SELECT COST_SURCHARGE FROM QUAMELIO_ITEM_ACCOUNTING WHERE ITEM_ID = 1"), // AccountingAction
                     Read("SELECT ALER_TITLE FROM AFW_ALERTS WHERE ALER_ITEM_ID = 1"), // AlarmAction
-                    Read("SELECT COUNT(*) FROM ASMS_WEBSERVICES WHERE WEB_ITEM = 1 AND WEB_METHOD = 1"), // WebServiceAction
                     Read("SELECT COUNT(*) FROM QUAMELIO_EVENT WHERE IDENTIFIER = 'caso-1'"), // EventAction
                     Read("SELECT DESCRIPTION FROM ASS_ARTICLE WHERE TITLE = 'Sin red'"), // ArticleAction
                     Read("SELECT STATE_ID FROM CMDB_CI WHERE ID = 1"), // CIAction
                     Read("SELECT COUNT(*) FROM ASMS_HISTORY WHERE ITEM_ID = 1 AND DESCRIPTION = 'Al pasar a mantenimiento'"), // BaseLineAction
                     Read("SELECT STATE_ID FROM QUAMELIO_SERVICE WHERE ID = 1"), // ServiceAction, through MetricsModule
                     Read("SELECT COUNT(*) FROM QUAMELIO_MAIL_LOG WHERE PLAP_MSG_ID = '" + messageId + "'"), // CaseCreatorModule
-                    Read("SELECT COUNT(*) FROM ASMS_WEBSERVICES WHERE WEBL_ID <= 3"), // the parts' WebServiceModules
+                    Read("SELECT COUNT(*) FROM ASMS_WEBSERVICES"), // the parts' WebServiceModules send every queued call
                     Read("SELECT RESPONSIBLE_ID FROM QUAMELIO_ITEM WHERE SUBJECT = 'Impresora'"), // RoutingModule
                     Read("SELECT STATE_ID FROM QUAMELIO_SERVICE_BAG WHERE SERVICE_ID = 1"), // ServiceAcccountingModule
                     Read("SELECT RECURRENCE FROM QUAMELIO_EVENT WHERE ID = 1") // EventModule
                 });
             }
+            // WebServiceAction: its call with case 1 (of project 1, unlike the queued call 1) reaches the ItemService
+            Assert.Contains(Directory.GetFiles(items).Except(calls).Select(x => { using (var stream = File.OpenRead(x)) return (ItemInfo)new DataContractSerializer(typeof(ItemInfo)).ReadObject(stream); }),
+                x => x.Subject == "Sin red" && x.ProjectId == 1);
             // MailAction, the three MailModules, SlaModule, AuditModule and both SurveyModules
             var sent = Directory.GetFiles(Suite.Sent).Except(before).Select(x => MimeMessage.Load(x).Subject).ToList();
             Assert.Empty(new[]

@@ -68,16 +68,16 @@ namespace Renlaza.ASMS.Entities
         Case = 30,
         /// <summary>Grupo de clientes</summary>
         ClientGroup = 31,
-        /// <summary>Elemento de configuración</summary>
-        ConfigurationItem = 32,
+        /// <summary>Elemento de configuración (mismo valor que <see cref="CI"/>)</summary>
+        ConfigurationItem = CI,
         /// <summary>Artículo</summary>
         Articulo = 33,
         /// <summary>Item abierto</summary>
         ItemOpened = 34,
         /// <summary>Catálogo de servicios</summary>
         ServicesCatalog = 35,
-        /// <summary>Ci</summary>
-        Ci = 36,
+        /// <summary>Elemento de configuración (mismo valor que <see cref="CI"/>)</summary>
+        Ci = CI,
         /// <summary>Eventos</summary>
         Events = 37,
         /// <summary>Sla</summary>

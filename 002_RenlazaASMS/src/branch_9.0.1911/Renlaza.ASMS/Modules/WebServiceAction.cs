@@ -81,7 +81,7 @@ namespace Renlaza.ASMS.Modules
                 if (objectType.Name == "ItemOpened")
                 {
                     itemId = (int?)objectType.GetProperty("Id").GetValue(context, null);
-                    renlazaType = (RenlazaType)objectType.GetProperty("Type").GetValue(context, null);
+                    renlazaType = RenlazaType.ItemOpened;
                     isImported = (bool?)objectType.GetProperty("isImported").GetValue(context, null);
                     integrationId = (int?)objectType.GetProperty("IntegrationId").GetValue(context, null);
                 }

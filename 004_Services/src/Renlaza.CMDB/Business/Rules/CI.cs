@@ -1000,6 +1000,11 @@ namespace Renlaza.CMDB.Business.Rules
 		{
 			if (ci != null)
 			{
+				using (var container = Common.Infraestructure.ApplicationContext.Instance.ApplicationContainer.CreateChildContainer())
+				{
+					ci.LastPosition = container.Resolve<IPositions>().GetLast(ci.Type, ci.Id);
+					ci.GeoFences = container.Resolve<IGeoFences>().List();
+				}
 				foreach (var project in moduleProject.ListbyCI(ci.Id))
 				{
 					moduleRule.Evaluate(ci, ci.CategoryId.ToString(), project.ProjectId);
