@@ -90,6 +90,7 @@ namespace Renlaza.ASMS.Factories
             this.RegisterDAO<RoleDAO>(name);
             this.RegisterDAO<RoleAccessDAO>(name);
             this.RegisterDAO<RolePermissionDAO>(name);
+            this.RegisterDAO<PermissionDAO>(name);
             this.RegisterDAO<RoutingConfigDAO>(name);
             this.RegisterDAO<RoutingExecDAO>(name);
             this.RegisterDAO<RoutingManualDAO>(name);
@@ -176,6 +177,7 @@ namespace Renlaza.ASMS.Factories
             this.RegisterRule<IRelationType, RelationTypes>(name);
             this.RegisterRule<IRisk, Risk>(name);
             this.RegisterRule<IRoles, Roles>(name);
+            this.RegisterRule<IPermission, Permissions>(name);
             this.RegisterRule<IShifts, Shifts>(name);
             this.RegisterRule<ITask, Task>(name);
             this.RegisterRule<ICalendar, Calendar>(name);
