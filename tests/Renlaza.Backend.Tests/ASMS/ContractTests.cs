@@ -5,6 +5,7 @@ using System.Threading;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Renlaza.Backend.Tests.Common;
 using Renlaza.Common.Entities;
 using Renlaza.Common.Security;
 using Renlaza.Common.Util;
@@ -53,6 +54,48 @@ namespace Renlaza.Backend.Tests.ASMS
                 Assert.Contains(contracts.List(), x => x.Id == contract.Id);
                 var note = container.Resolve<IHistory>().ListNotes(RenlazaType.Contract, contract.Id).Single();
                 Assert.Equal((NoteType.Created, "Ana"), (note.Type, note.UserName));
+            }
+        }
+
+        /// <summary>A contract of the type of a new company, added through IContract (to the project if one is given).</summary>
+        private static ContractInfo Add(Suite suite, RenlazaType type, int? project = null)
+        {
+            var company = new CompanyInfo { Name = "Proveedor " + Unique.Id(), StatusId = 1 };
+            using (var context = new BaseContext())
+            {
+                context.Companies.Add(company);
+                context.SaveChanges();
+            }
+            var contract = new ContractInfo { Name = type + " " + company.Name, CompanyId = company.Id, Type = type, StartDate = DateTime.Today };
+            suite.Container.Resolve<IContract>().Add(contract, project);
+            return contract;
+        }
+
+        [Fact]
+        public void ListToExpiry_ListsTheContractsOfTheProject()
+        {
+            int project = Unique.Id();
+            using (var suite = new Suite())
+            {
+                var contract = Add(suite, RenlazaType.Contract, project);
+                Add(suite, RenlazaType.Contract, Unique.Id());
+
+                Assert.Equal(new[] { contract.Id }, suite.Container.Resolve<IContract>().ListToExpiry(project).Select(x => x.Id));
+            }
+        }
+
+        [Fact]
+        public void ListbyOtherDocs_ListsTheContractsOfTheTypeThatTheDocumentIsAttachedTo()
+        {
+            using (var suite = new Suite())
+            {
+                var contracts = suite.Container.Resolve<IContract>();
+                ContractInfo contract = Add(suite, RenlazaType.Contract), other = Add(suite, RenlazaType.Contract), document = Add(suite, RenlazaType.OtherDocument);
+                contracts.AddContract(contract.Id, document.Id);
+                contracts.AddContract(document.Id, other.Id);
+
+                Assert.Equal(new[] { contract.Id }, contracts.ListbyOtherDocs(document.Id, (int)RenlazaType.Contract).Select(x => x.Id));
+                Assert.Empty(contracts.ListbyOtherDocs(document.Id, (int)RenlazaType.Invoice));
             }
         }
     }

@@ -409,12 +409,14 @@ namespace Renlaza.ASMS.Data.Access
 
         public List<ContractInfo> ListbyOtherDocs(int documentId, int typeId)
         {
-            return new List<ContractInfo>();
+            var contractIds = context.ContractSelfs.Where(s => s.ChildId == documentId)
+                                                   .Select(s => s.ParentId);
+            return List(x => x.TypeId == typeId && contractIds.Contains(x.Id));
         }
 
         public List<ContractInfo> ListToExpiry(int projectId)
         {
-            return new List<ContractInfo>();
+            return ListByProject(projectId);
         }
 
         /// <summary>
