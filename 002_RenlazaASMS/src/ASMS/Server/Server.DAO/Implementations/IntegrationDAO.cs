@@ -71,6 +71,8 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>Lista de integraciones</returns>
         public override List<IntegrationInfo> List(System.Linq.Expressions.Expression<System.Func<IntegrationInfo, bool>> filter = null)
         {
+            filter = filter ?? (x => true);
+
             return context.Integrations.Where(filter).ToList().Select(y => new IntegrationInfo()
             {
                 Id = y.Id,
