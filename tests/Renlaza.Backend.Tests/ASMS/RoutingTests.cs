@@ -23,7 +23,6 @@ namespace Renlaza.Backend.Tests.ASMS
                 context.CatalogValues.Add(cause);
                 context.SaveChanges();
             }
-            // a period of its own in the shared test database: routings overlapping any other are refused
             var start = new DateTime(2100, 1, 1).AddMinutes(10.0 * Unique.Id());
             using (var container = AsmsContainer.Create())
             {
@@ -32,6 +31,10 @@ namespace Renlaza.Backend.Tests.ASMS
                 var calendar = new CalendarInfo { Name = "Reemplazo" };
                 container.Resolve<ICalendar>().Add(calendar);
                 var routings = container.Resolve<IRouting>();
+                // another user away over the whole period does not refuse Jaime's routing; only his own absences do
+                var other = new UserInfo { Name = "Luis", UserName = "luis" + Unique.Id(), IsActive = true };
+                container.Resolve<IUser>().Add(other, project, RenlazaType.Specialist);
+                routings.AddRouting(new RoutingInfo { UserId = other.Id, InitialDate = start.AddMinutes(-1), FinalDate = start.AddMinutes(9), CauseId = cause.Id, Active = 1 });
                 var routing = new RoutingInfo { UserId = user.Id, InitialDate = start, FinalDate = start.AddMinutes(5), CauseId = cause.Id, Active = 1, CalendarId = calendar.Id };
 
                 routings.AddRouting(routing);

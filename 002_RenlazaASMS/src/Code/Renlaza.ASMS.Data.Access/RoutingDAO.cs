@@ -240,9 +240,9 @@ namespace Renlaza.ASMS.Data.Access
         public virtual bool IsUserInactive(int userId, DateTime initialDate, DateTime finalDate)
         {
             return context.Routings.Where(x =>
-                             (x.InitialDate <= initialDate && x.FinalDate >= initialDate) ||
-                             (x.InitialDate <= finalDate && x.FinalDate >= finalDate &&
-                             x.Active == 1 && x.UserId == userId)).Count() > 0;
+                             ((x.InitialDate <= initialDate && x.FinalDate >= initialDate) ||
+                             (x.InitialDate <= finalDate && x.FinalDate >= finalDate)) &&
+                             x.Active == 1 && x.UserId == userId).Count() > 0;
         }
 
         /// <summary>
