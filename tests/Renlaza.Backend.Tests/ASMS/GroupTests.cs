@@ -1,7 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
+using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Renlaza.Backend.Tests.Common;
 using Unity;
 using Xunit;
 
@@ -25,6 +28,22 @@ namespace Renlaza.Backend.Tests.ASMS
             {
                 Assert.Equal(new[] { group.Id }, container.Resolve<IGroup>().ListGroupbyProject(project).Select(x => x.Id));
                 Assert.Equal(new[] { owner.Id }, container.Resolve<IUser>().ListSpecialistbyGroup(group.Id, project).Select(x => x.Id));
+            }
+        }
+
+        [Fact]
+        public void ListGroupbyProject_ListsAGroupPutInTheProjectAsExampleSqlPutsSoporte()
+        {
+            string row = File.ReadLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example.sql")).Single(x => x.StartsWith("INSERT INTO \"ASMS_PROJECT_GROUP\""));
+            using (var suite = new Suite())
+            using (var context = new BaseContext())
+            {
+                var group = context.Groups.Add(new GroupInfo { Name = "Soporte", UserId = suite.UserId, Active = 1 });
+                context.SaveChanges();
+                int project = Unique.Id();
+                context.Database.ExecuteSqlCommand(row.Replace("VALUES (1, 1,", "VALUES (" + group.Id + ", " + project + ","));
+
+                Assert.Equal(new[] { group.Id }, suite.Container.Resolve<IGroup>().ListGroupbyProject(project).Select(x => x.Id));
             }
         }
 
