@@ -56,8 +56,27 @@ namespace Renlaza.Backend.Tests.Common
             using (var container = AsmsContainer.Create())
             {
                 var boards = container.Resolve<IDashboards>();
-                boards.Add(new DashBoardInfo { Name = name, FolderId = (int)ApplicationCode.CMDB });
+                boards.Add(new DashBoardInfo { Name = name, FolderId = -1 }); // no application has the code -1
                 Assert.Empty(boards.Search(name));
+            }
+        }
+
+        [Fact]
+        public void BoardsAndReports_AreAddedForEachApplication_InTheRootFolderThatTheSchemaGivesIt()
+        {
+            string name = "Tablero " + Unique.Id();
+            using (var suite = new Suite())
+            {
+                var boards = suite.Container.Resolve<IDashboards>();
+                var reports = suite.Container.Resolve<IReports>();
+                foreach (ApplicationCode application in System.Enum.GetValues(typeof(ApplicationCode)))
+                {
+                    boards.Add(new DashBoardInfo { Name = name, FolderId = (int)application });
+                    reports.Add(new ReportInfo { Name = name, FolderId = (int)application });
+
+                    Assert.Single(boards.Search(name, application));
+                    Assert.Single(reports.List(application), x => x.Name == name);
+                }
             }
         }
     }

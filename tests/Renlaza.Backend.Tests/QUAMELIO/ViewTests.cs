@@ -1,6 +1,7 @@
 using System.Linq;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
+using Renlaza.Backend.Tests.Common;
 using Renlaza.QUAMELIO.Data.Context;
 using Renlaza.QUAMELIO.Entities;
 using Renlaza.QUAMELIO.Factories;
@@ -82,6 +83,29 @@ namespace Renlaza.Backend.Tests.QUAMELIO
 
             rule.ValidateWhere("Subject == \"Correo\" && PriorityId == 1", RenlazaType.Incident);
             Assert.Throws<System.Linq.Dynamic.Core.Exceptions.ParseException>(() => rule.ValidateWhere("NoSuchField == 1", RenlazaType.Incident));
+        }
+
+        [Fact]
+        public void AViewOfTheSchemasBuiltinCaseFields_ListsItsCasesThroughItems()
+        {
+            using (var suite = new Suite())
+            {
+                int model = Suite.Model(RenlazaType.Incident);
+                var (project, open, _) = suite.Project(RenlazaType.Incident, model);
+                var item = suite.Container.Resolve<IItems>().Add(new ItemInfo { Type = RenlazaType.Incident, Subject = "Sin red", ProjectId = project, ModelId = model, StateId = open });
+                var rule = suite.Container.Resolve<IView>();
+                var view = new ViewInfo { Name = "Abiertos", Type = RenlazaType.Incident, ProjectId = project };
+                rule.AddView(view);
+                var fields = suite.Container.Resolve<QUAMELIOContext>().InterfaceBuiltins.OrderBy(x => x.Id).ToList();
+                InterfaceBuiltinInfo subject = fields.First(x => x.Member == "Subject"), state = fields.First(x => x.Member == "StateId");
+
+                rule.AddSelect(new ViewSelectInfo { ViewId = view.Id, ColumnId = subject.Id });
+                rule.AddSelect(new ViewSelectInfo { ViewId = view.Id, ColumnId = state.Id });
+                rule.AddWhere(new SearchCondition { ParentId = view.Id, ConditionType = SearchConditionType.Value, FieldId = state.Id, FieldType = state.FieldType, FieldValue = state.Member, OperatorValue = "==", Value = open.ToString() });
+
+                Assert.Equal("Subject, StateName", rule.GetObject(view.Id).SelectClause);
+                Assert.Equal(new[] { (item.Id, "Sin red", "Abierto") }, suite.Container.Resolve<IItems>().View(view.Id, project, RenlazaType.Incident).Select(x => (x.Id, x.Subject, x.StateName)));
+            }
         }
 
         [Fact]
