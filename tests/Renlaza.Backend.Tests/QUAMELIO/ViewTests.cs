@@ -104,7 +104,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 rule.AddWhere(new SearchCondition { ParentId = view.Id, ConditionType = SearchConditionType.Value, FieldId = state.Id, FieldType = state.FieldType, FieldValue = state.Member, OperatorValue = "==", Value = open.ToString() });
 
                 Assert.Equal("Subject, StateName", rule.GetObject(view.Id).SelectClause);
-                Assert.Equal(new[] { (item.Id, "Sin red", "Abierto") }, suite.Container.Resolve<IItems>().View(view.Id, project, RenlazaType.Incident).Select(x => (x.Id, x.Subject, x.StateName)));
+                Assert.Equal(new[] { (item.Id, "Sin red", "Abierto") }, suite.Container.Resolve<IItems>().View(view.Id, project, RenlazaType.Incident, null, RepositoryType.Opened).Select(x => (x.Id, x.Subject, x.StateName)));
             }
         }
 
