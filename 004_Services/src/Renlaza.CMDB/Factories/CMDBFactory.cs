@@ -42,7 +42,7 @@ namespace Renlaza.CMDB.Factories
 #endregion
       #region Reglas del negocio
       this.Container.RegisterType<ICI, CI>(new HierarchicalLifetimeManager(), FactoryUtil.GeInjectionConstructor<CMDBContext, CI>(), new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
-      this.Container.RegisterType<IAudit, Audit>(new HierarchicalLifetimeManager(), new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
+      this.Container.RegisterType<IAudit, Audit>(new HierarchicalLifetimeManager(), FactoryUtil.GeInjectionConstructor<CMDBContext, Audit>(), new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
       this.Container.RegisterType<IBaseLine, BaseLine>(new HierarchicalLifetimeManager(), FactoryUtil.GeInjectionConstructor<CMDBContext, BaseLine>(), new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
       this.Container.RegisterType<IComponent, Business.Rules.Component>(new HierarchicalLifetimeManager(), new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
       this.Container.RegisterType<IDepreciation, Depreciation>(new HierarchicalLifetimeManager(), new InterceptionBehavior<PolicyInjectionBehavior>(), new Interceptor<InterfaceInterceptor>());
