@@ -4,6 +4,7 @@ using System.Linq;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Backend.Tests.ASMS;
+using Renlaza.Backend.Tests.Common;
 using Renlaza.Common.Infraestructure;
 using Renlaza.QUAMELIO.Data.Access;
 using Renlaza.QUAMELIO.Data.Context;
@@ -120,6 +121,23 @@ namespace Renlaza.Backend.Tests.QUAMELIO
             Assert.Equal(new[] { "Buzón" }, categories.ListAllbyService(id).Select(x => x.Name));
             using (var context = new QUAMELIOContext())
                 Assert.Null(context.ServiceOpened.Single(x => x.Id == id).ResponsibleId);
+        }
+
+        [Fact]
+        public void Clone_CopiesTheServiceWithItsCategories()
+        {
+            using (var suite = new Suite())
+            {
+                var (project, open, _) = suite.Project(RenlazaType.Service);
+                var services = suite.Container.Resolve<IService>();
+                var service = services.Add(new ServiceInfo { Name = "Correo", ProjectId = project, StateId = open });
+                suite.Container.Resolve<ICategory>().Add(new CategoryInfo { Name = "Buzón", ServiceId = service.Id });
+
+                int id = services.Clone(service.Id, "Correo 2", project);
+
+                Assert.Equal("Correo 2", services.GetObject(id).Name);
+                Assert.Equal(new[] { "Buzón" }, suite.Container.Resolve<ICategory>().ListAllbyService(id).Select(x => x.Name));
+            }
         }
 
         [Fact]
