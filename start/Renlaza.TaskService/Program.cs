@@ -36,9 +36,10 @@ namespace Renlaza.TaskService
             IUnityContainer container = new UnityContainer();
             container.AddExtension(new ASMSFactory());
             container.AddExtension(new OBVEROFactory());
-            container.AddExtension(new QUAMELIOFactory());
             container.AddExtension(new ASSFactory());
             container.AddExtension(new CMDBFactory());
+            // QUAMELIO al final: las clases del framework escriben con su contexto, en la transaccion de sus reglas (BaseFactory)
+            container.AddExtension(new QUAMELIOFactory());
             ApplicationContext.Instance = new ApplicationInstance
             {
                 ApplicationContainer = container,

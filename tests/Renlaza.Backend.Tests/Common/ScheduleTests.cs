@@ -35,25 +35,18 @@ namespace Renlaza.Backend.Tests.Common
         public void EventConfigs_WriteTheirScheduleInsideTheEventsTransaction()
         {
             var config = new EventConfigInfo { Name = "Visor " + Unique.Id(), IsActive = true, Schedule = new ScheduleInfo { Name = "Cada hora" } };
-            using (var container = Registrations.Container(new QUAMELIOFactory()))
+            using (var suite = new Suite())
             {
-                container.Resolve<IEvents>().AddConfig(config);
-            }
-            using (var container = Registrations.Container(new QUAMELIOFactory()))
-            {
-                var stored = container.Resolve<IEvents>().GetConfig(config.Id);
-                Assert.Equal("Cada hora", stored.Schedule.Name);
-                stored.Schedule = new ScheduleInfo { Name = "Cada dia" };
-                container.Resolve<IEvents>().UpdateConfig(stored);
-            }
-            using (var container = Registrations.Container(new QUAMELIOFactory()))
-            {
-                Assert.Equal("Cada dia", container.Resolve<ISchedule>().Get(config.ScheduleId.Value).Name);
-                container.Resolve<IEvents>().DeleteConfig(config.Id);
-            }
-            using (var container = Registrations.Container(new QUAMELIOFactory()))
-            {
-                Assert.Null(container.Resolve<ISchedule>().Get(config.ScheduleId.Value));
+                var events = suite.Container.Resolve<IEvents>();
+                events.AddConfig(config);
+                Assert.Equal("Cada hora", suite.Container.Resolve<ISchedule>().Get(config.ScheduleId.Value).Name);
+
+                config.Schedule = new ScheduleInfo { Name = "Cada dia" };
+                events.UpdateConfig(config);
+                Assert.Equal("Cada dia", suite.Container.Resolve<ISchedule>().Get(config.ScheduleId.Value).Name);
+
+                events.DeleteConfig(config.Id);
+                Assert.Null(suite.Container.Resolve<ISchedule>().Get(config.ScheduleId.Value));
             }
         }
     }

@@ -35,7 +35,7 @@ namespace Renlaza.Backend.Tests.Common
 
         public Suite()
         {
-            IUnityContainer container = Registrations.Container(new OBVEROFactory(), new QUAMELIOFactory(), new ASSFactory(), new CMDBFactory());
+            IUnityContainer container = Registrations.Container(new OBVEROFactory(), new ASSFactory(), new CMDBFactory(), new QUAMELIOFactory());
             ApplicationContext.Instance = new ApplicationInstance { ApplicationContainer = container, AppCode = ApplicationCode.RENLAZA_SERVICE_DESK, TenantId = "tests" };
             using (var db = new BaseContext())
             {
