@@ -419,6 +419,19 @@ namespace Renlaza.QUAMELIO.Factories
                 new InterceptionBehavior<PolicyInjectionBehavior>(),
                 new Interceptor<InterfaceInterceptor>());
 
+            // Historial y contratos de la plataforma con el contexto de la mesa: escriben en la transaccion de sus reglas
+            this.Container.RegisterType<IHistory, ASMS.Business.Rules.History>(
+                new HierarchicalLifetimeManager(),
+                FactoryUtil.GeInjectionConstructor<QUAMELIOContext, ASMS.Business.Rules.History>(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<InterfaceInterceptor>());
+
+            this.Container.RegisterType<IContract, ASMS.Business.Rules.Contract>(
+                new HierarchicalLifetimeManager(),
+                FactoryUtil.GeInjectionConstructor<QUAMELIOContext, ASMS.Business.Rules.Contract>(),
+                new InterceptionBehavior<PolicyInjectionBehavior>(),
+                new Interceptor<InterfaceInterceptor>());
+
             #endregion
 
             #region Rule for type
