@@ -1,6 +1,9 @@
 using System.Linq;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
+using Renlaza.Backend.Tests.Common;
+using Renlaza.QUAMELIO.Entities;
+using Renlaza.QUAMELIO.Interfaces;
 using Unity;
 using Xunit;
 
@@ -50,6 +53,23 @@ namespace Renlaza.Backend.Tests.ASMS
                 Assert.Equal(token, surveys.AddbyItem(RenlazaType.Incidents, item, model, 5));
                 Assert.Equal(item.ToString(), surveys.GetRespondents(config.SurveyId.Value).Single().DataConcept);
                 Assert.Equal("¿Cómo le atendimos?", surveys.ListbyItem(item, RenlazaType.Incidents).Single().Title);
+            }
+        }
+
+        [Fact]
+        public void AddingARequestInTheSurveysStartState_SavesItWithItsRespondent()
+        {
+            using (var suite = new Suite())
+            {
+                int model = Unique.Id();
+                var (project, open, _) = suite.Project(RenlazaType.Request, model);
+                var surveys = suite.Container.Resolve<ISurvey>();
+                var config = new SurveyConfigInfo { Name = "Satisfaccion", Title = "¿Cómo le atendimos?", Type = RenlazaType.Request, ModelId = model, StartStatusId = open, IsActive = true };
+                surveys.Add(config);
+
+                var item = suite.Container.Resolve<IItems>().Add(new ItemInfo { Type = RenlazaType.Request, Subject = "Cuenta de correo", ProjectId = project, ModelId = model, StateId = open });
+
+                Assert.Equal(item.SurveyToken, surveys.GetRespondents(config.SurveyId.Value).Single(x => x.DataConcept == item.Id.ToString()).Token);
             }
         }
     }

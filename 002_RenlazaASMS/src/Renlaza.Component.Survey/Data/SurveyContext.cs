@@ -25,7 +25,7 @@ namespace Renlaza.Component.Survey.Data
         /// </summary>
         /// <param name="configuration">Conexión, proveedor y esquema de la base de datos</param>
         public SurveyContext(DbConfigurationInfo configuration)
-            : base(CreateConnection(configuration), true)
+            : base(configuration.Connection ?? CreateConnection(configuration), configuration.Connection == null)
         {
             this.schema = configuration.Schema;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 
 namespace Renlaza.Component.Survey.Entities
 {
@@ -22,5 +23,11 @@ namespace Renlaza.Component.Survey.Entities
         /// Nombre del proveedor de datos.
         /// </summary>
         public string Provider { get; set; }
+
+        /// <summary>
+        /// Conexión abierta que se usa en lugar de la cadena de conexión: la del contexto que llama, para escribir en su transacción.
+        /// </summary>
+        [field: NonSerialized]
+        public DbConnection Connection { get; set; }
     }
 }

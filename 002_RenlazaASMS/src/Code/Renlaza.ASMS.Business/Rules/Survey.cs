@@ -488,7 +488,7 @@ namespace Renlaza.ASMS.Business.Rules
                                     };
                                     token = Guid.NewGuid().ToString();
                                     user.Token = token;
-                                    moduleSurvey.AddRespondent(user);
+                                    new SurveyFactory(new DbConfigurationInfo() { Connection = context.Database.Connection, Schema = DataFactory.GetProvider().Schema }, new ErrorLogManager("Survey")).Survey.AddRespondent(user);
                                     data = new SurveyDataInfo();
                                     data.Type = type;
                                     data.ItemId = itemId;
