@@ -338,6 +338,28 @@ namespace Renlaza.Backend.Tests.QUAMELIO
             }
         }
 
+        [Fact]
+        public void Route_OfACaseTheUserHasOpened_HandsItToTheReplacement_WithTheManualRoutingAndTheReasonInItsHistory()
+        {
+            using (var suite = new Suite())
+            {
+                var (_, _, _, printer) = Cases(suite, Unique.Id());
+                var items = suite.Container.Resolve<IItems>();
+                var luis = context.Users.Add(new UserInfo { Name = "Luis", IsActive = true });
+                context.SaveChanges();
+                items.GetObject(printer.Id);
+
+                items.Route(new RoutingManualInfo { CaseId = printer.Id, CaseType = RenlazaType.Incident, UserInactive = suite.UserId, UserReplace = luis.Id, CauseId = 1, CauseName = "Vacaciones" });
+
+                Assert.Equal(luis.Id, items.GetObject(printer.Id).ResponsibleId);
+                using (var db = new QUAMELIOContext())
+                {
+                    Assert.True(db.RoutingManuals.Any(x => x.CaseId == printer.Id && x.UserReplace == luis.Id));
+                    Assert.True(db.HistoryOpenedNotes.Any(x => x.ItemId == printer.Id && x.ItemType == RenlazaType.Incident && x.Description.Contains("ReassignmentReason")));
+                }
+            }
+        }
+
         /// <summary>
         /// "Monitor parpadea" (the signed-in user's, on the CI) and "Impresora atascada", open incidents of the model in a new
         /// project "Mesa", added through the suite's IItems.

@@ -124,19 +124,26 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         }
 
         [Fact]
-        public void Clone_CopiesTheServiceWithItsCategories()
+        public void Clone_CopiesTheServiceWithItsCategoriesAndTheirModels_AndTheScopeStillSaves()
         {
             using (var suite = new Suite())
             {
                 var (project, open, _) = suite.Project(RenlazaType.Service);
                 var services = suite.Container.Resolve<IService>();
+                var categories = suite.Container.Resolve<ICategory>();
                 var service = services.Add(new ServiceInfo { Name = "Correo", ProjectId = project, StateId = open });
-                suite.Container.Resolve<ICategory>().Add(new CategoryInfo { Name = "Buzón", ServiceId = service.Id });
+                var category = new CategoryInfo { Name = "Buzón", ServiceId = service.Id };
+                categories.Add(category);
+                categories.AddType(new CategoryTypeInfo { CategoryId = category.Id, Type = RenlazaType.Incident, ModelId = 1 });
 
                 int id = services.Clone(service.Id, "Correo 2", project);
 
                 Assert.Equal("Correo 2", services.GetObject(id).Name);
-                Assert.Equal(new[] { "Buzón" }, suite.Container.Resolve<ICategory>().ListAllbyService(id).Select(x => x.Name));
+                var copy = categories.ListAllbyService(id).Single();
+                Assert.Equal("Buzón", copy.Name);
+                Assert.Equal(new int?[] { 1 }, categories.ListTypes(copy.Id.Value).Select(x => x.ModelId));
+                Assert.Equal(new int?[] { 1 }, categories.ListTypes(category.Id.Value).Select(x => x.ModelId));
+                Assert.NotEqual(0, services.AddBag(Bag(id, ServiceBagType.Cases, 5, -1, 1, ServiceBagState.Active)).Id);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using Renlaza.QUAMELIO.Entities;
@@ -22,7 +23,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         [ExceptionCallHandler]
         public ItemOpened GetCompleteObject(int id)
         {
-            var query = from item in this.context.ItemsOpened.Where(x => x.Id == id)
+            var query = from item in this.context.ItemsOpened.AsNoTracking().Where(x => x.Id == id)
                         join state in this.context.Status on item.StateId equals (int?)state.Id into states
                         from state in states.DefaultIfEmpty()
                         join project in this.context.Projects on item.ProjectId equals (int?)project.Id into projects

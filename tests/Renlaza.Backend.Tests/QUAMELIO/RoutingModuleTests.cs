@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using Renlaza.ASMS.Data.Context;
+using Renlaza.ASMS.Entities;
+using Renlaza.Backend.Tests.Common;
+using Renlaza.Common.Entities;
+using Renlaza.QUAMELIO.Entities;
+using Renlaza.QUAMELIO.Interfaces;
+using Renlaza.QUAMELIO.Modules;
+using Unity;
+using Xunit;
+using UserInfo = Renlaza.ASMS.Entities.UserInfo;
+
+namespace Renlaza.Backend.Tests.QUAMELIO
+{
+    public class RoutingModuleTests
+    {
+        [Fact]
+        public void Run_HandsTheCaseOfTheUserAway_ThatTheModulesUserHasOpened_ToItsGroupsLeader()
+        {
+            using (var suite = new Suite())
+            {
+                int model = Unique.Id();
+                var (project, open, _) = suite.Project(RenlazaType.Incident, model);
+                UserInfo luis;
+                GroupInfo group;
+                using (var db = new BaseContext())
+                {
+                    luis = db.Users.Add(new UserInfo { Name = "Luis", UserName = "luis" + Unique.Id(), IsActive = true });
+                    group = db.Groups.Add(new GroupInfo { Name = "Soporte", UserId = suite.UserId, Active = 1 });
+                    db.SaveChanges();
+                    db.Routings.Add(new RoutingInfo { UserId = luis.Id, InitialDate = DateTime.Today, FinalDate = DateTime.Today.AddDays(1), CauseId = 1, Active = 1, Balance = BalanceType.Users });
+                    db.SaveChanges();
+                }
+                var items = suite.Container.Resolve<IItems>();
+                var item = items.Add(new ItemInfo { Type = RenlazaType.Incident, Subject = "Impresora", ProjectId = project, ModelId = model, StateId = open, GroupId = group.Id, ResponsibleId = luis.Id });
+                items.GetObject(item.Id);
+
+                new RoutingModule().Run(new Dictionary<string, string> { { ScheduleInfo.PARAMETER_SCHEDULE_ID, "10" } });
+
+                Assert.Equal(suite.UserId, items.GetObject(item.Id).ResponsibleId);
+            }
+        }
+    }
+}
