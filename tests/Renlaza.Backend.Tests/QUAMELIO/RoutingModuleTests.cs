@@ -28,8 +28,9 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 {
                     luis = db.Users.Add(new UserInfo { Name = "Luis", UserName = "luis" + Unique.Id(), IsActive = true });
                     group = db.Groups.Add(new GroupInfo { Name = "Soporte", UserId = suite.UserId, Active = 1 });
+                    var cause = db.CatalogValues.Add(new CatalogValuesInfo { CatalogId = Unique.Id(), Key = "VAC", Value = "Vacaciones", Status = 1 });
                     db.SaveChanges();
-                    db.Routings.Add(new RoutingInfo { UserId = luis.Id, InitialDate = DateTime.Today, FinalDate = DateTime.Today.AddDays(1), CauseId = 1, Active = 1, Balance = BalanceType.Users });
+                    db.Routings.Add(new RoutingInfo { UserId = luis.Id, InitialDate = DateTime.Today, FinalDate = DateTime.Today.AddDays(1), CauseId = cause.Id, Active = 1, Balance = BalanceType.Users });
                     db.SaveChanges();
                 }
                 var items = suite.Container.Resolve<IItems>();
