@@ -97,7 +97,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
             Assert.Equal(new[] { parent.Id }, items.ListbyChild(child.Id, relation, RepositoryType.Available).Select(x => x.Id));
             using (var db = new QUAMELIOContext())
             {
-                Assert.Equal(2, db.HistoryOpenedNotes.Count(x => (x.ItemId == parent.Id || x.ItemId == child.Id) && x.Type == NoteType.ItemCIAdd));
+                Assert.Equal(2, db.HistoryOpenedNotes.Count(x => (x.ItemId == parent.Id || x.ItemId == child.Id) && x.ItemType == RenlazaType.Incident && x.Type == NoteType.ItemCIAdd));
             }
 
             items.DeleteItem(parent.Id, child.Id, relation);

@@ -42,5 +42,35 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 Assert.Equal(suite.UserId, items.GetObject(item.Id).ResponsibleId);
             }
         }
+
+        [Fact]
+        public void Run_HandsTheIncidentOfTheUserAway_ToTheUserOfItsRoleConfiguration()
+        {
+            using (var suite = new Suite())
+            {
+                int model = Unique.Id();
+                var (project, open, _) = suite.Project(RenlazaType.Incident, model);
+                UserInfo luis, marta;
+                GroupInfo group;
+                using (var db = new BaseContext())
+                {
+                    luis = db.Users.Add(new UserInfo { Name = "Luis", UserName = "luis" + Unique.Id(), IsActive = true });
+                    marta = db.Users.Add(new UserInfo { Name = "Marta", UserName = "marta" + Unique.Id(), IsActive = true });
+                    group = db.Groups.Add(new GroupInfo { Name = "Soporte", UserId = suite.UserId, Active = 1 });
+                    var cause = db.CatalogValues.Add(new CatalogValuesInfo { CatalogId = Unique.Id(), Key = "VAC", Value = "Vacaciones", Status = 1 });
+                    db.SaveChanges();
+                    var routing = db.Routings.Add(new RoutingInfo { UserId = luis.Id, InitialDate = DateTime.Today, FinalDate = DateTime.Today.AddDays(1), CauseId = cause.Id, Active = 1 });
+                    db.SaveChanges();
+                    db.RoutingConfigs.Add(new RoutingConfigInfo { RoutingId = routing.Id, ProjectId = project, GroupId = group.Id, CaseType = RenlazaType.Incident, Balance = BalanceType.Role, UserId = marta.Id });
+                    db.SaveChanges();
+                }
+                var items = suite.Container.Resolve<IItems>();
+                var item = items.Add(new ItemInfo { Type = RenlazaType.Incident, Subject = "Correo", ProjectId = project, ModelId = model, StateId = open, GroupId = group.Id, ResponsibleId = luis.Id });
+
+                new RoutingModule().Run(new Dictionary<string, string> { { ScheduleInfo.PARAMETER_SCHEDULE_ID, "10" } });
+
+                Assert.Equal(marta.Id, items.GetObject(item.Id).ResponsibleId);
+            }
+        }
     }
 }

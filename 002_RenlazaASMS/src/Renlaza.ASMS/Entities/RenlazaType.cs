@@ -58,8 +58,8 @@ namespace Renlaza.ASMS.Entities
         Survey = 25,
         /// <summary>Auditoría</summary>
         Audit = 26,
-        /// <summary>Incidentes</summary>
-        Incidents = 27,
+        /// <summary>Incidentes (mismo valor que <see cref="Incident"/>)</summary>
+        Incidents = Incident,
         /// <summary>Incidente de construcción</summary>
         BuildIncident = 28,
         /// <summary>Datos de conocimiento</summary>

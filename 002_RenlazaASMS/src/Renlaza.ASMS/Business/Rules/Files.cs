@@ -388,7 +388,6 @@ namespace Renlaza.ASMS.Business.Rules
                     folder = "Changes";
                     break;
                 case RenlazaType.Incident:
-                case RenlazaType.Incidents:
                     folder = "Incidents";
                     break;
                 case RenlazaType.Problem:
