@@ -22,17 +22,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
             {
                 int model = Unique.Id();
                 var (project, open, _) = suite.Project(RenlazaType.Incident, model);
-                UserInfo luis;
-                GroupInfo group;
-                using (var db = new BaseContext())
-                {
-                    luis = db.Users.Add(new UserInfo { Name = "Luis", UserName = "luis" + Unique.Id(), IsActive = true });
-                    group = db.Groups.Add(new GroupInfo { Name = "Soporte", UserId = suite.UserId, Active = 1 });
-                    var cause = db.CatalogValues.Add(new CatalogValuesInfo { CatalogId = Unique.Id(), Key = "VAC", Value = "Vacaciones", Status = 1 });
-                    db.SaveChanges();
-                    db.Routings.Add(new RoutingInfo { UserId = luis.Id, InitialDate = DateTime.Today, FinalDate = DateTime.Today.AddDays(1), CauseId = cause.Id, Active = 1, Balance = BalanceType.Users });
-                    db.SaveChanges();
-                }
+                var (luis, group, _) = AddUserAway(suite, BalanceType.Users);
                 var items = suite.Container.Resolve<IItems>();
                 var item = items.Add(new ItemInfo { Type = RenlazaType.Incident, Subject = "Impresora", ProjectId = project, ModelId = model, StateId = open, GroupId = group.Id, ResponsibleId = luis.Id });
                 items.GetObject(item.Id);
@@ -50,16 +40,11 @@ namespace Renlaza.Backend.Tests.QUAMELIO
             {
                 int model = Unique.Id();
                 var (project, open, _) = suite.Project(RenlazaType.Incident, model);
-                UserInfo luis, marta;
-                GroupInfo group;
+                var (luis, group, routing) = AddUserAway(suite, null);
+                UserInfo marta;
                 using (var db = new BaseContext())
                 {
-                    luis = db.Users.Add(new UserInfo { Name = "Luis", UserName = "luis" + Unique.Id(), IsActive = true });
                     marta = db.Users.Add(new UserInfo { Name = "Marta", UserName = "marta" + Unique.Id(), IsActive = true });
-                    group = db.Groups.Add(new GroupInfo { Name = "Soporte", UserId = suite.UserId, Active = 1 });
-                    var cause = db.CatalogValues.Add(new CatalogValuesInfo { CatalogId = Unique.Id(), Key = "VAC", Value = "Vacaciones", Status = 1 });
-                    db.SaveChanges();
-                    var routing = db.Routings.Add(new RoutingInfo { UserId = luis.Id, InitialDate = DateTime.Today, FinalDate = DateTime.Today.AddDays(1), CauseId = cause.Id, Active = 1 });
                     db.SaveChanges();
                     db.RoutingConfigs.Add(new RoutingConfigInfo { RoutingId = routing.Id, ProjectId = project, GroupId = group.Id, CaseType = RenlazaType.Incident, Balance = BalanceType.Role, UserId = marta.Id });
                     db.SaveChanges();
@@ -70,6 +55,23 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 new RoutingModule().Run(new Dictionary<string, string> { { ScheduleInfo.PARAMETER_SCHEDULE_ID, "10" } });
 
                 Assert.Equal(marta.Id, items.GetObject(item.Id).ResponsibleId);
+            }
+        }
+
+        /// <summary>
+        /// Luis, away today for a cause of his own with the given balance, and the group Soporte that the suite's user leads.
+        /// </summary>
+        private static (UserInfo luis, GroupInfo group, RoutingInfo routing) AddUserAway(Suite suite, BalanceType? balance)
+        {
+            using (var db = new BaseContext())
+            {
+                var luis = db.Users.Add(new UserInfo { Name = "Luis", UserName = "luis" + Unique.Id(), IsActive = true });
+                var group = db.Groups.Add(new GroupInfo { Name = "Soporte", UserId = suite.UserId, Active = 1 });
+                var cause = db.CatalogValues.Add(new CatalogValuesInfo { CatalogId = Unique.Id(), Key = "VAC", Value = "Vacaciones", Status = 1 });
+                db.SaveChanges();
+                var routing = db.Routings.Add(new RoutingInfo { UserId = luis.Id, InitialDate = DateTime.Today, FinalDate = DateTime.Today.AddDays(1), CauseId = cause.Id, Active = 1, Balance = balance });
+                db.SaveChanges();
+                return (luis, group, routing);
             }
         }
     }
