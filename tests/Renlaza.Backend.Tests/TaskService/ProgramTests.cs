@@ -69,7 +69,7 @@ namespace Renlaza.Backend.Tests.TaskService
             Suite.Deliver("renlaza", "No imprime", messageId);
             var before = Directory.GetFiles(Suite.Sent);
             string items = Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_WS_DIR") ?? "/tmp/renlaza-ws", "ItemService");
-            var calls = Directory.GetFiles(items);
+            var calls = Directory.GetFiles(Directory.CreateDirectory(items).FullName);
 
             var info = new ProcessStartInfo("mono", "Renlaza.TaskService.exe --once") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
             info.EnvironmentVariables.Remove("MONO_EVENTLOG_TYPE"); // as README runs it (EventsTests sets a local event log store)
