@@ -319,7 +319,8 @@ namespace Renlaza.QUAMELIO.Business.Rules
             if (item.ResponsibleId == null)
                 item.ResponsibleId = Renlaza.ASMS.Entities.Generic.GetCurrentUser();
 
-            item.ProjectId = projectId.Value;
+            if (projectId.HasValue)
+                item.ProjectId = projectId.Value;
         }
         #endregion
 
