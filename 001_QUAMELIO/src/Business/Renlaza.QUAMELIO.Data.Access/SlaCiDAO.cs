@@ -243,7 +243,7 @@ namespace Renlaza.QUAMELIO.Data.Access
 
             var cIDAO = new CIOpenedDAO(this.context);
             Expression<Func<CIOpenedInfo, bool>> cleanFilter = data => !context.SlaCis.Where(s => s.ServiceId == serviceId).Select(s => s.CiId).Contains(data.Id);
-            var result = cIDAO.List(cIDAO.WhereClause(filter).And(cleanFilter));
+            var result = cIDAO.List(cIDAO.WhereClause(filter).And(cIDAO.GeneralClause(projectId: projectId, type: type, categoryId: null)).And(cleanFilter));
             var list = result.Select(y => new SlaRelationInfo
             {
                 ItemId = y.Id,
