@@ -88,6 +88,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                     BackgroundColorRgb = z.BackgroundColorRgb,
                     ServiceName = z.ServiceName,
                     CategoryName = z.CategoryName,
+                    ResponsibleId = z.ResponsibleId,
                     ResponsibleName = z.ResponsibleName,
                     OpenedDate = z.OpenedDate,
                     ModifiedDate = z.ModifiedDate,
