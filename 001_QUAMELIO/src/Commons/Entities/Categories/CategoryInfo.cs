@@ -8,6 +8,7 @@ namespace Renlaza.QUAMELIO.Entities {
     /// </summary>
     [Serializable]
     [XmlInclude(typeof(CategoryOpenedInfo))]
+    [XmlInclude(typeof(CategoryClosedInfo))]
     public class CategoryInfo {
 
         /// <summary>
