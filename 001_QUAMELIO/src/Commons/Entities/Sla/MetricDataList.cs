@@ -96,8 +96,8 @@ namespace Renlaza.QUAMELIO.Entities
 
             if (item != null)
             {
-                value = (item.Value.HasValue && item.Date >= item.LastDate && item.LimitType == 1 && item.Value > item.Limit)
-                    || (item.LimitType == 2 && item.Value < item.Limit);
+                value = item.Value.HasValue && item.Date >= item.LastDate
+                    && ((item.LimitType == 1 && item.Value > item.Limit) || (item.LimitType == 2 && item.Value < item.Limit));
             }
 
             return value;
