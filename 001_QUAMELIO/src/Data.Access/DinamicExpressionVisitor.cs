@@ -53,7 +53,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                 MethodCallExpression callNode = (MethodCallExpression) node.Left;
                 ConstantExpression constantRight = (ConstantExpression)node.Right;
 
-                if (callNode.Type.Name == "String" && callNode.Object.NodeType == ExpressionType.MemberAccess)
+                if (callNode.Type.Name == "String" && callNode.Object != null && callNode.Object.NodeType == ExpressionType.MemberAccess)
                 {
                     // M = Method / G = Member / P = Param
                     // M: _Parameter.AdditionalString(Int32).Equals("algo")
@@ -66,7 +66,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                         tempExpression = this._fieldsClause("String", (int)param.Value, node.NodeType, constantRight.Value);
                     }
                 }
-                else if (callNode.Type.Name == "DateTime" && callNode.Object.NodeType == ExpressionType.MemberAccess)
+                else if (callNode.Type.Name == "DateTime" && callNode.Object != null && callNode.Object.NodeType == ExpressionType.MemberAccess)
                 {
                     // M = Method / G = Member / P = Param
                     // M: _Parameter.AdditionalDate(Int32). >、>=、< or <=
@@ -91,7 +91,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                     }
                     #endregion
                 }
-                else if (callNode.Type.Name == "Int32" && callNode.Object.NodeType == ExpressionType.MemberAccess)
+                else if (callNode.Type.Name == "Int32" && callNode.Object != null && callNode.Object.NodeType == ExpressionType.MemberAccess)
                 {
                     // M = Method / G = Member / P = Param
                     // M: _Parameter.AdditionalInt(Int32). >、>=、< or <=
@@ -138,7 +138,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                 }
                 else if (callNode.Type.Name == "Boolean")
                 {
-                    if (callNode.Object.NodeType == ExpressionType.MemberAccess)
+                    if (callNode.Object != null && callNode.Object.NodeType == ExpressionType.MemberAccess)
                     {
                         // M = Method / G = Member / P = Param
                         // M: _Parameter.AdditionalBool(Int32). >、>=、< or <=
@@ -259,7 +259,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                         if (objectToUpper.Type.Name == "String" && objectToUpper.Object.NodeType == ExpressionType.MemberAccess)
                         {
                             MemberExpression methodCallExpression = (MemberExpression)objectToUpper.Object;
-                            ConstantExpression constantExpressionRight = (ConstantExpression)node.Arguments[0];
+                            ConstantExpression constantExpressionRight = node.Arguments[0] as ConstantExpression ?? Expression.Constant(Expression.Lambda(node.Arguments[0]).Compile().DynamicInvoke());
                             ConstantExpression constantExpressionLeft = (ConstantExpression)objectToUpper.Arguments[0];
 
                             if (methodCallExpression.Member.Name == "AdditionalString")
