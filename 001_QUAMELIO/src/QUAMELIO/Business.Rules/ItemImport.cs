@@ -369,7 +369,7 @@ public class ItemImport : IItemImport
             }
             catch (ExceptionClass)
             {
-                // ignore
+                throw;
             }
         }
     }
