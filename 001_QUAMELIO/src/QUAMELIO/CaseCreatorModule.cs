@@ -204,7 +204,7 @@ namespace Renlaza.QUAMELIO.Modules
                     {
                         var message = imap.GetMailMessage(messageInfo.SequenceNumber);
 
-                        MailLogInfo log = logs.Find(x => x.MessageId == message.MessageId.Id);
+                        MailLogInfo log = logs.Find(x => message.MessageId != null && x.MessageId == message.MessageId.Id);
 
                         if (log == null)
                         {
@@ -276,7 +276,7 @@ namespace Renlaza.QUAMELIO.Modules
                         messageInfo = items[j];
                         var mailmessage = pop3.GetMailMessage(messageInfo.SequenceNumber);
 
-                        MailLogInfo log = logs.Find(x => x.MessageId == mailmessage.MessageId.Id);
+                        MailLogInfo log = logs.Find(x => mailmessage.MessageId != null && x.MessageId == mailmessage.MessageId.Id);
 
                         if (log == null)
                         {
@@ -346,7 +346,7 @@ namespace Renlaza.QUAMELIO.Modules
             if (message != null && message.MessageId != null)
             {
                 Trace.WriteLine(string.Format("Download message {0}.", message.Subject));
-                string pathFileDownload = GetPathExecute() + "\\Attach";
+                string pathFileDownload = GetPathExecute() + "\\Attach\\" + Guid.NewGuid().ToString("N");
                 try
                 {
                     DateTime now = DateTime.Now;
@@ -368,7 +368,7 @@ namespace Renlaza.QUAMELIO.Modules
 
                                 var regxOptions = RegexOptions.IgnoreCase | RegexOptions.Singleline;
 
-                                var regexBodyTag = new Regex(@"<body(?:\s[^>]*)>(?<theBody>.*)</body>", regxOptions);
+                                var regexBodyTag = new Regex(@"<body(?:\s[^>]*)?>(?<theBody>.*)</body>", regxOptions);
                                 var matchs = regexBodyTag.Match(bodyText);
                                 if (matchs.Success)
                                 {
@@ -412,7 +412,7 @@ namespace Renlaza.QUAMELIO.Modules
                                         {
                                             var att = message.Resources[i];
                                             DirectoryExist(pathFileDownload);
-                                            att.Save(pathFileDownload + "\\" + ParcerFileName(att.FileName));
+                                            att.Save(pathFileDownload + "\\" + ParcerFileName(Path.GetFileName(att.FileName)));
                                         }
                                         catch (Exception exRes)
                                         {
@@ -427,7 +427,7 @@ namespace Renlaza.QUAMELIO.Modules
                                         {
                                             var att = message.Attachments[i];
                                             DirectoryExist(pathFileDownload);
-                                            att.Save(pathFileDownload + "\\" + ParcerFileName(att.FileName));
+                                            att.Save(pathFileDownload + "\\" + ParcerFileName(Path.GetFileName(att.FileName)));
                                         }
                                         catch (Exception exAtt)
                                         {
@@ -438,6 +438,7 @@ namespace Renlaza.QUAMELIO.Modules
 
                                     if (!string.IsNullOrEmpty(pathFileDownload))
                                     {
+                                        DirectoryExist(pathFileDownload);
                                         string[] fileEntries = Directory.GetFiles(pathFileDownload, "*.*");
                                         foreach (string fileName in fileEntries)
                                         {
@@ -634,6 +635,7 @@ namespace Renlaza.QUAMELIO.Modules
                 System.IO.FileInfo info = new System.IO.FileInfo(fileName);
                 info.Delete();
             }
+            Directory.Delete(pathFile);
         }
 
         private string ParcerFileName(string strFileName)

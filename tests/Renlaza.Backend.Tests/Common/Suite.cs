@@ -130,7 +130,7 @@ namespace Renlaza.Backend.Tests.Common
         public static void Deliver(string user, string subject, string messageId)
         {
             File.WriteAllText(Path.Combine(Environment.GetEnvironmentVariable("RENLAZA_MAIL_DIR") ?? "/tmp/renlaza-mail", "mail", user, "new", Guid.NewGuid().ToString("N") + ".eml"),
-                "Received: from mx.example.test by mail.example.test; " + DateTime.UtcNow.ToString("r") + "\r\nFrom: pedro@example.test\r\nTo: " + user + "@example.test\r\nSubject: " + subject + "\r\nMessage-ID: <" + messageId + ">\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
+                "Received: from mx.example.test by mail.example.test; " + DateTime.UtcNow.ToString("r") + "\r\nFrom: pedro@example.test\r\nTo: " + user + "@example.test\r\nSubject: " + subject + "\r\n" + (messageId == null ? "" : "Message-ID: <" + messageId + ">\r\n") + "Date: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nNo imprime.\r\n");
         }
 
         public void Dispose()

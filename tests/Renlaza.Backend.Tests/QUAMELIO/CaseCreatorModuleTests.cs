@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Renlaza.ASMS.Data.Context;
 using Renlaza.ASMS.Entities;
 using Renlaza.Backend.Tests.Common;
@@ -20,7 +21,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
         private static string Setting(string name, string value) => Environment.GetEnvironmentVariable(name) ?? value;
 
         [Fact]
-        public void Run_CreatesACaseOfTheMailboxScriptFromTheNewMessage_AndLogsIt()
+        public void Run_CreatesACaseOfTheMailboxScriptFromTheNewMessage_AndLogsIt_AndGoesOnPastAMessageWithoutMessageId()
         {
             using (var suite = new Suite())
             {
@@ -52,6 +53,16 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                     Assert.Equal((project, model, service.Id, open, "pedro@example.test"), (item.ProjectId.Value, item.ModelId.Value, item.ServiceId.Value, item.StateId.Value, item.AuthorEmail));
                     Assert.Contains("No imprime.", item.Description);
                     Assert.Equal(schedule + "@example.test", db.MailLogs.Single(x => x.ItemId == item.Id).MessageId);
+                }
+
+                Suite.Deliver(user, "Sin identificador " + schedule, null);
+                Thread.Sleep(1100);
+                Suite.Deliver(user, "Monitor " + schedule, "monitor" + schedule + "@example.test");
+                new CaseCreatorModule().Run(new Dictionary<string, string> { { ScheduleInfo.PARAMETER_SCHEDULE_ID, schedule.ToString() } });
+
+                using (var db = new QUAMELIOContext())
+                {
+                    Assert.Equal(1, db.ItemDWLasts.Count(x => x.Subject == "Monitor " + schedule));
                 }
             }
         }
