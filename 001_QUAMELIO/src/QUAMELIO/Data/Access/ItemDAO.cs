@@ -178,6 +178,7 @@ namespace Renlaza.QUAMELIO.Data.Access
             {
                 switch (level.Value)
                 {
+                    case AccessLevel.Personal:
                     case AccessLevel.Groups:
                         if (userId.HasValue)
                             clause = clause.And(c => c.ResponsibleId.Value == userId.Value);
