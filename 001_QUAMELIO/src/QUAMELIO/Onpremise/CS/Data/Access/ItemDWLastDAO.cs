@@ -19,7 +19,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         /// <returns></returns>
         public override List<ItemDWLastInfo> List(IQueryable<ItemDWLastInfo> query)
         {
-            return query.Select(z => new  { Id = z.Id , IdbyProject = z.IdbyProject , Subject=z.Subject,Type=z.Type,StateId=z.StateId,StatusName=z.StateName,BackgroundColorRgb=z.BackgroundColorRgb ,ServiceName=z.ServiceName,CategoryName=z.CategoryName,ResponsibleName=z.ResponsibleName,OpenedDate=z.OpenedDate,ModifiedDate=z.ModifiedDate,AddDate1=z.AddDate1,AddDate2=z.AddDate2,ResponsibleId=z.ResponsibleId,ProjectId=z.ProjectId,ProjectName=z.ProjectName,CurrentTime=z.CurrentProgress,CurrentProgress=z.CurrentProgress,EstimatedTime=z.EstimatedTime, ModelId = z.ModelId, ModelName = z.ModelName, GroupId = z.GroupId, GroupName = z.GroupName,FinalStatus=z.FinalStatus, AddInt3 = z.AddInt3
+            return query.Select(z => new  { Id = z.Id , IdbyProject = z.IdbyProject , Subject=z.Subject,Type=z.Type,StateId=z.StateId,StatusName=z.StateName,BackgroundColorRgb=z.BackgroundColorRgb ,ServiceName=z.ServiceName,CategoryName=z.CategoryName,ResponsibleName=z.ResponsibleName,OpenedDate=z.OpenedDate,ModifiedDate=z.ModifiedDate,AddDate1=z.AddDate1,AddDate2=z.AddDate2,ResponsibleId=z.ResponsibleId,ProjectId=z.ProjectId,ProjectName=z.ProjectName,CurrentTime=z.CurrentTime,CurrentProgress=z.CurrentProgress,EstimatedTime=z.EstimatedTime, ModelId = z.ModelId, ModelName = z.ModelName, GroupId = z.GroupId, GroupName = z.GroupName,FinalStatus=z.FinalStatus, AddInt3 = z.AddInt3
             }).ToList().Select(z => new ItemDWLastInfo {
                 Id = z.Id,
                 IdbyProject = z.IdbyProject,
@@ -38,7 +38,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                 ResponsibleId = z.ResponsibleId,
                 ProjectId = z.ProjectId,
                 ProjectName = z.ProjectName,
-                CurrentTime= z.CurrentProgress,
+                CurrentTime= z.CurrentTime,
                 CurrentProgress = z.CurrentProgress,
                 EstimatedTime = z.EstimatedTime,
                 ModelId = z.ModelId,
