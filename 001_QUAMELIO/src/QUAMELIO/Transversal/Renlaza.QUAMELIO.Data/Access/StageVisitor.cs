@@ -28,7 +28,8 @@ namespace Renlaza.QUAMELIO.Data.Access
         {
             Expression<Func<TEntityType, bool>> newClause = null;
 
-            if (node.Left.NodeType == ExpressionType.MemberAccess && node.Right.NodeType == ExpressionType.Convert)
+            if ((node.NodeType == ExpressionType.Equal || node.NodeType == ExpressionType.NotEqual)
+                && node.Left.NodeType == ExpressionType.MemberAccess && node.Right.NodeType == ExpressionType.Convert)
             {
                 var left = (MemberExpression)node.Left;
                 var right = (UnaryExpression)node.Right;
@@ -43,7 +44,8 @@ namespace Renlaza.QUAMELIO.Data.Access
 
             if (newClause != null)
             {
-                return new ReplaceExpressionVisitor(newClause.Parameters[0], _parameter).Visit(newClause.Body);
+                var replaced = new ReplaceExpressionVisitor(newClause.Parameters[0], _parameter).Visit(newClause.Body);
+                return node.NodeType == ExpressionType.NotEqual ? Expression.Not(replaced) : replaced;
             }
 
             return base.VisitBinary(node);
