@@ -89,7 +89,7 @@ namespace Renlaza.QUAMELIO.Data.Access
             {
                 //Asignaciones para el Type
                 int pos = values.Count;
-                foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(text, @"Type == \d+?"))
+                foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(text, @"Type == \d+"))
                 {
                     int x;
                     if (int.TryParse(match.Value.Replace("Type == ", "").Replace("\")", ""), out x))
@@ -115,7 +115,7 @@ namespace Renlaza.QUAMELIO.Data.Access
             {
                 //Asignaciones para el Stage
                 int pos = values.Count;
-                foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(text, @"Stage == \d+?"))
+                foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(text, @"Stage == \d+"))
                 {
                     int x;
                     if (int.TryParse(match.Value.Replace("Stage == ", "").Replace("\")", ""), out x))
