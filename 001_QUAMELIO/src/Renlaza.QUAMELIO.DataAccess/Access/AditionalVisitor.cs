@@ -24,7 +24,7 @@ namespace Renlaza.QUAMELIO.Data.Access
             {
                 var leftNode = (MethodCallExpression)node.Left;
 
-                if (leftNode.Type.Name == "String" && leftNode.Object.NodeType == ExpressionType.MemberAccess)
+                if (leftNode.Type.Name == "String" && leftNode.Object != null && leftNode.Object.NodeType == ExpressionType.MemberAccess)
                 {
                     var mExpression = (MemberExpression)leftNode.Object;
                     var constExpression = (ConstantExpression)node.Right;
@@ -35,7 +35,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                         whereExpression = _fieldsClause("String", (int)field.Value, node.NodeType, constExpression.Value);
                     }
                 }
-                else if (leftNode.Type.Name == "DateTime" && leftNode.Object.NodeType == ExpressionType.MemberAccess)
+                else if (leftNode.Type.Name == "DateTime" && leftNode.Object != null && leftNode.Object.NodeType == ExpressionType.MemberAccess)
                 {
                     var mExpression = (MemberExpression)leftNode.Object;
                     var constExpression = (ConstantExpression)node.Right;
@@ -46,7 +46,7 @@ namespace Renlaza.QUAMELIO.Data.Access
                         whereExpression = _fieldsClause("DateTime", (int)field.Value, node.NodeType, constExpression.Value);
                     }
                 }
-                else if (leftNode.Type.Name == "Int32" && leftNode.Object.NodeType == ExpressionType.MemberAccess)
+                else if (leftNode.Type.Name == "Int32" && leftNode.Object != null && leftNode.Object.NodeType == ExpressionType.MemberAccess)
                 {
                     var mExpression = (MemberExpression)leftNode.Object;
                     var constExpression = (ConstantExpression)node.Right;
@@ -64,7 +64,7 @@ namespace Renlaza.QUAMELIO.Data.Access
 
                     whereExpression = _fieldsClause("Double", (int)field.Value, node.NodeType, constExpression.Value);
                 }
-                else if (leftNode.Type.Name == "Boolean" && leftNode.Object.NodeType == ExpressionType.MemberAccess)
+                else if (leftNode.Type.Name == "Boolean" && leftNode.Object != null && leftNode.Object.NodeType == ExpressionType.MemberAccess)
                 {
                     var mExpression = (MemberExpression)leftNode.Object;
                     var constExpression = (ConstantExpression)node.Right;
@@ -89,7 +89,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         {
             if (node.Method.Name == "Contains")
             {
-                if (node.Object.NodeType == ExpressionType.Call)
+                if (node.Object != null && node.Object.NodeType == ExpressionType.Call)
                 {
                     var leftNode = (MethodCallExpression)node.Object;
 
