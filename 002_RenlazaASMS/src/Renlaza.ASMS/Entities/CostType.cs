@@ -8,6 +8,11 @@ namespace Renlaza.ASMS.Entities
         /// <summary>
         /// Ingreso.
         /// </summary>
-        Income = 1
+        Income = 1,
+
+        /// <summary>
+        /// Egreso.
+        /// </summary>
+        Expense = 2
     }
 }

@@ -490,7 +490,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
                             cost.Date = now;
                             cost.Name = item.IdbyProject + ": " + item.Subject;
                             cost.Value = (decimal)item.Cost.Value;
-                            cost.Type = ASMS.Entities.CostType.Income;
+                            cost.Type = ASMS.Entities.CostType.Expense;
                             moduleCostCenters.AddCost(cost, now);
                         }
 
