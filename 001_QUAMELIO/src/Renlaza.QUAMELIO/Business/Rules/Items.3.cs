@@ -92,8 +92,8 @@ namespace Renlaza.QUAMELIO.Business.Rules
                 moduleDW.Add(newItemDW);
             }
 
-            // Configuración de seguimiento.
-            if (note.Type == NoteType.TrackingConfiguration)
+            // Notas distintas de la configuración de seguimiento.
+            if (note.Type != NoteType.TrackingConfiguration)
             {
                 var item = moduleOpened.GetCompleteObject(note.ItemId);
                 if (item != null)
