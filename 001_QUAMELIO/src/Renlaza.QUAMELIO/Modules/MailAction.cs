@@ -417,7 +417,7 @@ namespace Renlaza.QUAMELIO.Modules
 
                     foreach (var child in lstChilds)
                     {
-                        tasks += "<tr><td>" + child.IdbyProject + "</td><td>" + child.Subject + "</td><td>" + child.StateName + "</td><td>" + child.ResponsibleName + "</td><td>" + child.AddDate1 + "</td><td>" + child.AddDate2 + "</td></tr>";
+                        tasks += "<tr><td>" + child.IdbyProject + "</td><td>" + System.Net.WebUtility.HtmlEncode(child.Subject) + "</td><td>" + System.Net.WebUtility.HtmlEncode(child.StateName) + "</td><td>" + System.Net.WebUtility.HtmlEncode(child.ResponsibleName) + "</td><td>" + child.AddDate1 + "</td><td>" + child.AddDate2 + "</td></tr>";
                     }
                     if (lstChilds.Count > 0)
                     {
@@ -618,7 +618,7 @@ namespace Renlaza.QUAMELIO.Modules
                     foreach (Common.Entities.DocumentInfo file in files)
                     {
                         if (!string.IsNullOrWhiteSpace(fileUrl))
-                            fileslist += "<tr><td><a href='" + fileUrl + "?id=" + file.Id + "'>" + file.Name + "</a></td><td>" + file.Description + "</td><td>" + file.CreationDate + "</td><td>" + file.LastModifiedUsername + "</td></tr>";
+                            fileslist += "<tr><td><a href='" + System.Net.WebUtility.HtmlEncode(fileUrl + "?id=" + file.Id) + "'>" + System.Net.WebUtility.HtmlEncode(file.Name) + "</a></td><td>" + System.Net.WebUtility.HtmlEncode(file.Description) + "</td><td>" + file.CreationDate + "</td><td>" + System.Net.WebUtility.HtmlEncode(file.LastModifiedUsername) + "</td></tr>";
                         else
                             fileslist += "<tr><td>" + file.Name + "</td><td>" + file.Description + "</td><td>" + file.CreationDate + "</td><td>" + file.LastModifiedUsername + "</td></tr>";
                     }
