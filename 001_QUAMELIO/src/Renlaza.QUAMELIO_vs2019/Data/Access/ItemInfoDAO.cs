@@ -147,7 +147,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         /// <returns>Lista de entidades.</returns>
         public List<TEntityType> ListFSC(DateTime startTime, DateTime endTime, int? projectId = null, RenlazaType? type = null, int? customerId = null, int? userId = null, PageInfo pageinfo = null)
         {
-            return base.List(ExpressionExtension.And(GeneralClause(projectId, type, customerId, userId, null, null, null, AccessLevel.All, RepositoryType.Current), x => x.AddDate1 >= startTime && x.AddDate2 <= endTime || x.AddDate3 >= startTime && x.AddDate4 <= endTime || x.AddDate5 >= startTime && x.AddDate6 <= endTime), pageinfo, false);
+            return base.List(ExpressionExtension.And(GeneralClause(projectId, type, customerId, null, null, userId, null, AccessLevel.All, RepositoryType.Current), x => x.AddDate1 >= startTime && x.AddDate2 <= endTime || x.AddDate3 >= startTime && x.AddDate4 <= endTime || x.AddDate5 >= startTime && x.AddDate6 <= endTime), pageinfo, false);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         /// <returns>Lista de entidades.</returns>
         public List<TEntityType> ListFSC(int? projectId = null, RenlazaType? type = null, int? customerId = null, int? userId = null, PageInfo pageinfo = null)
         {
-            return base.List(ExpressionExtension.And(GeneralClause(projectId, type, customerId, userId, null, null, null, AccessLevel.All, RepositoryType.Current), x => x.AddDate1.HasValue && x.AddDate2.HasValue || x.AddDate3.HasValue && x.AddDate4.HasValue || x.AddDate5.HasValue && x.AddDate6.HasValue), pageinfo, false);
+            return base.List(ExpressionExtension.And(GeneralClause(projectId, type, customerId, null, null, userId, null, AccessLevel.All, RepositoryType.Current), x => x.AddDate1.HasValue && x.AddDate2.HasValue || x.AddDate3.HasValue && x.AddDate4.HasValue || x.AddDate5.HasValue && x.AddDate6.HasValue), pageinfo, false);
         }
 
         /// <summary>
