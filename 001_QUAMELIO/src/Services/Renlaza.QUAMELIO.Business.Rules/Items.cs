@@ -288,7 +288,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
             var filter = GetViewFilter(viewId.Value, ref level, ref groupId, ref repository);
 
 
-            ExportBase(output, null, filter, projectId, type, null, null, null, userId, null, level, repository, pageinfo);
+            ExportBase(output, null, filter, projectId, type, null, null, null, userId, groupId, level, repository, pageinfo);
         }
 
 
@@ -297,7 +297,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
 
             List<ItemInfo> lstItem = moduleDWLast.ListBase(text, filter, projectId, type, customerId, companyId, ciId, userId, modelId, level, repository, pageinfo).Select(x => (ItemInfo)x).ToList();
 
-            List<FieldDataInfo> lstValues = moduleFields.ListDatabyItems(lstItem.Select(x => x.Id).ToArray(), type.Value, repository);
+            List<FieldDataInfo> lstValues = type.HasValue ? moduleFields.ListDatabyItems(lstItem.Select(x => x.Id).ToArray(), type.Value, repository) : new List<FieldDataInfo>();
 
 
             foreach (ItemInfo item in lstItem)
