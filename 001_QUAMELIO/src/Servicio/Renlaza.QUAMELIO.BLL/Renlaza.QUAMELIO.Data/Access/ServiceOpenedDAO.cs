@@ -59,7 +59,7 @@ namespace Renlaza.QUAMELIO.Data.Access
         public int[] ListModelIds(int serviceId)
         {
             return this.context.CategoryTypes.
-                Where(s => this.context.CategoriesOpened.Where(y => y.ServiceId == serviceId).Select(y => y.Id).Contains(s.CategoryId)).Select(s => s.ModelId.Value).Distinct().ToArray();
+                Where(s => this.context.CategoriesOpened.Where(y => y.ServiceId == serviceId).Select(y => y.Id).Contains(s.CategoryId) && s.ModelId != null).Select(s => s.ModelId.Value).Distinct().ToArray();
         }
     }
 }
