@@ -111,6 +111,7 @@ namespace Renlaza.QUAMELIO.Business.Rules
                     }
                     else
                     {
+                        itemIdNext = null;
                         List<TaskInfo> predecessors = this.moduleTask.ListPredecessors(task.Id, (int)item.ModelId);
                         List<ItemOpened> newPredecessors = currentTasks.FindAll(x => predecessors.Select(y => y.Id).Contains((int)x.AddInt4));
                         DateTime? maxDatePredecessor = newPredecessors.Max(y => y.AddDate2);
