@@ -235,10 +235,15 @@ namespace Renlaza.ASMS.Business.Rules
             List<TaskInfo> list = moduleTask.ListSuccessors(taskId);
             foreach(TaskInfo item in list)
             {
-                if(!passed.Exists(x => x == item.Id))
+                var offset = moduleTask.GetOffset(item.Id);
+                bool visited = passed.Exists(x => x == item.Id);
+                if(!visited || item.Offset != offset)
                 {
-                    passed.Add(item.Id);
-                    item.Offset = moduleTask.GetOffset(item.Id);
+                    if (!visited)
+                    {
+                        passed.Add(item.Id);
+                    }
+                    item.Offset = offset;
                     moduleTask.UpdateOffset(item);
                     UpdateOffsetRecursive(item.Id, passed);
                 }
@@ -276,11 +281,11 @@ namespace Renlaza.ASMS.Business.Rules
         private bool isLoopRecursive(int taskId, List<int> passed)
         {
             bool result = false;
-            if (passed.Exists(x => x == taskId))
+            if (taskId == passed[0])
             {
                 result = true;
             }
-            else
+            else if (!passed.Exists(x => x == taskId))
             {
                 passed.Add(taskId);
                 List<TaskInfo> successors = moduleTask.ListSuccessors(taskId);
@@ -444,6 +449,9 @@ namespace Renlaza.ASMS.Business.Rules
 
             int oldId;
             int newId;
+            var remappedStatus = new HashSet<TaskStatusInfo>();
+            var remappedPredecesor = new HashSet<TaskPredecessorInfo>();
+            var remappedSuccesor = new HashSet<TaskPredecessorInfo>();
             foreach (TaskInfo task in item.Tasks)
             {
                 oldId = task.Id;
@@ -452,18 +460,18 @@ namespace Renlaza.ASMS.Business.Rules
                 newId = task.Id;
                 foreach (TaskStatusInfo found in item.TaskStatus)
                 {
-                    if (found.TaskId == oldId)
+                    if (found.TaskId == oldId && remappedStatus.Add(found))
                     {
                         found.TaskId = newId;
                     }
                 }
                 foreach (TaskPredecessorInfo found in item.TaskPredecessors)
                 {
-                    if (found.PredecesorId == oldId)
+                    if (found.PredecesorId == oldId && remappedPredecesor.Add(found))
                     {
                         found.PredecesorId = newId;
                     }
-                    if (found.SuccesorId == oldId)
+                    if (found.SuccesorId == oldId && remappedSuccesor.Add(found))
                     {
                         found.SuccesorId = newId;
                     }
