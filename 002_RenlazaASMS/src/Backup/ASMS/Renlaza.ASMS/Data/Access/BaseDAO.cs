@@ -650,6 +650,24 @@ namespace Renlaza.ASMS.Data.Access
 				list = List<bool>(tracking, filter, OrderClause<bool>(order), direction, min, pageSize, out count);
 			else if (orderType == typeof(bool?))
 				list = List<bool?>(tracking, filter, OrderClause<bool?>(order), direction, min, pageSize, out count);
+			else
+			{
+				try
+				{
+					if (filter == null)
+					{
+						filter = x => true;
+					}
+
+					IQueryable<TEntityType> query = tracking ? (IQueryable<TEntityType>)this.context.Set<TEntityType>() : this.context.Set<TEntityType>().AsNoTracking();
+					list = query.Where(filter).OrderBy(order + (direction == SortDirectionCode.Asc ? " asc" : " desc")).Skip(min).Take(pageSize).ToList();
+					count = this.context.Set<TEntityType>().Where(filter).Count();
+				}
+				catch (Exception ex)
+				{
+					ExceptionHandler.HandleException(ex, PolicyType.CommonDataAccessPolicy, true);
+				}
+			}
 
 			return list;
 		}
@@ -694,6 +712,35 @@ namespace Renlaza.ASMS.Data.Access
 				list = List<bool>(filter, OrderClause<bool>(order), direction, min, pageSize, out count, isBig);
 			else if (orderType == typeof(bool?))
 				list = List<bool?>(filter, OrderClause<bool?>(order), direction, min, pageSize, out count, isBig);
+			else
+			{
+				try
+				{
+					IQueryable<TEntityType> query = this.context.Set<TEntityType>();
+					if (filter != null)
+					{
+						query = query.Where(filter);
+					}
+
+					IQueryable<TEntityType> queryC = query;
+					query = query.OrderBy(order + (direction == SortDirectionCode.Asc ? " asc" : " desc"));
+					if (pageSize > 0 && min >= 0)
+					{
+						query = query.Skip(min).Take(pageSize);
+					}
+
+					list = isBig ? ListBig(query) : List(query);
+
+					if (pageSize > 0 && min >= 0)
+					{
+						count = queryC.Count();
+					}
+				}
+				catch (Exception ex)
+				{
+					ExceptionHandler.HandleException(ex, PolicyType.CommonDataAccessPolicy, true);
+				}
+			}
 
 			return list;
 		}
