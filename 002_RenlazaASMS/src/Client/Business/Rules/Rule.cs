@@ -574,7 +574,7 @@ namespace Renlaza.ASMS.Business.Rules
                 item.Text = item.Condition;
                 item.Label = item.Condition;
 
-                foreach (var condition in list)
+                foreach (var condition in list.OrderByDescending(x => x.Id))
                 {
                     condition.ContextName = "context";
                     item.Text = item.Text.Replace("C" + condition.Id, condition.Text);
