@@ -210,6 +210,7 @@ namespace Renlaza.ASMS.Data.Access
                     Address1 = z.se.se.x.Address1,
                     Address2 = z.se.se.x.Address2,
                     Address3 = z.se.se.x.Address3,
+                    WebSiteURL = z.se.se.x.WebSiteURL,
                     Ext = z.se.se.x.Ext,
                     FaxNumber = z.se.se.x.FaxNumber,
                     OpenedDate = z.se.se.x.OpenedDate,
