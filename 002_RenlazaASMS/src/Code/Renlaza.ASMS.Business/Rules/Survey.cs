@@ -512,6 +512,10 @@ namespace Renlaza.ASMS.Business.Rules
         {
             Dictionary<int, List<string>> errors = new Dictionary<int, List<string>>();
             moduleSurvey.AddResponse(item, out errors);            
+            if (errors != null && errors.Count > 0)
+            {
+                throw new ArgumentException(string.Join("; ", errors.SelectMany(e => e.Value ?? new List<string>())));
+            }
         }
 
         /// <inheritdoc />
