@@ -14,7 +14,7 @@ namespace Renlaza.Backend.Tests.ASMS
     public class RoutingTests
     {
         [Fact]
-        public void AddRouting_BooksTheSpecialistsShift_ListsItAsPending_AndRefusesAnOverlappingOne()
+        public void AddRouting_BooksTheSpecialistsShift_ListsItAsPending_AndRefusesAnOverlappingOrEnclosingOne()
         {
             int project = Unique.Id();
             var cause = new CatalogValuesInfo { CatalogId = Unique.Id(), Key = "VAC", Value = "Vacaciones", Status = 1 };
@@ -45,6 +45,7 @@ namespace Renlaza.Backend.Tests.ASMS
                 Assert.DoesNotContain(routings.List(RoutingStage.PendingRouting, Unique.Id()), x => x.Id == routing.Id);
                 Assert.Equal(new DateTime?[] { start }, container.Resolve<IShifts>().ListbyUser(user.Id).Select(x => x.StartDate));
                 Assert.Throws<DataAccessException>(() => routings.AddRouting(new RoutingInfo { UserId = user.Id, InitialDate = start.AddMinutes(1), FinalDate = start.AddMinutes(9), CauseId = cause.Id, Active = 1 }));
+                Assert.Throws<DataAccessException>(() => routings.AddRouting(new RoutingInfo { UserId = user.Id, InitialDate = start.AddMinutes(-1), FinalDate = start.AddMinutes(9), CauseId = cause.Id, Active = 1 }));
             }
         }
 

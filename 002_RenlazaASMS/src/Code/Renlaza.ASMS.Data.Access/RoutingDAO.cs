@@ -241,7 +241,7 @@ namespace Renlaza.ASMS.Data.Access
         {
             return context.Routings.Where(x =>
                              ((x.InitialDate <= initialDate && x.FinalDate >= initialDate) ||
-                             (x.InitialDate <= finalDate && x.FinalDate >= finalDate)) &&
+                             (x.InitialDate <= finalDate && x.FinalDate >= initialDate)) &&
                              x.Active == 1 && x.UserId == userId).Count() > 0;
         }
 
@@ -267,7 +267,7 @@ namespace Renlaza.ASMS.Data.Access
                               ((x.FinalDate > initialDate && x.FinalDate < finalDate) ||
 
                             (x.InitialDate < initialDate && x.FinalDate > finalDate)
-                            ) && x.Active == 1)).Count();
+                            )) && x.Active == 1).Count();
 
             return countEmpty + countPeriod;
         }
@@ -282,9 +282,9 @@ namespace Renlaza.ASMS.Data.Access
         public virtual List<int> ListInactiveUsers(DateTime initialDate, DateTime finalDate)
         {
             return (from x in context.Routings
-                    where (x.InitialDate < initialDate && x.FinalDate >= initialDate) ||
-                          (x.InitialDate >= initialDate && x.InitialDate <= finalDate &&
-                           x.Active == 1 && x.UserId.HasValue)
+                    where ((x.InitialDate < initialDate && x.FinalDate >= initialDate) ||
+                          (x.InitialDate >= initialDate && x.InitialDate <= finalDate)) &&
+                           x.Active == 1 && x.UserId.HasValue
                     select x.UserId.Value).ToList();
         }
     }
