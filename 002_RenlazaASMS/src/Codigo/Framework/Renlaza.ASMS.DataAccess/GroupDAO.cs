@@ -319,9 +319,12 @@ namespace Renlaza.ASMS.Data.Access {
             {
                 GroupServiceStateClosed = x => (from s in context.ServiceGroupCloseds
                                                 where s.ServiceId == serviceId &&
-                                                (from y in context.Status
-                                                 where y.Id == stateId.Value
-                                                 select y.Behavior).Contains(s.ProfileId)
+                                                ((from y in context.Status
+                                                  where y.Id == stateId.Value
+                                                  select y.Behavior).Contains(null) ||
+                                                 (from y in context.Status
+                                                  where y.Id == stateId.Value
+                                                  select y.Behavior.Value).Contains(s.ProfileId))
                                                 select s.GroupId).Contains(x.Id);
             }
             else
