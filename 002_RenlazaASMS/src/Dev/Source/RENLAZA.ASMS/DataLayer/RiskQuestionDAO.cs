@@ -84,12 +84,14 @@ namespace Renlaza.ASMS.Data.Access
         /// <returns>List questions</returns>
         public List<RiskQuestionInfo> ListbyAnswers(List<RiskAnswerInfo> riskAnswers)
         {
-            Expression<Func<RiskQuestionInfo, bool>> query = x => true;
+            var questionIds = new List<int?>();
             
             foreach (var answer in riskAnswers)
             {
-                query = ExpressionExtension.And<RiskQuestionInfo>(query, x => this.context.RiskQuestions.Where(r => r.Id == answer.QuestionId).Select(r => r.Id).Contains(x.Id));
+                questionIds.Add(answer.QuestionId);
             }
+            
+            Expression<Func<RiskQuestionInfo, bool>> query = x => questionIds.Contains(x.Id);
             
             return this.List(query);
         }
