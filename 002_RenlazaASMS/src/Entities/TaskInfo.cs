@@ -29,6 +29,8 @@ namespace Renlaza.ASMS.Entities
         {
             get
             {
+                if (endDate != default(DateTime) || !this.Offset.HasValue || !this.Duration.HasValue)
+                    return endDate;
                 var startTime = DateTime.Today;
                 startTime = startTime.AddMinutes(this.Offset.Value + 5);
                 return startTime.AddMinutes(this.Duration.Value);
@@ -42,6 +44,8 @@ namespace Renlaza.ASMS.Entities
         {
             get
             {
+                if (startDate != default(DateTime) || !this.Offset.HasValue)
+                    return startDate;
                 var startTime = DateTime.Today;
                 return startTime.AddMinutes(this.Offset.Value + 5);
             }
