@@ -41,6 +41,7 @@ namespace Renlaza.ASMS.Business.Rules
 		public void Update(ProcessInfo item)
 		{
 			moduleProcess.Update(item);
+			CacheFactory.Provider.Remove(typeof(BusinessProcess).FullName + "." + item.Id.ToString());
 		}
 
 		private BusinessProcess GetProcess(int id)
