@@ -2,6 +2,7 @@ using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Exceptions;
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -21,6 +22,7 @@ namespace Renlaza.ASMS.Util
         private static string evaluateMethod = "Evaluate";
         private static string executeMethod = "Execute";	
         private static string evaluateChangeMethod = "EvaluateChange";
+        private static readonly ConcurrentDictionary<string, Assembly> loadedAssemblies = new ConcurrentDictionary<string, Assembly>();
 
         #endregion Atributos
 
@@ -274,7 +276,7 @@ namespace Renlaza.ASMS.Util
         /// <param name="methodName">Nombre del método</param>
         private static Func<T, bool> CreateDelegate<T>(byte[] code, string methodName)
         {
-            Assembly dynamic_assembly = Assembly.Load(code);
+            Assembly dynamic_assembly = loadedAssemblies.GetOrAdd(Convert.ToBase64String(code), key => Assembly.Load(code));
            
             return CreateDelegate<T>(dynamic_assembly, methodName);
         }
