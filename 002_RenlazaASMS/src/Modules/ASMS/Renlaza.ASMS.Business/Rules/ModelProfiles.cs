@@ -273,6 +273,7 @@ namespace Renlaza.ASMS.Business.Rules
         /// <param name="item">The item.</param>
         public void ImportModel(ModelInfo item)
         {
+            var idMap = new Dictionary<int, int>();
             foreach (ModelProfileInfo profile in item.Profiles)
             {
                 var oldId = profile.Id;
@@ -281,29 +282,50 @@ namespace Renlaza.ASMS.Business.Rules
                 this.moduleProfile.Add(profile);
                 var newId = profile.Id;
 
-                if (item.ProfileId == oldId)
+                if (!idMap.ContainsKey(oldId))
                 {
-                    item.ProfileId = newId;
+                    idMap.Add(oldId, newId);
                 }
-                foreach (var state in item.States)
+            }
+
+            foreach (var pair in idMap)
+            {
+                if (item.ProfileId == pair.Key)
                 {
-                    if (state.Behavior == oldId)
+                    item.ProfileId = pair.Value;
+                    break;
+                }
+            }
+            foreach (var state in item.States)
+            {
+                foreach (var pair in idMap)
+                {
+                    if (state.Behavior == pair.Key)
                     {
-                        state.Behavior = newId;
+                        state.Behavior = pair.Value;
+                        break;
                     }
                 }
-                foreach (var task in item.Tasks)
+            }
+            foreach (var task in item.Tasks)
+            {
+                foreach (var pair in idMap)
                 {
-                    if (task.ProfileId == oldId)
+                    if (task.ProfileId == pair.Key)
                     {
-                        task.ProfileId = newId;
+                        task.ProfileId = pair.Value;
+                        break;
                     }
                 }
-                foreach (var approval in item.Approvals)
+            }
+            foreach (var approval in item.Approvals)
+            {
+                foreach (var pair in idMap)
                 {
-                    if (approval.ProfileId == oldId)
+                    if (approval.ProfileId == pair.Key)
                     {
-                        approval.ProfileId = newId;
+                        approval.ProfileId = pair.Value;
+                        break;
                     }
                 }
             }
