@@ -35,8 +35,9 @@ namespace Renlaza.ASMS.Data.Access
         [ExceptionCallHandler]
         public override void Update(TimeInfo record)
         {
-            var entity =  record.Id == 0? context.Times.Local
+            var entity =  record.Id == 0? (context.Times.Local
                 .Where(x=>x.BuiltinId == record.BuiltinId && x.ModelId == record.ModelId).FirstOrDefault()
+                ?? context.Times.Where(x=>x.BuiltinId == record.BuiltinId && x.ModelId == record.ModelId).FirstOrDefault())
                 : context.Times.Local.Where(x => x.Id == record.Id).FirstOrDefault();
             if (entity != null)
             {
