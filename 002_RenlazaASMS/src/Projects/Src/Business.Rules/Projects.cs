@@ -367,6 +367,7 @@ namespace Renlaza.ASMS.Business.Rules
         /// <param name="name">nombre del proyecto</param>
         /// <param name="input">Secuencia de bytes que contiende el xml del proyecto</param>
         [ExceptionCallHandler()]
+        [PrincipalPermission(SecurityAction.Demand, Role = "Projects.Add")]
         public void Import(string name, Stream input)
         {
             using (var transacction = context.Database.BeginTransaction())
@@ -446,6 +447,7 @@ namespace Renlaza.ASMS.Business.Rules
         /// <param name="id">id del proyecto que se desea exportar</param>
         /// <param name="output">Secuencia de bytes en donde se genera el archivo xml con el proyecto exportado</param>
         [ExceptionCallHandler()]
+        [PrincipalPermission(SecurityAction.Demand, Role = "Projects.GetObject")]
         public void Export(int id, Stream output)
         {
             using (var transacction = context.Database.BeginTransaction())
@@ -603,6 +605,7 @@ namespace Renlaza.ASMS.Business.Rules
         /// <param name="id">id del proyecto que se desea clonar</param>
         /// <param name="name">nombre de la copia</param>
         /// <returns>id del proyecto recién copiado</returns>
+        [PrincipalPermission(SecurityAction.Demand, Role = "Projects.Add")]
         public int Clone(int id, string name)
         {
             int newId = 0;
@@ -638,6 +641,7 @@ namespace Renlaza.ASMS.Business.Rules
         /// <param name="id">id del proyecto que se desea utilizar para la creación de la plantilla</param>
         /// <param name="name">nombre de la plantilla a crear</param>
         /// <returns>id de la plantilla generada</returns>
+        [PrincipalPermission(SecurityAction.Demand, Role = "Projects.GetObject")]
         public int SaveAsTemplate(int id, string name)
         {
             int newId = 0;
@@ -670,6 +674,7 @@ namespace Renlaza.ASMS.Business.Rules
         /// <param name="templateId">id de la plantilla que se desea utilizar para la creación del proyecto</param>
         /// <param name="name">nombre del proyecto a crear</param>
         /// <returns>id del proyecto generado</returns>
+        [PrincipalPermission(SecurityAction.Demand, Role = "Projects.Add")]
         public int AddFromTemplate(int templateId, string name)
         {
             int newId = 0;
