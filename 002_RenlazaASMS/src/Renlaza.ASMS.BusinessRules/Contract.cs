@@ -321,7 +321,7 @@ namespace Renlaza.ASMS.Business.Rules
                 {
                     Entities.ContractInfo itemContract = this.moduleContract.GetObject2(contractId);
 
-                    this.moduleFields.DeletebyItem(contractId, Entities.RenlazaType.Contract);
+                    this.moduleFields.DeletebyItem(contractId, itemContract.Type);
 
                     if (projectId != null)
                     {
