@@ -307,7 +307,7 @@ namespace Renlaza.ASMS.Entities
                                         var enumFound = Enum.IsDefined(type2, enumVal);
 
                                         if (enumFound)
-                                            propInfo.SetValue(row, Enum.ToObject(type2, enumVal));
+                                            propInfo.SetValue(isFieldValue && fieldRenlazaInfo != null ? fieldRenlazaInfo : (object)row, Enum.ToObject(type2, enumVal));
                                     }
                                 }
                                 break;
@@ -683,7 +683,7 @@ namespace Renlaza.ASMS.Entities
                     valBaseAnt = valBase;
                 }
 
-                if (sum <= 0 || result > 0 || valBase > 0)
+                if ((sum <= 0 || result > 0) && valBase >= 0)
                     valBase = valBase - 1;
                 else
                     cont = true;
