@@ -163,7 +163,13 @@ namespace Renlaza.ASMS.Entities
                 Expression.Lambda<Func<TInner, Junction<TOuter, TInner>>>(Expression.New(typeof(Junction<TOuter, TInner>).GetConstructor(new Type[] { typeof(TOuter), typeof(TInner) }), new Expression[] { Expression.Property(groupParameter, typeof(GroupJunction<TOuter, IEnumerable<TInner>>).GetMethod("get_n", new Type[] { })), itemParameter }, new MemberInfo[] { typeof(Junction<TOuter, TInner>).GetMethod("get_n", new Type[] { }), typeof(Junction<TOuter, TInner>).GetMethod("get_m", new Type[] { }) }), new ParameterExpression[] { itemParameter })
             };
 
-            return (IQueryable<TResult>)groupJoin.SelectMany(Expression.Lambda<Func<GroupJunction<TOuter, IEnumerable<TInner>>, IEnumerable<Junction<TOuter, TInner>>>>(Expression.Call(null, select, arguments), new ParameterExpression[] { groupParameter }));
+            var junctions = groupJoin.SelectMany(Expression.Lambda<Func<GroupJunction<TOuter, IEnumerable<TInner>>, IEnumerable<Junction<TOuter, TInner>>>>(Expression.Call(null, select, arguments), new ParameterExpression[] { groupParameter }));
+
+            var junctionParameter = Expression.Parameter(typeof(Junction<TOuter, TInner>), "j");
+            Expression resultBody = new ReplaceExpressionVisitor(resultSelector.Parameters[0], Expression.Property(junctionParameter, "n")).Visit(resultSelector.Body);
+            resultBody = new ReplaceExpressionVisitor(resultSelector.Parameters[1], Expression.Property(junctionParameter, "m")).Visit(resultBody);
+
+            return junctions.Select(Expression.Lambda<Func<Junction<TOuter, TInner>, TResult>>(resultBody, junctionParameter));
         }
     }
 
