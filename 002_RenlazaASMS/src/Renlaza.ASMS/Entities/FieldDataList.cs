@@ -130,7 +130,7 @@ namespace Renlaza.ASMS.Entities
                     case FieldType.Numeric:
                     case FieldType.Decimal:
                     case FieldType.Currency:
-                        value = field.DateValue;
+                        value = field.FloatValue;
                         break;
                     case FieldType.CheckBox:
                         value = field.BoolValue;
@@ -139,7 +139,6 @@ namespace Renlaza.ASMS.Entities
                         value = field.StringValue;
                         break;
                 }
-                value = field.StringValue;
             }
             return value;
         }
