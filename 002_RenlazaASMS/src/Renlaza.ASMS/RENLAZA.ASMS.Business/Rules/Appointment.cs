@@ -36,16 +36,16 @@ namespace Renlaza.ASMS.Business.Rules
             bodyCalendar.AppendLine("CLASS:PUBLIC");
             bodyCalendar.AppendLine(string.Format("UID:{0}", Guid.NewGuid().ToString()));
             bodyCalendar.AppendLine(string.Format("CREATED:{0}", DateTime.Now.ToUniversalTime().ToString(fecha)));
-            bodyCalendar.AppendLine(string.Format("DESCRIPTION:{0}", appointment.Description));
+            bodyCalendar.AppendLine(string.Format("DESCRIPTION:{0}", EscapeText(appointment.Description)));
             bodyCalendar.AppendLine(string.Format("DTEND:{0}", appointment.End.ToUniversalTime().ToString(fecha)));
             bodyCalendar.AppendLine(string.Format("DTSTAMP:{0}", DateTime.Now.ToUniversalTime().ToString(fecha)));
             bodyCalendar.AppendLine(string.Format("DTSTART:{0}", appointment.Start.ToUniversalTime().ToUniversalTime().ToString(fecha)));
 
             bodyCalendar.AppendLine(string.Format("LAST-MODIFIED:{0}", DateTime.Now.ToUniversalTime().ToString(fecha)));
-            bodyCalendar.AppendLine(string.Format("LOCATION:{0}", appointment.Location));
+            bodyCalendar.AppendLine(string.Format("LOCATION:{0}", EscapeText(appointment.Location)));
             bodyCalendar.AppendLine("PRIORITY:5");
             bodyCalendar.AppendLine("SEQUENCE:0");
-            bodyCalendar.AppendLine(string.Format("SUMMARY:{0}", appointment.Subject));
+            bodyCalendar.AppendLine(string.Format("SUMMARY:{0}", EscapeText(appointment.Subject)));
             bodyCalendar.AppendLine("TRANSP:OPAQUE");
             bodyCalendar.AppendLine("X-MICROSOFT-CDO-BUSYSTATUS:BUSY");
             bodyCalendar.AppendLine("X-MICROSOFT-CDO-IMPORTANCE:1");
@@ -58,6 +58,13 @@ namespace Renlaza.ASMS.Business.Rules
             bodyCalendar.AppendLine("DESCRIPTION:Reminder");
             bodyCalendar.AppendLine("END:VALARM");
             bodyCalendar.AppendLine("END:VEVENT");
+        }
+
+        private static string EscapeText(string value)
+        {
+            if (value == null) return string.Empty;
+            return value.Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,")
+                .Replace("\r\n", "\\n").Replace("\r", "\\n").Replace("\n", "\\n");
         }
     }
 }
