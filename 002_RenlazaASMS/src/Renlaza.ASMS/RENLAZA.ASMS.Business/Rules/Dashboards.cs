@@ -164,11 +164,11 @@ namespace Renlaza.ASMS.Business.Rules
             if (!string.IsNullOrWhiteSpace(text))
                 text = text.Trim().ToUpper();
 
-            if (!string.IsNullOrWhiteSpace(text) && foldersIds.Count > 0)
+            if (!string.IsNullOrWhiteSpace(text) && app != null)
                 search.Expression = x => x.Name.ToUpper().Contains(text) && foldersIds.Contains(x.FolderId);
-            else if (string.IsNullOrWhiteSpace(text) && foldersIds.Count > 0)
+            else if (string.IsNullOrWhiteSpace(text) && app != null)
                 search.Expression = x => foldersIds.Contains(x.FolderId);
-            else if (!string.IsNullOrWhiteSpace(text) && foldersIds.Count == 0)
+            else if (!string.IsNullOrWhiteSpace(text) && app == null)
                 search.Expression = x => x.Name.ToUpper().Contains(text);
             else
                 search.Expression = x => true;
