@@ -52,6 +52,7 @@ namespace Renlaza.ASMS.Data.Access
                 if (item != null)
                 {
                     record.Id = item.Id;
+                    record.BuiltinId = item.BuiltinId;
                     context.Entry(item).CurrentValues.SetValues(record);
                 }
                 else
