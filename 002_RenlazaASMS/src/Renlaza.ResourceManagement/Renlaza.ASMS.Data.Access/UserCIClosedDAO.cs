@@ -58,7 +58,7 @@ namespace Renlaza.ASMS.Data.Access
         {
             try
             {
-                this.context.UserCIOpeneds.RemoveRange(this.context.UserCIOpeneds.Where(x => x.CiId == ciId));
+                this.context.UserCICloseds.RemoveRange(this.context.UserCICloseds.Where(x => x.CiId == ciId));
                 this.context.SaveChanges();
             }
             catch (Exception ex)
