@@ -139,7 +139,14 @@ namespace Renlaza.ASMS.Data.Access
         /// <param name="projectId">Id of project</param>
         public List<FolderInfo> ListSearch(string filter, int projectId)
         {
-            return List(GeneralClause(false, (RenlazaType?)null, projectId)
+            var expression = GeneralClause(false, (RenlazaType?)null, projectId);
+
+            if (!string.IsNullOrEmpty(filter))
+            {
+                expression = expression.And(x => x.Name.Contains(filter));
+            }
+
+            return List(expression
             );
         }
     }
