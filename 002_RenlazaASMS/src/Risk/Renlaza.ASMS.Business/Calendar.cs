@@ -203,9 +203,9 @@ namespace Renlaza.ASMS.Business.Rules
             {
                 if (item.Id == 0 || item.Id != itemComporation.Id)
                 {
-                    if ((itemComporation.StartDate < item.StartDate && itemComporation.EndDate > item.StartDate) ||
+                    if ((itemComporation.StartDate <= item.StartDate && itemComporation.EndDate > item.StartDate) ||
                         (itemComporation.StartDate < item.EndDate && itemComporation.EndDate > item.EndDate) ||
-                        (itemComporation.StartDate > item.StartDate && itemComporation.EndDate < item.EndDate))
+                        (itemComporation.StartDate >= item.StartDate && itemComporation.EndDate <= item.EndDate))
                     {
                         sum |= result;
                     }
