@@ -64,7 +64,7 @@ namespace Renlaza.ASMS.Data.Access
         }
         public List<ProcessInfo> SearchnoService(string filter, int projectId, int serviceId)
         {
-            Expression<System.Func<ProcessInfo, bool>> c = x => !context.ServiceProcessOpeneds.Where(y => y.ParentId == serviceId).Select(y => y.ChildId).Contains(x.Id);
+            Expression<System.Func<ProcessInfo, bool>> c = x => !context.ServiceProcessOpeneds.Where(y => y.ParentId == serviceId).Select(y => y.ChildId).Contains(x.Id) && context.ProcessProjects.Where(y => y.ProjectId == projectId).Select(y => y.ProcessId).Contains(x.Id);
             return List(WhereClause(filter).And(c));
         }
 
