@@ -203,9 +203,9 @@ namespace Renlaza.ASMS.Entities
                 else
                 {
                     if (!string.IsNullOrEmpty(this.OperatorValue) && this.OperatorValue.Equals("LIKE"))
-                        sb.AppendFormat("{3}{0}{1}.ToUpper().Contains(\"{2}\") ", table, this.FieldValue, this.Value.Replace("\"", "").ToUpper(), context);
+                        sb.AppendFormat("{3}{0}{1}.ToUpper().Contains(\"{2}\") ", table, this.FieldValue, (this.Value ?? "").Replace("\"", "").ToUpper(), context);
                     else if (this.FieldType == Entities.FieldType.LongText || this.FieldType == Entities.FieldType.ShortText || this.FieldType == Entities.FieldType.File || this.FieldType == Entities.FieldType.Link)
-                        sb.AppendFormat("{4}{0}{1} {2} \"{3}\"", table, this.FieldValue, this.OperatorValue, this.Value.Replace("\"", ""), context);
+                        sb.AppendFormat("{4}{0}{1} {2} \"{3}\"", table, this.FieldValue, this.OperatorValue, (this.Value ?? "").Replace("\"", ""), context);
                     else if (this.FieldType == Entities.FieldType.Datetime || this.FieldType == Entities.FieldType.Time || this.FieldType == Entities.FieldType.Date)
                     {
                         if (this.Value != "null")
