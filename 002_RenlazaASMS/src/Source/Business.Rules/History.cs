@@ -81,7 +81,7 @@ namespace Renlaza.ASMS.Business.Rules
         [ExceptionCallHandler(Common.Exceptions.PolicyType.ExceptionPolicy)]
         public HistoryInfo GetLastNote(RenlazaType type, int itemId, bool onlyPublic = false)
         {
-            return moduleOpened.GetLastNote(type, itemId);
+            return moduleOpened.GetLastNote(type, itemId, onlyPublic);
         }
 
         [ExceptionCallHandler(Common.Exceptions.PolicyType.ExceptionPolicy)]
