@@ -64,7 +64,7 @@ namespace Renlaza.ASS.Data.Access
         [ExceptionCallHandler]
         public double GetAverage(int articleId)
         {
-            return context.Ratings.Where(x => x.ArticleId == articleId).Average(x => x.Value);
+            return context.Ratings.Where(x => x.ArticleId == articleId).Average(x => (double?)x.Value) ?? 0;
         }
     }
 }
