@@ -250,7 +250,7 @@ namespace Renlaza.ASS.Modules
                         switch (renlazaType.Value)
                         {
                             case RenlazaType.Article:
-                                if (isReverse.Value)
+                                if (isReverse.GetValueOrDefault())
                                     this.module.AddArticle(articleId.Value, item.Id, relationId.Value);
                                 else
                                     this.module.AddArticle(item.Id, articleId.Value, relationId.Value);
