@@ -27,6 +27,7 @@ namespace Renlaza.CMDB.Business.Rules
 		private readonly Lazy<ASMS.Interfaces.IFields> lazyModuleFields;
 		private readonly Lazy<ASMS.Interfaces.IHistory> lazyModuleHistory;
 		private readonly Lazy<ICI> lazyModuleCI;
+		private readonly System.Collections.Generic.HashSet<int> restoring = new System.Collections.Generic.HashSet<int>();
 
 		private BaseLineDAO moduleBaseLine { get { return lazyModuleBaseLine.Value; } }
 		private BaseLineCIDAO moduleBaseLineCI { get { return lazyModuleBaseLineCI.Value; } }
@@ -100,7 +101,8 @@ namespace Renlaza.CMDB.Business.Rules
 						{
 							BaseLineId = baseLineId
 						};
-						modulebaselineSelf.Add(relationhh);
+						if (!moduleBaseLineCI.Exist(relation.ChildId, baseLineId))
+							modulebaselineSelf.Add(relationhh);
 
 						if (ci.Type == RenlazaType.Project)
 						{
@@ -114,7 +116,8 @@ namespace Renlaza.CMDB.Business.Rules
 						{
 							BaseLineId = baseLineId
 						};
-						modulebaselineSelf.Add(relationhh);
+						if (!moduleBaseLineCI.Exist(relation.ParentId, baseLineId))
+							modulebaselineSelf.Add(relationhh);
 
 						if (ci.Type == RenlazaType.Project)
 						{
@@ -203,6 +206,8 @@ namespace Renlaza.CMDB.Business.Rules
 		/// <param name="now">fecha del roll back</param>
 		private void Restore(CIHistoryInfo baseLineCI, DateTime now)
 		{
+			if (!restoring.Add(baseLineCI.Id))
+				return;
 			var diferences = moduleCI.Restore(baseLineCI, now);
 
 			var restoreAttachments = moduleFields.Restore(baseLineCI.Id, baseLineCI.Type, baseLineCI.BaseLineId, now);
@@ -276,6 +281,7 @@ namespace Renlaza.CMDB.Business.Rules
 					if (moduleBaseLine.GetObject(baseLineId) != null)
 					{
 						DateTime now = DateTime.Now;
+						restoring.Clear();
 						foreach (var item in moduleCIHistory.ListbyBaseLine(baseLineId))
 						{
 							Restore(item, now);
@@ -306,6 +312,7 @@ namespace Renlaza.CMDB.Business.Rules
 					if (lastBaseLine != null)
 					{
 						DateTime now = DateTime.Now;
+						restoring.Clear();
 						foreach (var item in moduleCIHistory.ListbyBaseLine(lastBaseLine.Id))
 						{
 							Restore(item, now);
