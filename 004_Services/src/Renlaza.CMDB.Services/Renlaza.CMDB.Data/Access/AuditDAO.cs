@@ -141,7 +141,8 @@ namespace Renlaza.CMDB.Data.Access
         /// <returns>Representation of a audit list.</returns>
         public List<AuditInfo> ListToExpiry(int projectId)
         {
-            return this.List(x => x.ProjectId == projectId);
+            var now = DateTime.Now;
+            return this.List(x => x.ProjectId == projectId && x.FinalDate.HasValue && x.AlertDay.HasValue).Where(x => x.FinalDate.Value.AddDays(-x.AlertDay.Value) <= now).ToList();
         }
 
         public List<AuditInfo> ListPending(DateTime now)
