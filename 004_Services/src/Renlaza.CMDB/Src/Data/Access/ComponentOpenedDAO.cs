@@ -65,7 +65,7 @@ namespace Renlaza.CMDB.Data.Access
 		/// <returns>Lista de los componentes</returns>
 		public override List<ComponentOpenedInfo> List(System.Linq.Expressions.Expression<Func<ComponentOpenedInfo, bool>> filter = null)
 		{
-			var query = context.ComponentOpeneds.Where(filter);
+			var query = filter == null ? context.ComponentOpeneds.AsQueryable() : context.ComponentOpeneds.Where(filter);
 
 			var grupo = query.GroupJoin(context.CatalogValues,
 				comp => comp.CategoryId,
