@@ -60,7 +60,7 @@ namespace Renlaza.CMDB.Business.Rules
             var list = new List<DepreciationInfo>();
 
             var qntActions = item.UsefulLife.Value * 12;
-            var deprYear = (item.Price.Value - item.ResidualValue.Value) / (decimal)qntActions;
+            var deprYear = (item.Price.Value - item.ResidualValue.GetValueOrDefault()) / (decimal)qntActions;
 
             decimal TotalDepr = 0;
             decimal Depr = 0;
@@ -97,7 +97,7 @@ namespace Renlaza.CMDB.Business.Rules
             var list = new List<DepreciationInfo>();
 
             var qntActions = item.UsefulLife.Value * 12;
-            var deprYear = (item.Price.Value - item.ResidualValue.Value) / (decimal)qntActions;
+            var deprYear = (item.Price.Value - item.ResidualValue.GetValueOrDefault()) / (decimal)qntActions;
 
             decimal totalDepr = 0;
             decimal total = 0;
@@ -156,7 +156,7 @@ namespace Renlaza.CMDB.Business.Rules
             DateInit = DateInit.AddMonths(1);
             for (int i = item.UsefulLife.Value; i >= 1; i--)
             {
-                decimal deprMonthly = ((item.Price.Value - item.ResidualValue.Value) / (decimal)sumYears) * i / 12;
+                decimal deprMonthly = ((item.Price.Value - item.ResidualValue.GetValueOrDefault()) / (decimal)sumYears) * i / 12;
                 decimal deprMonthlyAux = 0;
                 for (int j = 1; j <= 12; j++)
                 {
@@ -202,13 +202,13 @@ namespace Renlaza.CMDB.Business.Rules
             decimal totalDepr = 0;
             decimal total = 0;
 
-            dateInit = dateInit.AddMonths(1);
             int yearInit = dateInit.Year;
+            dateInit = dateInit.AddMonths(1);
             var contMonth = 0;
 
             for (int i = item.UsefulLife.Value; i >= 1; i--)
             {
-                decimal deprMonthly = ((item.Price.Value - item.ResidualValue.Value) / (decimal)sumYears) * i / 12;
+                decimal deprMonthly = ((item.Price.Value - item.ResidualValue.GetValueOrDefault()) / (decimal)sumYears) * i / 12;
 
                 for (int j = 1; j <= 12; j++)
                 {
