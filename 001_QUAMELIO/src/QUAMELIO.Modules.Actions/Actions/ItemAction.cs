@@ -262,7 +262,7 @@ namespace Renlaza.QUAMELIO.Modules
                                 case RenlazaType.Task:
                                 case RenlazaType.Release:
                                 case RenlazaType.ReleaseCatalog:
-                                    if (isReverse.Value)
+                                    if (isReverse.GetValueOrDefault())
                                         module.AddItem(relatedItem1.Id, itemId.Value, relationId.Value);
                                     else
                                         module.AddItem(itemId.Value, relatedItem1.Id, relationId.Value);
