@@ -211,7 +211,7 @@ namespace Renlaza.QUAMELIO.Modules
 
                             if (add.Id > 0)
                             {
-                                if (isReverse.Value)
+                                if (isReverse.GetValueOrDefault())
                                     module.AddItem(add.Id, itemId.Value, relationId.Value);
                                 else
                                     module.AddItem(itemId.Value, add.Id, relationId.Value);
