@@ -216,7 +216,7 @@ namespace Renlaza.QUAMELIO.Modules
                                 switch (relationType.Value)
                                 {
                                     case RenlazaType.Event:
-                                        if (isReverse.Value)
+                                        if (isReverse.GetValueOrDefault())
                                             this.module.AddEvent(eventDetailInsert.Id, id.Value, relationId.Value);
                                         else
                                             this.module.AddEvent(id.Value, eventDetailInsert.Id, relationId.Value);
