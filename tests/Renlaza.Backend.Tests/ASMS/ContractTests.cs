@@ -58,7 +58,7 @@ namespace Renlaza.Backend.Tests.ASMS
         }
 
         /// <summary>A contract of the type of a new company, added through IContract (to the project if one is given).</summary>
-        private static ContractInfo Add(Suite suite, RenlazaType type, int? project = null)
+        private static ContractInfo Add(Suite suite, RenlazaType type, int? project = null, DateTime? endDate = null)
         {
             var company = new CompanyInfo { Name = "Proveedor " + Unique.Id(), StatusId = 1 };
             using (var context = new BaseContext())
@@ -66,19 +66,21 @@ namespace Renlaza.Backend.Tests.ASMS
                 context.Companies.Add(company);
                 context.SaveChanges();
             }
-            var contract = new ContractInfo { Name = type + " " + company.Name, CompanyId = company.Id, Type = type, StartDate = DateTime.Today };
+            var contract = new ContractInfo { Name = type + " " + company.Name, CompanyId = company.Id, Type = type, StartDate = DateTime.Today, EndDate = endDate, Day = endDate.HasValue ? 5 : (int?)null };
             suite.Container.Resolve<IContract>().Add(contract, project);
             return contract;
         }
 
         [Fact]
-        public void ListToExpiry_ListsTheContractsOfTheProject()
+        public void ListToExpiry_ListsTheContractsOfTheProjectWithinTheirAlertDays()
         {
             int project = Unique.Id();
             using (var suite = new Suite())
             {
-                var contract = Add(suite, RenlazaType.Contract, project);
-                Add(suite, RenlazaType.Contract, Unique.Id());
+                var contract = Add(suite, RenlazaType.Contract, project, DateTime.Today.AddDays(3));
+                Add(suite, RenlazaType.Contract, project, DateTime.Today.AddDays(30));
+                Add(suite, RenlazaType.Contract, project);
+                Add(suite, RenlazaType.Contract, Unique.Id(), DateTime.Today.AddDays(3));
 
                 Assert.Equal(new[] { contract.Id }, suite.Container.Resolve<IContract>().ListToExpiry(project).Select(x => x.Id));
             }

@@ -416,7 +416,8 @@ namespace Renlaza.ASMS.Data.Access
 
         public List<ContractInfo> ListToExpiry(int projectId)
         {
-            return ListByProject(projectId);
+            var now = DateTime.Now;
+            return ListByProject(projectId).Where(x => x.EndDate != null && x.Day != null && x.EndDate.Value.AddDays(-x.Day.Value) <= now).ToList();
         }
 
         /// <summary>
