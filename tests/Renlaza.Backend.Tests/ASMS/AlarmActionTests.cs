@@ -26,7 +26,7 @@ namespace Renlaza.Backend.Tests.ASMS
 
                 using (var db = new BaseContext())
                 {
-                    var alert = db.Alerts.Single(x => x.ItemId == item.Id);
+                    var alert = db.Alerts.Single(x => x.ItemId == item.Id && x.Title.StartsWith("Caso "));
                     Assert.Equal(new object[] { 13001, "Caso 1", "Sin red", "1", (AlertSeverityCode)2, AlertStatusCode.Activated },
                         new object[] { alert.CategoryId, alert.Title, alert.Description, alert.Detail, alert.Severity, alert.Status });
                 }
