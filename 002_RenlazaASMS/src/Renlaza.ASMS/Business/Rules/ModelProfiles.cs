@@ -288,46 +288,20 @@ namespace Renlaza.ASMS.Business.Rules
                 }
             }
 
-            foreach (var pair in idMap)
-            {
-                if (item.ProfileId == pair.Key)
-                {
-                    item.ProfileId = pair.Value;
-                    break;
-                }
-            }
+            int? Remap(int? id) => id.HasValue && idMap.TryGetValue(id.Value, out int mapped) ? mapped : id;
+
+            item.ProfileId = Remap(item.ProfileId);
             foreach (var state in item.States)
             {
-                foreach (var pair in idMap)
-                {
-                    if (state.Behavior == pair.Key)
-                    {
-                        state.Behavior = pair.Value;
-                        break;
-                    }
-                }
+                state.Behavior = Remap(state.Behavior);
             }
             foreach (var task in item.Tasks)
             {
-                foreach (var pair in idMap)
-                {
-                    if (task.ProfileId == pair.Key)
-                    {
-                        task.ProfileId = pair.Value;
-                        break;
-                    }
-                }
+                task.ProfileId = Remap(task.ProfileId);
             }
             foreach (var approval in item.Approvals)
             {
-                foreach (var pair in idMap)
-                {
-                    if (approval.ProfileId == pair.Key)
-                    {
-                        approval.ProfileId = pair.Value;
-                        break;
-                    }
-                }
+                approval.ProfileId = Remap(approval.ProfileId);
             }
         }
         /// <summary>
