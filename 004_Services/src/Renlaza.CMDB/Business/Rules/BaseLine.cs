@@ -7,6 +7,7 @@ namespace Renlaza.CMDB.Business.Rules
 	using CMDB.Entities;
 	using CMDB.Interfaces;
 	using System;
+	using System.Collections.Generic;
 	using ASMS = Renlaza.ASMS;
 
 	/// <summary>
@@ -27,7 +28,6 @@ namespace Renlaza.CMDB.Business.Rules
 		private readonly Lazy<ASMS.Interfaces.IFields> lazyModuleFields;
 		private readonly Lazy<ASMS.Interfaces.IHistory> lazyModuleHistory;
 		private readonly Lazy<ICI> lazyModuleCI;
-		private readonly System.Collections.Generic.HashSet<int> restoring = new System.Collections.Generic.HashSet<int>();
 
 		private BaseLineDAO moduleBaseLine { get { return lazyModuleBaseLine.Value; } }
 		private BaseLineCIDAO moduleBaseLineCI { get { return lazyModuleBaseLineCI.Value; } }
@@ -204,9 +204,10 @@ namespace Renlaza.CMDB.Business.Rules
 		/// </summary>
 		/// <param name="baseLineCI">Item a retornar</param>
 		/// <param name="now">fecha del roll back</param>
-		private void Restore(CIHistoryInfo baseLineCI, DateTime now)
+		/// <param name="restored">Ids de los items ya restaurados en esta restauración</param>
+		private void Restore(CIHistoryInfo baseLineCI, DateTime now, HashSet<int> restored)
 		{
-			if (!restoring.Add(baseLineCI.Id))
+			if (!restored.Add(baseLineCI.Id))
 				return;
 			var diferences = moduleCI.Restore(baseLineCI, now);
 
@@ -236,7 +237,7 @@ namespace Renlaza.CMDB.Business.Rules
 				if (baseLineCI.Type == RenlazaType.Project)
 				{
 					var lastBaseLineCi = moduleCIHistory.Get(baseLineCI.BaseLineId, item.ParentId);
-					Restore(lastBaseLineCi, now);
+					Restore(lastBaseLineCi, now, restored);
 				}
 			}
 
@@ -248,7 +249,7 @@ namespace Renlaza.CMDB.Business.Rules
 				if (baseLineCI.Type == RenlazaType.Project)
 				{
 					var lastBaseLineCi = moduleCIHistory.Get(baseLineCI.BaseLineId, item.ChildId);
-					Restore(lastBaseLineCi, now);
+					Restore(lastBaseLineCi, now, restored);
 				}
 			}
 
@@ -281,10 +282,10 @@ namespace Renlaza.CMDB.Business.Rules
 					if (moduleBaseLine.GetObject(baseLineId) != null)
 					{
 						DateTime now = DateTime.Now;
-						restoring.Clear();
+						var restored = new HashSet<int>();
 						foreach (var item in moduleCIHistory.ListbyBaseLine(baseLineId))
 						{
-							Restore(item, now);
+							Restore(item, now, restored);
 						}
 					}
 					transaction.Commit();
@@ -312,10 +313,10 @@ namespace Renlaza.CMDB.Business.Rules
 					if (lastBaseLine != null)
 					{
 						DateTime now = DateTime.Now;
-						restoring.Clear();
+						var restored = new HashSet<int>();
 						foreach (var item in moduleCIHistory.ListbyBaseLine(lastBaseLine.Id))
 						{
-							Restore(item, now);
+							Restore(item, now, restored);
 						}
 					}
 					transaction.Commit();
