@@ -52,7 +52,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                     var item = db.ItemDWLasts.Single(x => x.Subject == subject);
                     Assert.Equal((project, model, service.Id, open, "pedro@example.test"), (item.ProjectId.Value, item.ModelId.Value, item.ServiceId.Value, item.StateId.Value, item.AuthorEmail));
                     Assert.Contains("No imprime.", item.Description);
-                    Assert.Equal(schedule + "@example.test", db.MailLogs.Single(x => x.ItemId == item.Id).MessageId);
+                    Assert.Equal(schedule + "@example.test", db.MailLogs.Single(x => x.ItemId == item.Id && x.Type == MailLogInfoType.Inbox).MessageId);
                 }
 
                 Suite.Deliver(user, "Sin identificador " + schedule, null);

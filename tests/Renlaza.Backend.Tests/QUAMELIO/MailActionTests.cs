@@ -31,7 +31,7 @@ namespace Renlaza.Backend.Tests.QUAMELIO
                 Assert.Contains("Hola Ana", message.HtmlBody);
                 using (var db = new QUAMELIOContext())
                 {
-                    Assert.Equal(message.MessageId, db.MailLogs.Single(x => x.ItemId == item.Id).MessageId);
+                    Assert.Equal(message.MessageId, db.MailLogs.Single(x => x.ItemId == item.Id && x.Type == MailLogInfoType.Outbox).MessageId);
                 }
             }
         }
