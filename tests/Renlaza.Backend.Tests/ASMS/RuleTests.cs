@@ -61,6 +61,15 @@ namespace Renlaza.Backend.Tests.ASMS
         }
 
         [Fact]
+        public void ActionParams_WrittenWithToJson_ReadBackWithFromJson_KeepTheirValues()
+        {
+            var read = new List<RuleParamInfo>();
+            read.FromJson(new List<RuleParamInfo> { new RuleParamInfo { ParamId = "subject", Value = "50% + \"IVA\" C:\\caso" } }.ToJson());
+
+            Assert.Equal(("subject", "50% + \"IVA\" C:\\caso"), (read.Single().ParamId, read.Single().Value));
+        }
+
+        [Fact]
         public void CompiledMethod_RunsOnTheCase_AndABadConditionIsRefused()
         {
             using (var container = AsmsContainer.Create())

@@ -40,7 +40,7 @@ namespace Renlaza.ASMS.Entities
                 Dictionary<string, string> data = new Dictionary<string, string>();
                 foreach (var item in list)
                 {
-                    data.Add(item.ParamId, HttpUtility.JavaScriptStringEncode(item.Value));
+                    data.Add(item.ParamId, HttpUtility.UrlEncode(item.Value));
                 }
                 result = JsonSerializer.Serialize(data);
             }
