@@ -60,8 +60,8 @@ namespace Renlaza.QUAMELIO.Entities
         /// <param name="item">The item.</param>
         public SlaClosedInfo(SlaInfo item)
         {
-            this.FinalStatus = 1;
             Generic.CopyValues(item, this);
+            this.FinalStatus = 1;
         }
     }
 }
