@@ -61,12 +61,20 @@ namespace Renlaza.Backend.Tests.ASMS
         }
 
         [Fact]
-        public void ActionParams_WrittenWithToJson_ReadBackWithFromJson_KeepTheirValues()
+        public void ListParams_WrittenWithToJson_ReadBackWithFromJson_KeepTheirValues()
         {
-            var read = new List<RuleParamInfo>();
-            read.FromJson(new List<RuleParamInfo> { new RuleParamInfo { ParamId = "subject", Value = "50% + \"IVA\" C:\\caso" } }.ToJson());
+            using (var container = AsmsContainer.Create())
+            {
+                var rules = container.Resolve<IRule>();
+                var rule = NewRule("Asunto", Unique.Id(), Unique.Id());
+                rules.Add(rule);
+                var action = new RuleActionInfo { RuleId = rule.Id, TypeId = ActionType.UpdateItem, Params = new List<RuleParamInfo> { new RuleParamInfo { ParamId = "Subject", Value = "50% + \"IVA\" C:\\caso" } } };
+                rules.AddAction(action);
 
-            Assert.Equal(("subject", "50% + \"IVA\" C:\\caso"), (read.Single().ParamId, read.Single().Value));
+                var read = new List<RuleParamInfo>();
+                read.FromJson(rules.ListParams(action.Id).ToJson());
+                Assert.Equal(("Subject", "50% + \"IVA\" C:\\caso"), (read.Single().ParamId, read.Single().Value));
+            }
         }
 
         [Fact]
