@@ -43,5 +43,25 @@ namespace Renlaza.Backend.Tests.ASS
                 }
             }
         }
+
+        [Fact]
+        public void Run_SendsTheCallsUserAndPassword_ToAServiceThatAsksForThem()
+        {
+            using (var suite = new Suite())
+            using (var service = new BasicAuthService("ArticleService"))
+            {
+                int id = Unique.Id();
+                suite.Container.Resolve<IWebService>().Add(new WebServiceInfo { Url = service.Url, Type = RenlazaType.Article, ItemId = id, Value = "{\"Id\":" + id + "}", UserName = "mesa", Paswword = "clave" });
+
+                new WebServiceModule().Run(new Dictionary<string, string> { { "scheduleId", "13" } });
+
+                Assert.True(service.Credentials.Wait(5000));
+                Assert.Equal(("mesa", "clave"), service.Credentials.Result);
+                using (var db = new BaseContext())
+                {
+                    Assert.False(db.WebServices.Any(x => x.ItemId == id));
+                }
+            }
+        }
     }
 }

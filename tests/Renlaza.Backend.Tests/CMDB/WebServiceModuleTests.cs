@@ -64,6 +64,26 @@ namespace Renlaza.Backend.Tests.CMDB
             }
         }
 
+        [Fact]
+        public void Run_SendsTheCallsUserAndPassword_ToAServiceThatAsksForThem()
+        {
+            using (var suite = new Suite())
+            using (var service = new BasicAuthService("CIService"))
+            {
+                int id = Unique.Id();
+                suite.Container.Resolve<IWebService>().Add(new WebServiceInfo { Url = service.Url, Type = RenlazaType.ConfigurationItem, ItemId = id, Value = "{\"Id\":" + id + ",\"Type\":8}", UserName = "mesa", Paswword = "clave" });
+
+                new WebServiceModule().Run(new Dictionary<string, string> { { "scheduleId", "13" } });
+
+                Assert.True(service.Credentials.Wait(5000));
+                Assert.Equal(("mesa", "clave"), service.Credentials.Result);
+                using (var db = new BaseContext())
+                {
+                    Assert.False(db.WebServices.Any(x => x.ItemId == id));
+                }
+            }
+        }
+
         private static string Url => "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("RENLAZA_WS_PORT") ?? "10080") + "/CIService";
 
         /// <summary>The CIs the CIService of the stand-in received.</summary>

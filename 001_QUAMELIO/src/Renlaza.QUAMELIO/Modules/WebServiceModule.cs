@@ -3,6 +3,7 @@ using Renlaza.QUAMELIO.Web;
 using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Modules;
 using System.Collections.Generic;
+using System.ServiceModel;
 using System.Web.Script.Serialization;
 
 
@@ -42,6 +43,8 @@ namespace Renlaza.QUAMELIO.Modules
                 ItemClient client = new ItemClient(item.Url);
                 if (!string.IsNullOrEmpty(item.UserName) && !string.IsNullOrEmpty(item.Paswword))
                 {
+                    ((BasicHttpBinding)client.Endpoint.Binding).Security.Mode = BasicHttpSecurityMode.TransportCredentialOnly;
+                    ((BasicHttpBinding)client.Endpoint.Binding).Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
                     client.ClientCredentials.UserName.UserName = item.UserName;
                     client.ClientCredentials.UserName.Password = item.Paswword;
                 }

@@ -4,6 +4,7 @@ namespace Renlaza.ASS.Modules
     using ASS.Entities;
     using ASS.Web;
     using System.Collections.Generic;
+    using System.ServiceModel;
     using System.Web.Script.Serialization;
 
     /// <summary>
@@ -27,6 +28,8 @@ namespace Renlaza.ASS.Modules
 
                 if (!string.IsNullOrEmpty(item.UserName) && !string.IsNullOrEmpty(item.Paswword))
                 {
+                    ((BasicHttpBinding)client.Endpoint.Binding).Security.Mode = BasicHttpSecurityMode.TransportCredentialOnly;
+                    ((BasicHttpBinding)client.Endpoint.Binding).Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
                     client.ClientCredentials.UserName.UserName = item.UserName;
                     client.ClientCredentials.UserName.Password = item.Paswword;
                 }

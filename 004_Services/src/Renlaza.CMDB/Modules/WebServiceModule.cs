@@ -33,6 +33,8 @@ namespace Renlaza.CMDB.Modules
 
                 if ((!String.IsNullOrEmpty(item.UserName)) && (!String.IsNullOrEmpty(item.Paswword)))
                 {
+                    ((BasicHttpBinding)CIclient.Endpoint.Binding).Security.Mode = BasicHttpSecurityMode.TransportCredentialOnly;
+                    ((BasicHttpBinding)CIclient.Endpoint.Binding).Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
                     CIclient.ClientCredentials.UserName.UserName = item.UserName;
                     CIclient.ClientCredentials.UserName.Password = item.Paswword;
                 }
