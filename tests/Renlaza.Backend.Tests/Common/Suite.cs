@@ -87,7 +87,7 @@ namespace Renlaza.Backend.Tests.Common
         }
 
         /// <summary>A mail server on the SMTP server of tests/servers/smtp.sh (RENLAZA_SMTP_PORT), the default of the application in the project.</summary>
-        public void MailServer(ApplicationCode application, int project)
+        public void MailServer(ApplicationCode application, int? project)
         {
             var mail = Container.Resolve<IMail>();
             var server = new MailAccountInfo { Name = "Mesa", Email = "mesa@renlaza.test", ServerName = "127.0.0.1", Port = int.Parse(Environment.GetEnvironmentVariable("RENLAZA_SMTP_PORT") ?? "2525") };

@@ -59,7 +59,8 @@ namespace Renlaza.Common.Security
         }
 
         /// <summary>
-        /// Asigna una contrasena temporal al usuario y marca el restablecimiento como pendiente.
+        /// Genera una contrasena temporal y marca el restablecimiento como pendiente; la contrasena temporal se guarda en el
+        /// token de acceso ("sal:contrasena") y la contrasena del usuario sigue vigente hasta que se cambia con la temporal.
         /// </summary>
         /// <param name="userName">Nombre de usuario</param>
         /// <returns>Contrasena temporal o null si el usuario no existe</returns>
@@ -73,7 +74,9 @@ namespace Renlaza.Common.Security
                     return null;
                 }
                 string password = Convert.ToBase64String(RandomBytes(9));
-                SetPassword(auth, password);
+                var pending = new UserAuthenticationInfo();
+                SetPassword(pending, password);
+                auth.AccessToken = pending.PasswordSalt + ":" + pending.Password;
                 auth.PasswordChangeRequestDate = DateTime.Now;
                 context.SaveChanges();
                 return password;
@@ -88,13 +91,14 @@ namespace Renlaza.Common.Security
             using (var context = new BaseContext())
             {
                 UserAuthenticationInfo auth = GetAuthentication(context, userName);
-                if (auth == null || (reset && !auth.PasswordChangeRequestDate.HasValue) || !Verify(auth, oldPassword))
+                if (auth == null || (reset && !auth.PasswordChangeRequestDate.HasValue) || !Verify(reset ? Pending(auth) : auth, oldPassword))
                 {
                     return false;
                 }
                 SetPassword(auth, newPassword);
                 auth.PasswordChangeDate = DateTime.Now;
                 auth.PasswordChangeRequestDate = null;
+                auth.AccessToken = "";
                 context.SaveChanges();
                 return true;
             }
@@ -107,6 +111,15 @@ namespace Renlaza.Common.Security
         {
             UserInfo user = context.Users.AsNoTracking().FirstOrDefault(x => x.UserName == userName);
             return user == null ? null : context.UserAuthentications.Find(user.Id);
+        }
+
+        /// <summary>
+        /// Contrasena temporal del restablecimiento pendiente, guardada en el token de acceso.
+        /// </summary>
+        private static UserAuthenticationInfo Pending(UserAuthenticationInfo auth)
+        {
+            string[] token = (auth.AccessToken ?? "").Split(':');
+            return new UserAuthenticationInfo { PasswordSalt = token[0], Password = token.Length > 1 ? token[1] : null };
         }
 
         /// <summary>
