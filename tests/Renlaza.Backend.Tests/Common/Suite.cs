@@ -86,7 +86,7 @@ namespace Renlaza.Backend.Tests.Common
             }
         }
 
-        /// <summary>A mail server on the SMTP server of tests/servers/smtp.sh (RENLAZA_SMTP_PORT), the default of the application in the project.</summary>
+        /// <summary>A mail server on the SMTP server of tests/servers/smtp.sh (RENLAZA_SMTP_PORT), the default of the application in the project (without one, in every project).</summary>
         public void MailServer(ApplicationCode application, int? project)
         {
             var mail = Container.Resolve<IMail>();
