@@ -1,8 +1,10 @@
 using System;
+using System.Configuration;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using MimeKit;
 using Renlaza.Backend.Tests.Common;
@@ -25,6 +27,10 @@ namespace Renlaza.Backend.Tests.TaskService
                 db.Metrics.Add(new MetricInfo { Name = "Disponibilidad", ScheduleId = metricSchedule });
                 db.SaveChanges();
             }
+            // Under Mono, a test before this one may have used System.Web (the rules' HttpUtility), which puts its web
+            // configuration in the place of the program's: in this test host it finds no settings for Program.Main
+            typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic)
+                .SetValue(null, Activator.CreateInstance(typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
             var output = new StringWriter();
             var console = Console.Out;
             Console.SetOut(output);
