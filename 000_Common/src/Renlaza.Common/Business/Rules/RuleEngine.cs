@@ -1,11 +1,12 @@
 using System;
-using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.Entity;
 using System.Linq;
+using System.Linq.Dynamic.Core;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Renlaza.Common.Entities;
@@ -17,16 +18,15 @@ namespace Renlaza.Common.Business.Rules
 {
     /// <summary>
     /// Motor de reglas de la suite: guarda las reglas y sus acciones (tablas AFW_RULES y AFW_RULES_ACTIONS) en la
-    /// base de datos del contexto que recibe, con su conexión y su transacción. Al evaluar un objeto compila la
-    /// condición de cada regla (sentencias unidas por la estructura) y, si se cumple, ejecuta sus acciones en orden.
+    /// base de datos del contexto que recibe, con su conexión y su transacción. Al evaluar un objeto interpreta la
+    /// condición de cada regla (sentencias unidas por la estructura) con System.Linq.Dynamic.Core, que solo llama
+    /// métodos del objeto y de los tipos de sus propiedades, y, si se cumple, ejecuta sus acciones en orden.
     /// La clase de cada acción la nombra su tipo de acción de la plataforma (CLASS_ID de ASMS_RULES_ACTION_TYPE,
     /// <see cref="RuleActionTypeClass"/>): la acción {Clase}Action, la del producto del objeto si hay varias.
     /// </summary>
     public class RuleEngine : IRule
     {
-        private const string CompiledClass = "Renlaza.Common.Compiled.Rules.Condition";
-
-        private static readonly ConcurrentDictionary<string, MethodInfo> evaluators = new ConcurrentDictionary<string, MethodInfo>();
+        private static readonly ConcurrentDictionary<string, Delegate> evaluators = new ConcurrentDictionary<string, Delegate>();
 
         private static readonly Dictionary<ComparisonOperators, string> operators = new Dictionary<ComparisonOperators, string>
         {
@@ -181,38 +181,43 @@ namespace Renlaza.Common.Business.Rules
             var type = context.GetType();
             var evaluator = evaluators.GetOrAdd(type.FullName + "\n" + condition, x => Compile(condition, type));
 
-            return (bool)evaluator.Invoke(null, new[] { context });
+            return (bool)evaluator.DynamicInvoke(context);
         }
 
         /// <summary>
-        /// Compila la condición como el método Evaluate(tipo context) de un ensamblado en memoria.
+        /// Analiza la condición como una función bool del objeto (context) y la compila; la condición solo puede
+        /// llamar métodos de los tipos del objeto y de sus propiedades, además de los tipos básicos.
         /// </summary>
-        private static MethodInfo Compile(string condition, Type type)
+        private static Delegate Compile(string condition, Type type)
         {
-            var parameters = new CompilerParameters { GenerateInMemory = true };
-            parameters.ReferencedAssemblies.Add("System.dll");
-            parameters.ReferencedAssemblies.Add("System.Core.dll");
-            parameters.ReferencedAssemblies.Add(type.Assembly.Location);
+            var config = new ParsingConfig { AllowEqualsAndToStringMethodsOnObject = true };
+            config.UseDefaultDynamicLinqCustomTypeProvider(ContextTypes(type, type.Assembly, new List<Type>()), true);
 
-            foreach (var reference in type.Assembly.GetReferencedAssemblies().Where(x => !x.Name.StartsWith("System") && x.Name != "mscorlib"))
+            return DynamicExpressionParser.ParseLambda(config, new[] { Expression.Parameter(type, "context") }, typeof(bool), condition).Compile();
+        }
+
+        /// <summary>
+        /// El tipo del objeto, sus tipos base y los tipos de sus propiedades, de su mismo ensamblado.
+        /// </summary>
+        private static List<Type> ContextTypes(Type type, Assembly assembly, List<Type> types)
+        {
+            if (type.IsArray || type.IsGenericType)
             {
-                parameters.ReferencedAssemblies.Add(Assembly.Load(reference).Location);
-            }
-
-            var code = "namespace Renlaza.Common.Compiled.Rules { public static class Condition { public static bool Evaluate("
-                + type.FullName.Replace('+', '.') + " context) { return " + condition + "; } } }";
-
-            using (var provider = new Microsoft.CSharp.CSharpCodeProvider())
-            {
-                var result = provider.CompileAssemblyFromSource(parameters, code);
-
-                if (result.Errors.HasErrors)
+                foreach (var argument in type.IsArray ? new[] { type.GetElementType() } : type.GetGenericArguments())
                 {
-                    throw new InvalidOperationException(string.Join("\n", result.Errors.Cast<CompilerError>().Select(x => x.ErrorText)));
+                    ContextTypes(argument, assembly, types);
                 }
-
-                return result.CompiledAssembly.GetType(CompiledClass).GetMethod("Evaluate");
             }
+            else if (type.Assembly == assembly && !types.Contains(type))
+            {
+                types.Add(type);
+                foreach (var member in type.GetProperties().Select(x => x.PropertyType).Concat(new[] { type.BaseType }).Where(x => x != null))
+                {
+                    ContextTypes(member, assembly, types);
+                }
+            }
+
+            return types;
         }
 
         /// <summary>
