@@ -8,6 +8,7 @@ using Renlaza.ASMS.Entities;
 using Renlaza.ASMS.Interfaces;
 using Renlaza.Backend.Tests.Common;
 using Renlaza.Common.Entities;
+using Renlaza.Common.Util;
 using Unity;
 using Xunit;
 
@@ -74,6 +75,7 @@ namespace Renlaza.Backend.Tests.ASMS
             module.SetDefaultServer(server.Id, ApplicationCode.ServiceDesk, project);
 
             Assert.DoesNotContain("clave-" + project, context.Settings.AsNoTracking().Single(x => x.Id == server.Id).Value);
+            Assert.Contains(Encryption.Encrypt("clave-" + project, "Renlaza.Backend.Tests"), context.Settings.AsNoTracking().Single(x => x.Id == server.Id).Value); // App.config's EncryptionKey
             Assert.Equal("clave-" + project, module.GetServer(server.Id).Password);
             Assert.Contains(module.ListServers(), x => x.Id == server.Id && x.ServerName == "127.0.0.1");
 

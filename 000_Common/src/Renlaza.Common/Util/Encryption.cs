@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -6,15 +7,15 @@ namespace Renlaza.Common.Util
 {
     /// <summary>
     /// Cifrado simetrico (AES) de textos. La clave se deriva de la llave recibida o, si es null, de la llave
-    /// fija de la aplicacion; el vector de inicializacion se deriva de la misma llave, de modo que un texto
+    /// de la aplicacion (setting EncryptionKey); el vector de inicializacion se deriva de la misma llave, de modo que un texto
     /// cifrado con la misma llave da siempre el mismo resultado (Base64).
     /// </summary>
     public static class Encryption
     {
         /// <summary>
-        /// Llave de la aplicacion
+        /// Llave de la aplicacion (setting EncryptionKey del archivo de configuracion del programa)
         /// </summary>
-        private const string ApplicationKey = "Renlaza.Common.Util.Encryption";
+        private static readonly string ApplicationKey = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["EncryptionKey"]?.Value;
 
         /// <summary>
         /// Sal fija para derivar clave y vector
