@@ -74,8 +74,9 @@ namespace Renlaza.Backend.Tests.ASMS
             var server = Server("Cifrado", 3, "clave-" + project);
             module.SetDefaultServer(server.Id, ApplicationCode.ServiceDesk, project);
 
-            Assert.DoesNotContain("clave-" + project, context.Settings.AsNoTracking().Single(x => x.Id == server.Id).Value);
-            Assert.Contains(Encryption.Encrypt("clave-" + project, "Renlaza.Backend.Tests"), context.Settings.AsNoTracking().Single(x => x.Id == server.Id).Value); // App.config's EncryptionKey
+            string stored = context.Settings.AsNoTracking().Single(x => x.Id == server.Id).Value;
+            Assert.DoesNotContain("clave-" + project, stored);
+            Assert.Contains(Encryption.Encrypt("clave-" + project, "Renlaza.Backend.Tests"), stored); // App.config's EncryptionKey
             Assert.Equal("clave-" + project, module.GetServer(server.Id).Password);
             Assert.Contains(module.ListServers(), x => x.Id == server.Id && x.ServerName == "127.0.0.1");
 
